@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum BEAM_TYPE
+{
+	WOOD 		 = 0,
+	STEEL,
+	UNBREAKABLE
+}

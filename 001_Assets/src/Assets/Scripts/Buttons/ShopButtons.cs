@@ -1,0 +1,32 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum SHOP_BUTTON_ACTION
+{
+	NONE,
+	BOMBS,
+	COINS,
+	UPGRADE,
+	LEFT,
+	RIGHT,
+	COIN_1,
+	COIN_2,
+	COIN_3,
+	COIN_4,
+	COIN_5,
+	COIN_6,
+	COIN_FREE,
+	BOMB_1,
+	BOMB_2,
+	BOMB_3,
+	BOMB_4,
+	NEED_1,
+	NEED_2,
+	NEED_3,
+	NEED_4,
+	UPGRADE_YES,
+	UPGRADE_NO,
+	RESUME,
+    UPGRADE_RESTORE,
+    CLOSE_NEED
+}

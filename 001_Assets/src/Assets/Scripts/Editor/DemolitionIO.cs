@@ -1,0 +1,10 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class DemolitionIO
+{
+    public DemolitionIO () {}
+}

@@ -1,0 +1,9 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class EditorClass : LevelBase
+{
+}

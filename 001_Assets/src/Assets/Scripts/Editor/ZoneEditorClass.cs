@@ -1,0 +1,12 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class ZoneEditorClass : MonoBehaviour
+{
+    public virtual void Main()
+    {
+    }
+}

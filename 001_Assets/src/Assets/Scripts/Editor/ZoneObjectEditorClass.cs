@@ -1,0 +1,12 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class ZoneObjectEditorClass : MonoBehaviour
+{
+    public virtual void Main()
+    {
+    }
+}

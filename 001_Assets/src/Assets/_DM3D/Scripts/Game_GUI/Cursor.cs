@@ -1,0 +1,37 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Cursor : MonoBehaviour
+{
+	public Texture[] textures;
+
+	private GUITexture _gui;
+	private bool _state = false;
+	
+	public virtual void Awake()
+	{
+		Destroy(gameObject);
+	}
+	
+	public virtual void Update()
+	{
+		bool state = Input.GetMouseButton(0);
+		if(state != _state)
+		{
+			_state = state;
+			_gui.texture = textures[_state ? 1 : 0];
+		}
+		
+		Rect inset = _gui.pixelInset;
+		inset.x = Input.mousePosition.x - 7;
+		_gui.pixelInset = inset;
+		inset = _gui.pixelInset;
+		inset.y = Input.mousePosition.y - 60;
+		_gui.pixelInset = inset;
+		
+	}
+	
+	public virtual void OnLevelWasLoaded(int level) {
+		Screen.showCursor = false;
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum ACHIEVEMENT
+{
+	Novice = 0,
+	Amateur,
+	Medalist,
+	Honorable,
+	Expert,
+	ImALegend,
+    SilverSnowman,
+    CheerfulCarousel,
+    LonelyPalm,
+    GoldSnowman,
+    GoldWheel,
+    GoldPalm,
+    TheFirstStep,
+    WelcomeToFunland,
+    HelloDreamIsland,
+    Advanced,
+    TheBest,
+    LuckyStiff,
+    Rescuer,
+    Serpentine,
+    Rote,
+    Destroyer,
+    InadmissibleLuxury,
+    HighPressure,
+    ChipsAreFlying,
+    Bender,
+    Spark,
+    Twinkle,
+    Flame,
+    Smile,
+    Joy,
+    Delight,
+    Persistent,
+	TOTAL
+}

@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DoubleText : MonoBehaviour
+{
+	private float _time;
+
+	public DoubleText()
+	{
+	}
+
+	public virtual void Awake()
+	{
+		this.renderer.material.color = Color.red;
+	}
+
+	public virtual void OnActive()
+	{
+		this._time = 0f;
+	}
+
+	public virtual void Update()
+	{
+		this._time += Time.deltaTime;
+		float value = Mathf.Abs(Mathf.Cos(this._time));
+		Color color = this.renderer.material.color;
+		float num = color.a = value;
+		Color val = color;
+		this.renderer.material.color = val;
+	}
+}

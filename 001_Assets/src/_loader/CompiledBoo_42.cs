@@ -1,0 +1,54 @@
+using System;
+
+[System.Serializable]
+public class FireClass : UnityEngine.MonoBehaviour
+{
+	public UnityEngine.GameObject fire;
+	
+	public UnityEngine.GameObject smoke;
+	
+	public float startTime;
+	
+	public float endTime;
+	
+	public FireClass()
+	{
+	}
+	
+	public virtual void Start()
+	{
+		this.startTime = UnityEngine.Time.fixedTime;
+		
+		this.endTime = (UnityEngine.Random.value * 4.0f + 3.0f);
+	}
+	
+	public virtual void Update()
+	{
+		
+		if (!LevelGame.IsDestruction())
+		{
+			UnityEngine.ParticleEmitter particleEmitter = (UnityEngine.ParticleEmitter)this.fire.GetComponent(typeof(UnityEngine.ParticleEmitter));
+			
+			UnityEngine.ParticleEmitter particleEmitter2 = (UnityEngine.ParticleEmitter)this.smoke.GetComponent(typeof(UnityEngine.ParticleEmitter));
+			
+			this.enabled = (particleEmitter.enabled = (particleEmitter2.enabled = false));
+		}
+		
+		float fixedTime = UnityEngine.Time.fixedTime;
+		
+		if (fixedTime - this.startTime > this.endTime + 5.0f)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+		
+		if (fixedTime - this.startTime > this.endTime)
+		{
+			this.fire.particleEmitter.emit = false;
+		}
+		
+		if (fixedTime - this.startTime > this.endTime + 1.0f)
+		{
+			this.smoke.particleEmitter.emit = false;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum MobclixAndroidAd {
+  Size320x50,
+  Size300x250
+} // enum
