@@ -32,13 +32,13 @@ public class InGameCamera : AMInputElementBase
         _this = null;
     }//Constructor
 
-    public override void Update () {
+    public virtual void Update () {
         if ( LevelGame.IsDestruction() && LevelGame.IsAeroBomb() ) ZoomCamera( -Time.deltaTime * 200 );
         UpdatePosition();
         SetPosition();
     }//Update
 
-    public override void UpdatePosition () {
+    public virtual void UpdatePosition () {
         if ( !( this._position.x >= -360 ) ) this._position.x += 360;
         if ( !( this._position.x <= 360 ) )  this._position.x -= 360;
 
@@ -51,7 +51,7 @@ public class InGameCamera : AMInputElementBase
         this._position.z = Mathf.Min ( this._position.z, CONST.CAMERA_DISTANCE_MAX - Mathf.Sqrt ( this._currentTargetPosition.x * this._currentTargetPosition.x + this._currentTargetPosition.y * this._currentTargetPosition.y ) );
     }//UpdatePosition
 
-    protected override void SetPosition () {
+    protected virtual void SetPosition () {
         Quaternion rotation = transform.rotation;
         rotation.eulerAngles = new Vector3 ( this._position.y, this._position.x, 0 );
         transform.rotation = rotation;
@@ -63,7 +63,7 @@ public class InGameCamera : AMInputElementBase
         }//if no
     }//SetPosition
 
-    public override void SetStartPosition ( CameraStartPosition cameraStartPosition ) {
+    public virtual void SetStartPosition ( CameraStartPosition cameraStartPosition ) {
         if ( cameraStartPosition == null ) cameraStartPosition = new CameraStartPosition ( 0, 0, 5, 0 );
         this._position.x = cameraStartPosition.x;
         this._position.y = cameraStartPosition.y;
@@ -81,11 +81,11 @@ public class InGameCamera : AMInputElementBase
         this._position.z = Mathf.Clamp ( this._position.z - deltaDistance / AMInputManager.dimentions.x * 10, CONST.CAMERA_DISTANCE_MIN, CONST.CAMERA_DISTANCE_MAX );
     }//ZoomCamera
 
-    public override void Awake () {
+    public virtual void Awake () {
         _this = this;
     }//Awake
 
-    public override void OnDestroy () {
+    public virtual void OnDestroy () {
         _this = null;
     }//OnDestroy
 

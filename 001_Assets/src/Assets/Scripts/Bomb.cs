@@ -494,7 +494,7 @@ public class BombClass : MonoBehaviour
 		for (int i = 0; i < array2.Length; i++)
 		{
 			BeamClass beamClass2 = (BeamClass)array2[i].collider.GetComponent(typeof(BeamClass));
-			if (beamClass2 != null && beamClass2.type < BEAM_TYPE.WOOD_2)
+			if (beamClass2 != null && beamClass2.type < BEAM_TYPE.UNBREAKABLE)
 			{
 				if (beamClass2.bomb == null || beamClass2 == _beam)
 				{

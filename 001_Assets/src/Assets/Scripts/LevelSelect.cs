@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public partial class LevelSelect
 	: MonoBehaviour
 {
-	private int _maxLoc = PlayerProgressDemolition.LOCATION_COUNT+1;
+	private int _maxLoc = CONST.LOCATION_COUNT+1;
 	public TextMesh locationText;
 	public GameObject locations;
 	public GameObject levels;
@@ -72,7 +72,7 @@ public partial class LevelSelect
 	
 	public virtual void Awake ()
 	{
-		_maxLoc = PlayerProgressDemolition.LOCATION_COUNT-1;
+		_maxLoc = CONST.LOCATION_COUNT-1;
 		
 		var remove = new List<Transform>();
 		foreach (Transform pick in locations.transform)
@@ -157,12 +157,12 @@ public partial class LevelSelect
 		var i = 0;
 		if (CONST.IS_DEMO)
 		{
-			for (i=0; i<PlayerProgressDemolition.LOCATION_COUNT-2; ++i) _this.locationLock[i].active = true;
+			for (i=0; i<CONST.LOCATION_COUNT-2; ++i) _this.locationLock[i].active = true;
 		}
 		else
 		{
-			for (i=0; i<PlayerProgressDemolition.LOCATION_COUNT-2; ++i) _this.locationLock[i].active = false;
-			_this.locationLock[PlayerProgressDemolition.LOCATION_COUNT-2].active = false;
+			for (i=0; i<CONST.LOCATION_COUNT-2; ++i) _this.locationLock[i].active = false;
+			_this.locationLock[CONST.LOCATION_COUNT-2].active = false;
 		}
 		
 		foreach (Transform pick in _this.locations.transform)
@@ -180,13 +180,40 @@ public partial class LevelSelect
 					if (name == "levels")
 					{
 						text = (TextMesh)peek.GetComponent(typeof(TextMesh));
-						text.text = PlayerProgressDemolition.GetPassCount(location).ToString("00");
+						text.text = PlayerProgressDM3D.GetLocationLevels(location).ToString("00");
 					}
 					else if (name == "stars")
 					{
 						text = (TextMesh)peek.GetComponent(typeof(TextMesh));
-						text.text = PlayerProgressDemolition.GetLocationStarCount(location).ToString("00");
+						text.text = PlayerProgressDM3D.GetLocationStars(location).ToString("00");
 					}
+				}
+			}
+		}
+		
+		_this._web.SetActiveRecursively(false);
+	}
+	
+	public static void SelectLevel ()
+	{
+		_this.gameObject.SetActiveRecursively(true);
+		_this.loding.active = false;
+		
+		_this.locations.SetActiveRecursively(false);
+		_this.locationText.text = "LEVELS";
+		
+		var first = GetLocation()*CONST.LEVEL_COUNT;
+		foreach (Transform pick in _this.levels.transform)
+		{
+			var names = pick.name.Split("_"[0]);
+			if (names[0] == "LEVEL")
+			{
+				var level = int.Parse(names[1]);
+				
+				foreach (Transform peek in pick)
+				{
+					if (peek.name == "button_locked")
+						peek.gameObject.active = level > 0 && new LevelStatistic(PlayerProgress.GetBlobValue(0, first+level-1)).starCount == STAR_COUNT.LOCKED;
 				}
 			}
 		}
@@ -270,20 +297,20 @@ public partial class LevelSelect
 						if (_location == 0) SelectLevel();
 						else _web.SetActiveRecursively(true);
 					}
-					else if (!CONST.UNLOCK_ALL_LEVELS && (_location == PlayerProgressDemolition.LOCATION_COUNT-1) && !GetLike())
+					else if (!CONST.UNLOCK_ALL_LEVELS && (_location == CONST.LOCATION_COUNT-1) && !GetLike())
 					{
 						SetLike(true);
 						fbLike.layer = 31;
 							
 						AlwaysFullScreen.OpenURL(CONST.likeLinkFaceBook);
 					}
-					else if (_location == PlayerProgressDemolition.LOCATION_COUNT)
+					else if (_location == CONST.LOCATION_COUNT)
 					{
-						PlayerProgressDemolition.RateApp();
+						PlayerProgressDM3D.RateApp();
 					}
-					else if (_location == PlayerProgressDemolition.LOCATION_COUNT+1)
+					else if (_location == CONST.LOCATION_COUNT+1)
 					{
-						PlayerProgressDemolition.GiftApp();
+						PlayerProgressDM3D.GiftApp();
 					}
 					else SelectLevel();
 				}
@@ -294,7 +321,7 @@ public partial class LevelSelect
 				var locked = GameObject.Find(name+"/button_locked");
 				if (CONST.UNLOCK_ALL_LEVELS || !locked)
 				{
-					SetLevel(GetLocation()*20+int.Parse(names[1])-(GetLocation() != PlayerProgressDemolition.LOCATION_COUNT-1 ? 0 : 5));
+					SetLevel(GetLocation()*20+int.Parse(names[1])-(GetLocation() != CONST.LOCATION_COUNT-1 ? 0 : 5));
 					PlayerProgressDM3D.SetCurrentLocation(GetLocation());
 					PlayerProgressDM3D.SetCurrentLevel(int.Parse(names[1]));
 					LoadGame();

@@ -35,7 +35,7 @@ public class MainMenu : Base3dMenu {
 	private int _updateCounter = 10;
 	public Material exitMat;
 
-	public override void Awake() {
+	public virtual void Awake() {
 		_this = this;
 		camAnim = cam.animation;
 		ruleAnim = rule.animation;
@@ -56,7 +56,7 @@ public class MainMenu : Base3dMenu {
 		is3G = false; is4G = false;
 		CONST.NO_WOOD_BURN = is3G;
 	}
-	public override void OnDestroy() { _this = null; }
+	public virtual void OnDestroy() { _this = null; }
 	
 	private void SetupCongratulation() {
 		int count = _SetCups();
@@ -65,22 +65,22 @@ public class MainMenu : Base3dMenu {
 			// custom
 			congratulation.SetActiveRecursively(false);
 		}
-		else if( !PlayerProgressDemolition.IsLastLevelPass() ) {
+		else if( !PlayerProgressDM3D.IsLastLevelPass() ) {
 			// локация не пройдена
 			congratulation.SetActiveRecursively(false);
 		}
 		else {
-			int passLevel = PlayerProgressDemolition.GetPassCount(0) + PlayerProgressDemolition.GetPassCount(1) + PlayerProgressDemolition.GetPassCount(2);
-			int passStars = PlayerProgressDemolition.GetLocationStarCount(0)+PlayerProgressDemolition.GetLocationStarCount(1)+PlayerProgressDemolition.GetLocationStarCount(2);
+			int passLevel = PlayerProgressDM3D.GetLocationLevels(0) + PlayerProgressDM3D.GetLocationLevels(1) + PlayerProgressDM3D.GetLocationLevels(2);
+			int passStars = PlayerProgressDM3D.GetLocationStars(0)+PlayerProgressDM3D.GetLocationStars(1)+PlayerProgressDM3D.GetLocationStars(2);
 		}
 	}
 	
-	public override void Start () {
+	public virtual void Start () {
 		Vector2 offset = exitMat.mainTextureOffset;
 		offset.y = 0;
 		exitMat.mainTextureOffset = offset;
 		
-		SetPlayerName(PlayerProgressDemolition.GetPlayerName());
+		SetPlayerName(PlayerProgressDM3D.GetPlayerName());
 		HelpAnim.SetCanShow(true);
 		SetupCongratulation();
 		if( !CONST.DONT_SHOW_CONGRATULATION && showCongratulations ) {
@@ -102,14 +102,14 @@ public class MainMenu : Base3dMenu {
 	}
 	
 	private int _SetCups() { //这里表示打通几关
-		int count = PlayerProgressDemolition.LOCATION_COUNT - 1;
-		for( int i=0; i<PlayerProgressDemolition.LOCATION_COUNT - 1; i++ ) {
+		int count = CONST.LOCATION_COUNT - 1;
+		for( int i=0; i<CONST.LOCATION_COUNT - 1; i++ ) {
 			cups[i].renderer.enabled = true;
 			if( PlayerProgress.IsUnlockAchievement(i) ) {
 				cups[i].renderer.material = cupMaterial[2];
 			}
 			else if( PlayerProgress.IsUnlockAchievement(i) ) {
-				if( PlayerProgressDemolition.GetLocationStarCount(i) >= 45 ) {
+				if( PlayerProgressDM3D.GetLocationStars(i) >= 45 ) {
 					cups[i].renderer.material = cupMaterial[1];
 				}
 				else {
@@ -124,19 +124,19 @@ public class MainMenu : Base3dMenu {
 		return count;
 	}
 	
-	public override void SetMusic(bool isOn) { music.mesh = isOn ? musicMeshes[0] : musicMeshes[1]; }
-	public override void SetSound(bool isOn) { sound.mesh = isOn ? soundMeshes[0] : soundMeshes[1]; }
+	public virtual void SetMusic(bool isOn) { music.mesh = isOn ? musicMeshes[0] : musicMeshes[1]; }
+	public virtual void SetSound(bool isOn) { sound.mesh = isOn ? soundMeshes[0] : soundMeshes[1]; }
 	public static void SetPlayerName(string value) {
 		if( _this && _this.playerName.text != value ) {
 			_this.playerName.text = value;
 			float x = Mathf.Min(0.019f, _this.playerName.transform.localScale.x*0.39f/_this.playerName.renderer.bounds.size.x);
 			_this.playerName.transform.localScale = new Vector3(x, _this.playerName.transform.localScale.y, _this.playerName.transform.localScale.z);
 			_this.playerName.transform.localScale = new Vector3(_this.playerName.transform.localScale.x, x/0.019f*0.028f, _this.playerName.transform.localScale.z);
-			PlayerProgressDemolition.SetPlayerName(value);
+			PlayerProgressDM3D.SetPlayerName(value);
 		}
 	}
 
-	public override void Update () {
+	public virtual void Update () {
 		if( QualitySettings.currentLevel != QualityLevel.Good ) QualitySettings.currentLevel = QualityLevel.Good;
 		if( _updateCounter > 0 ) { _updateCounter--; return; }
 		if( _waiting ) return;
@@ -145,7 +145,7 @@ public class MainMenu : Base3dMenu {
 			if( _keyboard.text.Length > CONST.maxNameLength ) _keyboard.text = _keyboard.text.Substring(0, CONST.maxNameLength);
 			SetPlayerName(_keyboard.text);
 			if( _keyboard.done || !_keyboard.active ) {
-				if( _keyboard.text.Length <= 0 ) SetPlayerName(PlayerProgressDemolition.DEFAULT_NAME);
+				if( _keyboard.text.Length <= 0 ) SetPlayerName(PlayerProgressDM3D.DEFAULT_NAME);
 				StartCoroutine(_FromName());
 				_keyboard = null;
 			}
@@ -214,7 +214,7 @@ public class MainMenu : Base3dMenu {
 							yield return new WaitForSeconds( CrossFadeAnim(ruleAnim, "rule", 1) );
 							ruleOpenFlag = true;
 							float value = PlayerProgress.GetTotalScore();
-							float k = Mathf.Min(1f, value>=PlayerProgressDemolition.HALF_MAX_SCORE?0.5f+0.5f*(value-PlayerProgressDemolition.HALF_MAX_SCORE)/(PlayerProgressDemolition.MAX_SCORE-PlayerProgressDemolition.HALF_MAX_SCORE):0.5f*value/PlayerProgressDemolition.HALF_MAX_SCORE);
+							float k = Mathf.Min(1f, value>=PlayerProgressDM3D.HALF_MAX_SCORE?0.5f+0.5f*(value-PlayerProgressDM3D.HALF_MAX_SCORE)/(PlayerProgressDM3D.MAX_SCORE-PlayerProgressDM3D.HALF_MAX_SCORE):0.5f*value/PlayerProgressDM3D.HALF_MAX_SCORE);
 							Debug.Log("k="+k);
 							float y = 25*k-24;
 							scoreLabel.transform.localPosition = new Vector3(scoreLabel.transform.localPosition.x, y, scoreLabel.transform.localPosition.z);
@@ -234,7 +234,7 @@ public class MainMenu : Base3dMenu {
 						break;
 					case "OPENFEINT" :
 						HelpAnim.Reset();
-						PlayerProgressDemolition.OpenDashboard();
+						PlayerProgressDM3D.OF_OpenDashboard();
 						break;
 					case "MUSIC" :
 						HelpAnim.Reset();
@@ -323,14 +323,14 @@ public class MainMenu : Base3dMenu {
 		_this.SetupCongratulation();
 	}
 	
-	public override IEnumerator ShowCongratulations() {
+	public virtual IEnumerator ShowCongratulations() {
 		_waiting = true;
 		yield return new WaitForSeconds( CrossFadeAnim(camAnim, "camera_to_congratulations", 1) );
 		_layer = 9;
 		_waiting = false;
 	}
 	
-	public override IEnumerator ShowCup() {
+	public virtual IEnumerator ShowCup() {
 		PlayAnim(camAnim, "congratulation_position", 1);
 		cupFX.SetActiveRecursively(true);
 		cupFX.transform.parent = cups[_SetCups()-1].transform;

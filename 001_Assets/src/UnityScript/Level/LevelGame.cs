@@ -90,7 +90,7 @@ public class LevelGame : LevelBase
 		this.StartCoroutine(this.StartLevel());
 	}
 
-	public virtual void Clear()
+	public override void Clear()
 	{
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
 		while (enumerator.MoveNext())

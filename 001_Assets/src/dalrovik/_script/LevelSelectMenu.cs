@@ -202,7 +202,7 @@ public class LevelSelectMenu : AMInputManager
         }
     }
 
-    public override bool ClickButton(LEVEL_SELECT_ACTION action)
+    public virtual bool ClickButton(LEVEL_SELECT_ACTION action)
     {
         var anon = this;
         Debug.Log(action);
@@ -513,7 +513,7 @@ public class LevelSelectMenu : AMInputManager
         var anon = this;
         this._item = item;
         this.waitText.SetText(Localization.GetText(TEXT_ID.PURCHASE_PROCESSING));
-        if (DM3D_Purchase.BuyItem(item, anon.BuyCallback) != AM_BUY_ERROR.OK)
+        if (DM3D_Purchase.BuyItem(item, anon.BuyCallback) != AM_BUY_ERROR.NO_ERROR)
         {
             anon.BuyCallback(false);
         }

@@ -2,5 +2,6 @@ using UnityEngine;
 
 public enum MobclixAndroidAd {
   Size320x50,
-  Size300x250
+  Size300x250,
+  MASTHEAD
 } // enum

@@ -5,5 +5,7 @@ public enum BOMB_TYPE
 {
 	NORMAL = 0,
 	DOUBLE,
-	VACUUM
+	VACUUM,
+	DEEP,
+	NUCLEAR
 }

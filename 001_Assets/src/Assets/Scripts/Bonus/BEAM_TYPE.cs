@@ -5,5 +5,6 @@ public enum BEAM_TYPE
 {
 	WOOD 		 = 0,
 	STEEL,
-	UNBREAKABLE
+	UNBREAKABLE,
+	TNT
 }

@@ -24,6 +24,11 @@ public class BeamParameter
         rotation = new Vector3(UnityBuiltins.parseFloat(_p[6]), UnityBuiltins.parseFloat(_p[7]), UnityBuiltins.parseFloat(_p[8]));
         isStrut = UnityBuiltins.parseInt(_p[9]) != 0 ? true : false;
     }
+
+    public override string ToString()
+    {
+        return length + " " + width + " " + (int)type + " " + position.x + " " + position.y + " " + position.z + " " + rotation.x + " " + rotation.y + " " + rotation.z + " " + (isStrut ? 1 : 0);
+    }
 }
 
 [Serializable]
@@ -50,6 +55,11 @@ public class BombCountParameter
         redCount = int.Parse(_p[1]);
         yellowCount = int.Parse(_p[2]);
         destroyAll = (_p.Length > 3 && int.Parse(_p[3]) != 0) ? true : false;
+    }
+
+    public override string ToString()
+    {
+        return greenCount + " " + redCount + " " + yellowCount + " " + (destroyAll ? 1 : 0);
     }
 }
 
@@ -85,6 +95,11 @@ public class CameraStartPosition
         distance = UnityBuiltins.parseFloat(_p[2]);
         height = UnityBuiltins.parseFloat(_p[3]);
     }
+
+    public override string ToString()
+    {
+        return x + " " + y + " " + distance + " " + height;
+    }
 }
 
 [Serializable]
@@ -103,6 +118,11 @@ public class DecorParameter
         position = new Vector3(UnityBuiltins.parseFloat(_p[1]), UnityBuiltins.parseFloat(_p[2]), UnityBuiltins.parseFloat(_p[3]));
         dimentions = new Vector3(UnityBuiltins.parseFloat(_p[4]), UnityBuiltins.parseFloat(_p[5]), UnityBuiltins.parseFloat(_p[6]));
         angle = new Vector3(UnityBuiltins.parseFloat(_p[7]), UnityBuiltins.parseFloat(_p[8]), UnityBuiltins.parseFloat(_p[9]));
+    }
+
+    public override string ToString()
+    {
+        return id + " " + position.x + " " + position.y + " " + position.z + " " + dimentions.x + " " + dimentions.y + " " + dimentions.z + " " + angle.x + " " + angle.y + " " + angle.z;
     }
 }
 
@@ -156,6 +176,11 @@ public class PileParameter
         rotation = new Vector3(UnityBuiltins.parseFloat(_p[3]), UnityBuiltins.parseFloat(_p[4]), UnityBuiltins.parseFloat(_p[5]));
         width = UnityBuiltins.parseFloat(_p[6]);
     }
+
+    public override string ToString()
+    {
+        return position.x + " " + position.y + " " + position.z + " " + rotation.x + " " + rotation.y + " " + rotation.z + " " + width;
+    }
 }
 
 [Serializable]
@@ -177,6 +202,11 @@ public class ZoneObjectParameter
         id = UnityBuiltins.parseInt(_p[7]);
         zone_id = UnityBuiltins.parseInt(_p[8]);
     }
+
+    public override string ToString()
+    {
+        return position.x + " " + position.y + " " + position.z + " " + dimentions.x + " " + dimentions.y + " " + dimentions.z + " " + angle + " " + id + " " + zone_id;
+    }
 }
 
 [Serializable]
@@ -195,5 +225,10 @@ public class ZoneParameter
         dimentions = new Vector3(UnityBuiltins.parseFloat(_p[3]), UnityBuiltins.parseFloat(_p[4]), UnityBuiltins.parseFloat(_p[5]));
         angle = UnityBuiltins.parseFloat(_p[6]);
         type = UnityBuiltins.parseInt(_p[7]);
+    }
+
+    public override string ToString()
+    {
+        return position.x + " " + position.y + " " + position.z + " " + dimentions.x + " " + dimentions.y + " " + dimentions.z + " " + angle + " " + type;
     }
 }

@@ -33,7 +33,7 @@ public class BombButton : InGameButton {
        
     }
     
-    public override void SetCount(int value) {
+    public virtual void SetCount(int value) {
     
         conntText.SetText(value.ToString());
         if(icon != null)
@@ -94,7 +94,7 @@ public class BombButton : InGameButton {
         return result;
     }
     
-    public override void OnApplicationPause(bool pause) {
+    public virtual void OnApplicationPause(bool pause) {
         Release(0, Vector2.zero, Vector2.zero);
     }
 
@@ -145,7 +145,7 @@ public class BombButton : InGameButton {
         return true;
     }
     
-    public override void ResetMoveBack() {
+    public virtual void ResetMoveBack() {
     
         if(!(_time <= 0)) {
         
@@ -163,7 +163,7 @@ public class BombButton : InGameButton {
         
     }
     
-    public override void Update() {
+    public virtual void Update() {
     
         if(!(_time <= 0)) {
         
@@ -182,7 +182,7 @@ public class BombButton : InGameButton {
         }
     }
     
-    public override void StartMove(BombClass bomb, int fingerId, Vector2 position) {
+    public virtual void StartMove(BombClass bomb, int fingerId, Vector2 position) {
     
         
         if(!(_time <= 0) && _moveBack) {
@@ -197,7 +197,7 @@ public class BombButton : InGameButton {
         _over = false;
         _moving = true;
         
-        icon.transform.localPosition = AMInputManager.ScreenToWorld(position - icon._center);
+        icon.transform.localPosition = AMInputManager.ScreenToWorld(position - icon.center);
         icon.renderer.enabled = false;
         
         BeamClass.HideUnsuitable(bomb.GetBeam());
@@ -212,7 +212,7 @@ public class BombButton : InGameButton {
             SetRendererEnabledRecursively(t, value);
     }
     
-    public override void HideUnused() {
+    public virtual void HideUnused() {
         
         SetRendererEnabledRecursively(this.transform, BombClass.GetCount(bombType) > 0);
         SetRendererEnabledRecursively(hintButton.transform, BombClass.GetCount(bombType) > 0);

@@ -98,7 +98,7 @@ public class ConditionsMenu : MonoBehaviour {
         foreach(var button in firstConditionButton) {
         
             action = (int)firstCondition;
-            action += (int)IN_GAME_BUTTON_ACTION.CONTITION_1 - 1;
+            action += (int)IN_GAME_BUTTON_ACTION.CONDITION_GREEN_ZONE;
         
             button.action = (IN_GAME_BUTTON_ACTION)(action - 1);
         }
@@ -106,7 +106,7 @@ public class ConditionsMenu : MonoBehaviour {
         foreach(var button in secondConditionButton) {
         
             action = (int)secondCondition;
-            action += (int)IN_GAME_BUTTON_ACTION.CONTITION_1 - 1;
+            action += (int)IN_GAME_BUTTON_ACTION.CONDITION_GREEN_ZONE;
         
             button.action = (IN_GAME_BUTTON_ACTION)(action - 1);
         }

@@ -130,6 +130,69 @@ public partial class BeamClass : MonoBehaviour
 			parentBeam.rigidbody.angularVelocity, parentBeam.transform.parent, isStart ? parentBeam.startStrut : null, isStart ? null : parentBeam.endStrut, 0, 0);
 	}
 	
+	//Create the beam: mesh, material, box collider, rigidbody and the struts at its ends
+	static BeamClass CreateBeam(float startLength, float endLength, float width, BEAM_TYPE type, Vector3 position, Vector3 rotation, Vector3 velocity, Vector3 angularVelocity, Transform parent, GameObject startStrut, GameObject endStrut, int unused1, int unused2)
+	{
+		GameObject obj = new GameObject();
+		BeamClass beam = (BeamClass)obj.AddComponent(typeof(BeamClass));
+		
+		beam.type = type;
+		beam.width = width;
+		beam.startLength = startLength;
+		beam.endLength = endLength;
+		
+		float beamLength = endLength - startLength;
+		
+		obj.name = "Beam_" + allBeams.Count.ToString("00");
+		
+		obj.transform.position = position;
+		Quaternion beamRotation = obj.transform.rotation;
+		beamRotation.eulerAngles = rotation;
+		obj.transform.rotation = beamRotation;
+		obj.transform.parent = parent;
+		
+		MeshFilter beamFilter = (MeshFilter)obj.AddComponent(typeof(MeshFilter));
+		beamFilter.sharedMesh = (type == BEAM_TYPE.WOOD) ? CreateBeamClass.WoodMesh(startLength, endLength, width) : CreateBeamClass.SteelMesh(startLength, endLength, width);
+		MeshRenderer beamRenderer = (MeshRenderer)obj.AddComponent(typeof(MeshRenderer));
+		beamRenderer.sharedMaterial = LevelGame.GetMaterial((int)type);
+		
+		BoxCollider beamCollider = (BoxCollider)obj.AddComponent(typeof(BoxCollider));
+		beamCollider.size = new Vector3(width, beamLength, width);
+		beamCollider.material = LevelGame.GetPhysicMaterial((int)type);
+		
+		Rigidbody beamRigidbody = (Rigidbody)obj.AddComponent(typeof(Rigidbody));
+		SetupBeamRigidbody(beamRigidbody, GetMass(type, beamLength, width, (startStrut?1:0) + (endStrut?1:0)), velocity, angularVelocity);
+		
+		beam.startStrut = startStrut;
+		if (beam.startStrut)
+		{
+			beam.startStrut.transform.parent = obj.transform;
+			beam.startStrut.transform.localPosition = new Vector3(0, -beamLength * 0.5f - 0.5f * width, 0);
+			Quaternion startStrutRotation = beam.startStrut.transform.localRotation;
+			startStrutRotation.eulerAngles = new Vector3(0, -180, 180);
+			beam.startStrut.transform.localRotation = startStrutRotation;
+			beam.startStrut.transform.localScale = new Vector3(width, width, width);
+			if (beam.startStrut.renderer)
+				beam.startStrut.renderer.sharedMaterial = LevelGame.GetMaterial((int)BEAM_TYPE.TNT);
+		}
+		
+		beam.endStrut = endStrut;
+		if (beam.endStrut)
+		{
+			beam.endStrut.transform.parent = obj.transform;
+			beam.endStrut.transform.localPosition = new Vector3(0, beamLength * 0.5f + 0.5f * width, 0);
+			Quaternion endStrutRotation = beam.endStrut.transform.localRotation;
+			endStrutRotation.eulerAngles = Vector3.zero;
+			beam.endStrut.transform.localRotation = endStrutRotation;
+			beam.endStrut.transform.localScale = new Vector3(width, width, width);
+			if (beam.endStrut.renderer)
+				beam.endStrut.renderer.sharedMaterial = LevelGame.GetMaterial((int)BEAM_TYPE.TNT);
+		}
+		
+		beam.AddBeam();
+		return beam;
+	}
+	
 	//Óñòàíàâëèâàåì ïîçèöèþ, ðàçìåð è øèíó. Èñïîëüçóåòñÿ äëÿ ïîñëå ïðåðåçàíèÿ.
 	void SetupPositionAndPhysic(BeamClass parentBeam)
 	{

@@ -149,7 +149,7 @@ public class ShopMenu : AMInputManager
 		superBombCount.SetText((DM3D_Purchase.superBombCount < 1000) ? DM3D_Purchase.superBombCount.ToString("000") : "1K+");
 		demolitionCoinCount.SetText((DM3D_Purchase.demolitionCoinCount < 100000) ? DM3D_Purchase.demolitionCoinCount.ToString("00000") : "100K+");
 	}
-	public override bool ClickButton(SHOP_BUTTON_ACTION action)
+	public virtual bool ClickButton(SHOP_BUTTON_ACTION action)
 	{
 		Debug.Log(action);
 		if (SoundMusic.IsOnSound())

@@ -10,7 +10,7 @@ public class UFOBomb : SuperBomb
 	public Material[] mats;
 	public GameObject[] toDestroy;
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 		if(!SoundMusic.IsOnSound())
 			Destroy(this.audio);
@@ -28,7 +28,7 @@ public class UFOBomb : SuperBomb
 	
 	private bool _wasUp;
 
-	public override void FixedUpdate()
+	public virtual void FixedUpdate()
 	{
 		if(_time > 0)
 		{

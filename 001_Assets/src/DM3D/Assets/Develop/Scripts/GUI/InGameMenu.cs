@@ -78,17 +78,17 @@ public class InGameMenu : AMInputManager
 		_zoneMedal = true;
 	}
 
-	public override bool CanRotateCamera()
+	public virtual bool CanRotateCamera()
 	{
 		return _canRotateCamera;
 	}
 
-	public override bool CanZoomCamera()
+	public virtual bool CanZoomCamera()
 	{
 		return _canZoomCamera;
 	}
 
-	public override bool CanSetupBomb()
+	public virtual bool CanSetupBomb()
 	{
 		return _canSetupBomb;
 	}
@@ -100,14 +100,14 @@ public class InGameMenu : AMInputManager
 		_canSetupBomb = canSetupBomb;
 	}
 
-	public override void StartLoadLevel()
+	public virtual void StartLoadLevel()
 	{
 		defaultElement.gameObject.active = false;
 		ActivateMenu(loadingMenu);
 		SetCameraCapabilities(false, false, false);
 	}
 
-	public override void EndLoadLevel(CameraStartPosition cameraStartPosition)
+	public virtual void EndLoadLevel(CameraStartPosition cameraStartPosition)
 	{
 		_csp = cameraStartPosition;
 		(defaultElement as InGameCamera).SetStartPosition(_csp);
@@ -123,13 +123,13 @@ public class InGameMenu : AMInputManager
 		SetTarget(null);
 	}
 
-	public override void SetupConditions(bool isRedZones, int requiredGreenZones, bool isHeight, bool allBombs)
+	public virtual void SetupConditions(bool isRedZones, int requiredGreenZones, bool isHeight, bool allBombs)
 	{
 		conditions.Setup(isRedZones, requiredGreenZones, isHeight, allBombs);
 		SetShowTask(conditions.conditionsCount > 0);
 	}
 
-	public override void SetBombHL(int type)
+	public virtual void SetBombHL(int type)
 	{
 		for (int i = 0; i < BombClass.TYPE_COUNT; i ++)
 		{
@@ -140,14 +140,14 @@ public class InGameMenu : AMInputManager
 		}
 	}
 
-	public override void StartMoveBomb(BombClass bomb, int fingerId, Vector2 position)
+	public virtual void StartMoveBomb(BombClass bomb, int fingerId, Vector2 position)
 	{
 		_processingElement = bombButton[(int) bomb.type];
 		_processedTouch[fingerId] = true;
 		bombButton[(int) bomb.type].StartMove(bomb, fingerId, position);
 	}
 
-	public override void SetTarget(Transform transform)
+	public virtual void SetTarget(Transform transform)
 	{
 		(defaultElement as InGameCamera).currentTarget = transform;
 		if (transform != null)
@@ -212,7 +212,7 @@ public class InGameMenu : AMInputManager
 		}
 	}
 
-	public override bool ClickButton(IN_GAME_BUTTON_ACTION action)
+	public virtual bool ClickButton(IN_GAME_BUTTON_ACTION action)
 	{
 		Debug.Log(action);
 		if (SoundMusic.IsOnSound())
@@ -437,7 +437,7 @@ public class InGameMenu : AMInputManager
 		}
 	}
 
-	public override void Click(Ray ray)
+	public virtual void Click(Ray ray)
 	{
 		if (!Tutorial.canMoveBomb)
 		{
@@ -468,7 +468,7 @@ public class InGameMenu : AMInputManager
 		}
 	}
 	
-	public override void ChangeBomb(BOMB_TYPE type)
+	public virtual void ChangeBomb(BOMB_TYPE type)
 	{
 		if ((defaultElement as InGameCamera).currentTarget != null)
 		{
@@ -485,7 +485,7 @@ public class InGameMenu : AMInputManager
 		}
 	}
 
-	public override void LoseLevel(bool greenZonesOk, bool redZonesOk, bool heeightOk, bool bombsOk, int total)
+	public virtual void LoseLevel(bool greenZonesOk, bool redZonesOk, bool heeightOk, bool bombsOk, int total)
 	{
 		_viewTime = 3;
 		ActivateMenu(viewMenu);
@@ -497,7 +497,7 @@ public class InGameMenu : AMInputManager
 		conditions.SetLose(greenZonesOk, redZonesOk, heeightOk, bombsOk);
 	}
 
-	public override void WinLevel(int points, int total, int starCount, bool zoneMedal, bool bombMedal, int mustShowCup)
+	public virtual void WinLevel(int points, int total, int starCount, bool zoneMedal, bool bombMedal, int mustShowCup)
 	{
 		if (mustShowCup >= 0)
 		{
@@ -535,7 +535,7 @@ public class InGameMenu : AMInputManager
 		conditions.SetLose(true, true, true, true);
 	}
 
-	public override void WinUpdate()
+	public virtual void WinUpdate()
 	{
 		if (_winTime > _winMinTime - 0.5f && winMenu.gameObject.active)
 		{
@@ -710,7 +710,7 @@ public class InGameMenu : AMInputManager
 		}
 	}
 
-	public override void SetShowTask(bool value)
+	public virtual void SetShowTask(bool value)
 	{
 		_showTask = value;
 		if (!_showTask)

@@ -26,7 +26,7 @@ public class InGameZoom : AMInputElementGuiTexture3x3Hole
         zoomCamera.rect = rect;
     }
 
-    public override void UpdateShow(bool onBeam, BombClass bomb)
+    public virtual void UpdateShow(bool onBeam, BombClass bomb)
     {
         if (onBeam && !gameObject.active)
         {
@@ -39,7 +39,7 @@ public class InGameZoom : AMInputElementGuiTexture3x3Hole
         }
     }
 
-    public override void Update()
+    public virtual void Update()
     {
         var k = Mathf.Exp(-CONST.CAMERA_SWITCH_TARGET_SPEED * Time.deltaTime);
 

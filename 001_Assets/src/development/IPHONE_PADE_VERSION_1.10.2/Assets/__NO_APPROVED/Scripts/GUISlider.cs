@@ -29,12 +29,12 @@ public class LevelSelectSlider : AMInputElementGuiBase
 	AMInputElementGuiTexture1x1 _guit1x1;
 	
 	#region Public methods
-	public override int GetCurrentLocatin()
+	public virtual int GetCurrentLocatin()
 	{
 		return (int)_currentLocation;
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		canStarUnlock = PlayerProgressDM3D.version == GAME_VERSION.iPhonePaid ||
 						PlayerProgressDM3D.version == GAME_VERSION.iPadPaid ||
@@ -78,7 +78,7 @@ public class LevelSelectSlider : AMInputElementGuiBase
 			lockProgress[1].transform.parent.parent.gameObject.SetActiveRecursively(false);
 	}
 	
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		_currentLocation = _targetLocation = AM_Code.GetInt(PlayerProgressDM3D._PREFIX + "location_slider", 0);
 		
@@ -155,7 +155,7 @@ public class LevelSelectSlider : AMInputElementGuiBase
 		}
 	}
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		if (_locationToUnlock > 0)
 		{
@@ -206,7 +206,7 @@ public class LevelSelectSlider : AMInputElementGuiBase
 		unlockButton.transform.parent.position = pos;
 	}
 	
-	public override bool HitTest(Vector2 position)
+	protected override bool HitTest(Vector2 position)
 	{
 		return position.x > _center.x - size.x*0.5f
 			&& position.x < _center.x + size.x*0.5f

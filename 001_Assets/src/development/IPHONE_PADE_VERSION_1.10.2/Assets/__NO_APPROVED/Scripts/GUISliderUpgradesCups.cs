@@ -20,7 +20,7 @@ public class LevelSelectSliderCups : AMInputElementGuiBase
 	public AMFont hintText;
 	
 	#region Public methods
-	public override void OnEnable()
+	public virtual void OnEnable()
 	{
 		_currentLocation = _targetLocation = AM_Code.GetInt(PlayerProgressDM3D._PREFIX + "cups_slider", 0);
 		
@@ -89,7 +89,7 @@ public class LevelSelectSliderCups : AMInputElementGuiBase
 		}
 	}
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		if (_latchedFingerID < 0 && _currentLocation != _targetLocation)
 		{
@@ -111,7 +111,7 @@ public class LevelSelectSliderCups : AMInputElementGuiBase
 		}
 	}
 	
-	public override bool HitTest(Vector2 position)
+	protected override bool HitTest(Vector2 position)
 	{
 		return position.x > _center.x - size.x*0.5f
 			&& position.x < _center.x + size.x*0.5f

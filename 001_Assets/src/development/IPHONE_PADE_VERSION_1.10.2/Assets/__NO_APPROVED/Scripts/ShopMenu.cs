@@ -76,7 +76,7 @@ public class NeedButton : AMInputElementGuiTexture3X1
 			inputManager.Reset(this);
 	}
 	
-	protected override void Click()
+	protected virtual void Click()
 	{
 		if ((inputManager as ShopMenu).ClickButton(action))
 		if (activeMenu != null)
@@ -158,7 +158,7 @@ public class ShopBigButton : AMInputElementGuiTexture3x3
 			inputManager.Reset(this);
 	}
 	
-	protected override void Click()
+	protected virtual void Click()
 	{
 		if ((inputManager as ShopMenu).ClickButton(action))
 		if (activeMenu != null)

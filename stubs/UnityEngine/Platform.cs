@@ -1,0 +1,94 @@
+// Stand-in for UnityEngine device services (Unity engine, not rebuilt): orientations, the iPhone keyboard and vibration, Android Java calls (no Java here: every call answers the default) and the Game Center UI (prints what is asked).
+using System;
+
+namespace UnityEngine
+{
+	public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+
+	public class iPhoneKeyboard
+	{
+		public static bool hideInput;
+		public static bool autorotateToPortrait = true;
+		public static bool autorotateToPortraitUpsideDown = true;
+		public string text = "";
+		public bool done;
+		public bool active;
+
+		public static iPhoneKeyboard Open(string text)
+		{
+			return new iPhoneKeyboard { text = text, active = true };
+		}
+	}
+
+	public static class iPhoneUtils
+	{
+		public static void Vibrate()
+		{
+		}
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		public void Call(string methodName, params object[] args)
+		{
+		}
+
+		public T Call<T>(string methodName, params object[] args)
+		{
+			return default(T);
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className)
+		{
+		}
+
+		public void CallStatic(string methodName, params object[] args)
+		{
+		}
+
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			return default(T);
+		}
+
+		public T GetStatic<T>(string fieldName)
+		{
+			return default(T);
+		}
+	}
+
+	public static class Social
+	{
+		public class LocalUser
+		{
+			public bool authenticated { get; private set; }
+
+			public void Authenticate(Action<bool> callback)
+			{
+				Debug.Log("Social: authenticate (no Game Center here)");
+				callback?.Invoke(authenticated);
+			}
+		}
+
+		public static LocalUser localUser { get; } = new LocalUser();
+
+		public static void ShowLeaderboardUI()
+		{
+			Debug.Log("Social: show leaderboards");
+		}
+
+		public static void ShowAchievementsUI()
+		{
+			Debug.Log("Social: show achievements");
+		}
+	}
+}
