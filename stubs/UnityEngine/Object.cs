@@ -56,7 +56,7 @@ namespace UnityEngine
 
 		public override bool Equals(object other)
 		{
-			return (other == null || other is Object) && this == (Object)other;
+			return ReferenceEquals(this, other) || other == null && destroyed;
 		}
 
 		public override int GetHashCode()
@@ -71,6 +71,10 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
+			if ((object)original == null)
+			{
+				throw new ArgumentException("The thing you want to instantiate is null.");
+			}
 			GameObject src = original as GameObject ?? (original as Component)?.go;
 			if (src == null)
 			{

@@ -265,7 +265,7 @@ namespace UnityEngine
 				foreach (Box s in statics)
 				{
 					float now = Box.Depth(moved, s);
-					if (now > 1e-5f && now > Math.Max(Box.Depth(b, s), 0f) + 1e-5f)
+					if (now > 1e-5f && now > Math.Max(Box.Depth(b, s), 0f))
 						return true;
 				}
 			}
@@ -283,7 +283,6 @@ namespace UnityEngine
 	public struct JointSpring
 	{
 		public float spring;
-		public float damper;
 		public float targetPosition;
 	}
 

@@ -36,8 +36,15 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build)
 		{
-			scenes.RemoveAll(s => s.name == name);
-			scenes.Add((name, build));
+			int index = scenes.FindIndex(s => s.name == name);
+			if (index < 0)
+			{
+				scenes.Add((name, build));
+			}
+			else
+			{
+				scenes[index] = (name, build);
+			}
 		}
 
 		public static GameObject MakePrefab(GameObject go)
@@ -285,6 +292,11 @@ namespace UnityEngine
 			}
 			Component comp = obj as Component;
 			GameObject root = obj as GameObject;
+			if ((root ?? comp?.go)?.asset == true)
+			{
+				Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+				return;
+			}
 			var dead = new List<GameObject>();
 			if (root != null)
 			{

@@ -52,6 +52,7 @@ public class LevelSelectSlider : AMInputElementGuiBase
 		
 		var allStars = PlayerProgressDM3D.GetAllStars();
 		if (PlayerProgressDM3D.IsLocationUnlock(1) == false || PlayerProgressDM3D.MustLocationUnlock(1) == true)
+		{
 		if (canStarUnlock || !DM3D_Purchase.WasUpgrade())
 		{
 			if (canStarUnlock)
@@ -61,10 +62,12 @@ public class LevelSelectSlider : AMInputElementGuiBase
 			else
 				lockProgress[0].transform.parent.gameObject.SetActiveRecursively(false);
 		}
+		}
 		else
 			lockProgress[0].transform.parent.parent.gameObject.SetActiveRecursively(false);
 		
 		if (PlayerProgressDM3D.IsLocationUnlock(2) == false || PlayerProgressDM3D.MustLocationUnlock(2) == true)
+		{
 		if (canStarUnlock || !DM3D_Purchase.WasUpgrade())
 		{
 			if (canStarUnlock)
@@ -73,6 +76,7 @@ public class LevelSelectSlider : AMInputElementGuiBase
 			}
 			else
 				lockProgress[1].transform.parent.gameObject.SetActiveRecursively(false);
+		}
 		}
 		else
 			lockProgress[1].transform.parent.parent.gameObject.SetActiveRecursively(false);
