@@ -330,7 +330,7 @@ public partial class BeamClass : MonoBehaviour
 	//Ñîçäåì íåïîðåçàííóþ áàëêó ñòîëüêîé æå äëèíîé êàê áûëà ïîðåçàííàÿ óæå
 	static public void PreCutAll()
 	{
-		foreach (BeamClass beam in allBeams)
+		foreach (BeamClass beam in allBeams.ToBuiltin(typeof(BeamClass)))
 		{
 			if (beam.bomb != null && BombClass.CanCutBeam(beam.bomb.type, beam.type))
 			{
