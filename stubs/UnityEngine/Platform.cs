@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine device services (Unity engine, not rebuilt): orientations, the iPhone keyboard and vibration, Android Java calls (no Java here: every call answers the default) and the Game Center UI (prints what is asked).
+// Stand-in for UnityEngine device services (Unity engine, not rebuilt): orientations, the iPhone keyboard and vibration, Android Java calls (no Java here: every call answers the default, but the Tapjoy connection of stubs/Services/Tapjoy.cs) and the Game Center UI (prints what is asked).
 using System;
 
 namespace UnityEngine
@@ -31,11 +31,11 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public void Call(string methodName, params object[] args)
+		public virtual void Call(string methodName, params object[] args)
 		{
 		}
 
-		public T Call<T>(string methodName, params object[] args)
+		public virtual T Call<T>(string methodName, params object[] args)
 		{
 			return default(T);
 		}
@@ -47,8 +47,11 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
+		private readonly string className;
+
 		public AndroidJavaClass(string className)
 		{
+			this.className = className;
 		}
 
 		public void CallStatic(string methodName, params object[] args)
@@ -57,6 +60,8 @@ namespace UnityEngine
 
 		public T CallStatic<T>(string methodName, params object[] args)
 		{
+			if (className == "com.tapjoy.TapjoyConnect" && methodName == "getTapjoyConnectInstance")
+				return (T)(object)TapjoyConnect.Instance;
 			return default(T);
 		}
 
