@@ -6,7 +6,7 @@ using static SceneKit;
 
 public static class GameScene
 {
-	public static readonly string[] LevelFiles = { "alpenville", "funland", "dream_island" };
+	static readonly string[] LevelFiles = { "alpenville", "funland", "dream_island" };
 
 	static GameObject Prefab(string name, params Type[] components)
 	{
@@ -54,7 +54,7 @@ public static class GameScene
 		for (int i = 0; i < 2; i++)
 		{
 			level.heightPlanes[i] = Add<HeightPlaneShow>("height_plane_show_" + i);
-			level.heightPlanes[i].gameObject.AddComponent<MeshRenderer>();
+			level.heightPlanes[i].gameObject.AddComponent<MeshRenderer>().sharedMaterial = Mat("height_show");
 			level.heightPlanes[i].type = HEIGHT_PLANE_TYPE.GREEN + i;
 			level.heightPlanes[i].color = Color.green;
 		}
@@ -68,7 +68,7 @@ public static class GameScene
 
 		Add<FPS>("fps");
 		Add<TestTouches>("touches").touchTexture = Tex("touch", 16, 16);
-		Add<Cursor>("cursor").gameObject.AddComponent<GUITexture>();
+		Add<Cursor>("cursor");
 
 		Hud(level, camera);
 	}
@@ -124,7 +124,7 @@ public static class GameScene
 			new EventItem { type = MyEventType.PARTICLE_EMIT, objects = Of(sparks) },
 			new EventItem { type = MyEventType.OBJS_HIDE, time = 0.5f, objects = Of(rocket) });
 		objects.zoneObjectPrefabs = Of(StandIn.MakePrefab(firework), StandIn.MakePrefab(Prefab("house", typeof(MeshRenderer))));
-		objects.decorPrefabs = Of(StandIn.MakePrefab(Prefab("tree", typeof(MeshRenderer))));
+		objects.decorPrefabs = Of(StandIn.MakePrefab(Prefab("decor_tree", typeof(MeshRenderer))));
 		level.allObjectsPrefab = StandIn.MakePrefab(objects.gameObject).GetComponent<AllObjects>();
 
 		DeepMineClass mine = Add<DeepMineClass>("deep_mine");
@@ -188,10 +188,10 @@ public static class GameScene
 		zoom.mainCamera = camera.GetComponent<Camera>();
 		m.zoom = zoom;
 
-		// the game screen: bombs, explode, pause, superbomb, tasks, tutorial
+		// the game screen: pause (the back key too), bombs, explode, superbomb, tasks, tutorial
+		Igb(IN_GAME_BUTTON_ACTION.PAUSE, start, 420, -270, pause).ESC = true;
 		m.bombButton = new BombButton[3];
 		m.bombButtonHL = new GameObject[3];
-		InGameButton[] hints = new InGameButton[3];
 		for (int i = 0; i < 3; i++)
 		{
 			BombButton b = Igb<BombButton>("BOMB_" + (i + 1), start, IN_GAME_BUTTON_ACTION.BOMB_1 + i, -420 + 120 * i, 260, null, 100, 100);
@@ -200,15 +200,13 @@ public static class GameScene
 			b.icon = Gui<AMInputElementGuiTexture1x1>("icon", b, 0, 0, 60, 60);
 			b.conntText = Font("count", b, 30, 30, "0");
 			m.bombButtonHL[i] = Add<MeshRenderer>("hl", b).gameObject;
-			hints[i] = Igb(IN_GAME_BUTTON_ACTION.HINT_BOMB_1 + i, pause, -420 + 120 * i, 260);
-			b.hintButton = hints[i];
+			b.hintButton = Igb(IN_GAME_BUTTON_ACTION.HINT_BOMB_1 + i, pause, -420 + 120 * i, 260);
 			m.bombButton[i] = b;
 		}
 		Igb(IN_GAME_BUTTON_ACTION.REMOVE_ALL_BOMBS, start, 180, 260);
 		InGameButtonEx boom = Igb<InGameButtonEx>("EXPLODE", start, IN_GAME_BUTTON_ACTION.EXPLODE, 400, 240, null, 140, 140);
 		boom.disableTextureRect = new Rect(8, 0, 8, 8);
 		m.boomButton = boom;
-		Igb(IN_GAME_BUTTON_ACTION.PAUSE, start, 420, -270, pause);
 		InGameButton superButton = Igb(IN_GAME_BUTTON_ACTION.SUPER, Add<AMInputElementBase>("super", start), 300, -270);
 		m.superBombCount = Of(Font("super_count", superButton, 30, 30, "000"));
 
@@ -248,10 +246,11 @@ public static class GameScene
 		MeshRenderer back = Add<MeshRenderer>("pause_back", pause, 0, 0, 1);
 		back.sharedMaterial = Mat("pause_back");
 		back.gameObject.AddComponent<RenderToTexture>();
-		Gui<AMInputElementGuiTexture1x1Localized>("pause_title", pause, 0, -250, 300, 60);
+		AMInputElementGuiTexture1x1Localized title = Gui<AMInputElementGuiTexture1x1Localized>("pause_title", pause, 0, -250, 300, 60);
+		title.textureRect = Array.ConvertAll(new[] { 0, 1, 2, 3, 4, 5, 6 }, i => new Rect(0, 60 * i, 300, 60));
 		Igb(IN_GAME_BUTTON_ACTION.HINT_SUPER, pause, 300, -270);
 		Igb(IN_GAME_BUTTON_ACTION.HINT_EXPLODE, pause, 400, 240);
-		Igb(IN_GAME_BUTTON_ACTION.RESUME, pause, 0, 100, start);
+		Igb(IN_GAME_BUTTON_ACTION.RESUME, pause, 0, 100, start).ESC = true;
 		Igb(IN_GAME_BUTTON_ACTION.RESTART, pause, -200, 100, start);
 		Igb(IN_GAME_BUTTON_ACTION.MAIN_MENU, pause, 200, 100);
 
@@ -263,7 +262,7 @@ public static class GameScene
 			m.stars[i] = Animated("star_" + i, win);
 			m.starsFX[i] = Add<ParticleEmitter>("star_fx_" + i, win).gameObject;
 		}
-		m.medals = Of(Animated("medal_bombs", win), Animated("medal_zones", win));
+		m.medals = Of(Animated("medal_0", win), Animated("medal_1", win));
 		m.highScore = Animated("high_score", win);
 		m.points = Font("points", win, 0, -150, "");
 		m.record = Of(Font("record", win, 0, -100, ""), Font("record", lose, 0, -100, ""));
@@ -275,7 +274,7 @@ public static class GameScene
 		m.skipButton = Igb<SkipButton>("SKIP_LEVEL", lose, IN_GAME_BUTTON_ACTION.SKIP_LEVEL, 200, 200);
 		Igb(IN_GAME_BUTTON_ACTION.VIEW, lose, 400, -270, view);
 		Igb(IN_GAME_BUTTON_ACTION.VIEW_BACK, view, 400, -270, lose);
-		m.shopButton = Of(Igb(IN_GAME_BUTTON_ACTION.SHOP, pause, 400, 260).gameObject, Igb(IN_GAME_BUTTON_ACTION.SHOP, win, 400, 260).gameObject,
+		m.shopButton = Of(Igb(IN_GAME_BUTTON_ACTION.SHOP, pause, 400, 100).gameObject, Igb(IN_GAME_BUTTON_ACTION.SHOP, win, 400, 260).gameObject,
 			Igb(IN_GAME_BUTTON_ACTION.SHOP, lose, 400, 260).gameObject);
 		m.cupText = Of(Font("cup_title", cups, 0, -200, ""), Font("cup_text", cups, 0, -100, ""));
 		m.cupIcon = Gui<AMInputElementGuiMultiTexture1x1>("cup_icon", cups, 0, 50, 200, 200);

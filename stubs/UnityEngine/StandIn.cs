@@ -109,15 +109,7 @@ namespace UnityEngine
 			Call("LateUpdate");
 			Call("OnGUI");
 			Resume(true);
-			while (doomed.Count > 0)
-			{
-				Object[] list = doomed.ToArray();
-				doomed.Clear();
-				foreach (Object o in list)
-				{
-					DestroyNow(o);
-				}
-			}
+			Purge();
 			for (int n = loads.Count; n > 0; n--)
 			{
 				var load = loads[0];
@@ -125,12 +117,26 @@ namespace UnityEngine
 				Load(load.name, load.additive);
 				load.op.isDone = true;
 			}
+			Purge();
 			if (QuitCalled && !quitSent)
 			{
 				quitSent = true;
 				foreach (MonoBehaviour b in Live(false))
 				{
 					Send(b, "OnApplicationQuit");
+				}
+			}
+		}
+
+		static void Purge()
+		{
+			while (doomed.Count > 0)
+			{
+				Object[] list = doomed.ToArray();
+				doomed.Clear();
+				foreach (Object o in list)
+				{
+					DestroyNow(o);
 				}
 			}
 		}

@@ -224,10 +224,10 @@ public class InGameTests
 		Counts(2, 1, 0);
 		Tap(0, 1);
 		ZoneClass.activatedCount.greenCount = ZoneClass.activatedCount.greenActivatedCount = 2;
-		int height = (int)(Mathf.Max(2 - HeightPlaneClass.GetValue(), 0) / 2 * CONST.HEIGHT_POINTS);
+		int points = (int)(2 * CONST.ZONE_POINTS + 2 * CONST.BOMB_POINTS + Mathf.Max(2 - HeightPlaneClass.GetValue(), 0) / 2 * CONST.HEIGHT_POINTS);
 		game.EndLevel();
 		Assert.Null(menu.lost);
-		Assert.Equal(2 * CONST.ZONE_POINTS + 2 * CONST.BOMB_POINTS + height, menu.score);
+		Assert.Equal(points, menu.score);
 		Assert.Equal(menu.score, menu.best);
 		Assert.Equal(3, menu.starCount);
 

@@ -1,30 +1,12 @@
-using System;
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // Jobs 1, 2, 3, 12, 13 (menu side), 14, 15 and 16 of PLAN section 8, each run from the splash on the example's scenes and script runner.
-public class StartTests : IDisposable
+public class StartTests : ScriptTest
 {
-	const string ToMenu = "wait 0.6\ntap 480 320\nwait 1\ntap 480 320\nwait 2.5\n";
-	readonly string prefs = Path.GetTempFileName();
-	readonly StringWriter log = new StringWriter();
-	readonly TextWriter console = Console.Out;
-
 	public StartTests()
 	{
-		Console.SetOut(log);
-		LevelSelectMenu.openLevels = LevelSelectMenu.openCups = ShopMenu.openUpgrade = ShopMenu.returnToGame = false;
-		LanguageUnread();
 		FlurryAgent.Instance.Events.Clear();
-	}
-
-	public void Dispose()
-	{
-		StandIn.Reset();
-		Console.SetOut(console);
-		File.Delete(prefs);
 	}
 
 	string Play(string script, SystemLanguage language = SystemLanguage.English)
@@ -33,47 +15,6 @@ public class StartTests : IDisposable
 		Runner.Start(prefs, language);
 		More(script);
 		return log.ToString().Substring(start);
-	}
-
-	// Runs more script lines; returns what they printed.
-	string More(string script)
-	{
-		int start = log.ToString().Length;
-		Runner.Run(script.Split('\n'), log);
-		return log.ToString().Substring(start);
-	}
-
-	static GameObject Go(string name)
-	{
-		return GameObject.Find(name);
-	}
-
-	static T Get<T>(string name) where T : Component
-	{
-		return Go(name).GetComponent<T>();
-	}
-
-	// The text an AMFont draws, read back from its glyph quads (line breaks dropped).
-	static string Shown(AMFont font)
-	{
-		Vector2[] uv = font.GetComponent<MeshFilter>().sharedMesh.uv;
-		string s = "";
-		for (int i = 0; i < uv.Length; i += 4)
-		{
-			s += Array.Find(AMChar._table, c => c.textureRect.x == uv[i + 1].x / 2 - 2 && c.textureRect.y == (1 - uv[i + 1].y) / 2 - 2).symbol;
-		}
-		return s;
-	}
-
-	// Localization reads the system language once a process; each run here is a new start.
-	static void LanguageUnread()
-	{
-		typeof(Localization).GetField("_value", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, LOCALIZATION.DEFAULT);
-	}
-
-	static string Flat(TEXT_ID id)
-	{
-		return Localization.GetText(id).Replace("\n", "");
 	}
 
 	[Fact]
@@ -92,7 +33,7 @@ public class StartTests : IDisposable
 		}
 		Assert.Null(Go("AndroidLoader"));
 		Assert.True(Go("MainMenu").active);
-		Assert.Equal("Play", Shown(Get<AMFont>("START/text")));
+		Assert.Equal("Play", Shown("START/text"));
 		Assert.Contains("unknown line: jump 3", More("# a comment\n\njump 3"));
 	}
 
@@ -107,7 +48,7 @@ public class StartTests : IDisposable
 		Assert.Contains("am_d3d_music = 0", More("prefs"));
 		output = More("press CUPS\nwait 0.5\npress cups_slider");
 		Assert.Contains("Flurry Cup_visit", output);
-		Assert.Equal(Flat(TEXT_ID.CUP_NO_ALPENVILLE), Shown(Get<AMFont>("hint_text")));
+		Assert.Equal(Flat(TEXT_ID.CUP_NO_ALPENVILLE), Shown("hint_text"));
 		More("key Escape\nkey Escape\npress START\ndrag 700,350 400,350\nwait 1");
 		Assert.True(StandIn.QuitCalled);
 		Assert.Equal(1, PlayerPrefs.GetInt("dm3d_location_slider"));
@@ -127,7 +68,7 @@ public class StartTests : IDisposable
 		string output = Play(unlock);
 		Assert.Contains("Flurry Upgrade_location_click", output);
 		Assert.Contains("AppStore: game_upgrade unpaid", output);
-		Assert.Equal(Flat(TEXT_ID.PURCHASE_FAIL), Shown(Get<AMFont>("wait_text")));
+		Assert.Equal(Flat(TEXT_ID.PURCHASE_FAIL), Shown("wait_text"));
 		More("wait 2");
 		Assert.Equal("01_main_env", StandIn.SceneName);
 		Assert.False(PlayerProgressDM3D.IsLocationUnlock(1));
@@ -136,7 +77,7 @@ public class StartTests : IDisposable
 
 		AppStore.PayNext("game_upgrade");
 		More("key Escape\npress START\nwait 0.5\npress LOCATION_UNLOCK\nwait 0.5\npress UPGRADE_YES\nwait 0.2");
-		Assert.Equal(Flat(TEXT_ID.PURCHASE_OK), Shown(Get<AMFont>("wait_text")));
+		Assert.Equal(Flat(TEXT_ID.PURCHASE_OK), Shown("wait_text"));
 		More("wait 2");
 		Assert.True(Go("LocationMenu").active);
 		More("wait 1");
@@ -158,16 +99,16 @@ public class StartTests : IDisposable
 	{
 		Play(ToMenu + "press SHOP\nwait 0.5\npress BOMB_1\nwait 0.1");
 		Assert.True(Go("NeedMenu").active);
-		Assert.Equal(Flat(TEXT_ID.PURCHASE_NEED_COINS), Shown(Get<AMFont>("need_text")));
+		Assert.Equal(Flat(TEXT_ID.PURCHASE_NEED_COINS), Shown("need_text"));
 		AppStore.PayNext("bcoins1");
 		Assert.Contains("Flurry Buy_500с_popup", More("press NEED_1\nwait 0.2"));
-		Assert.Equal(Flat(TEXT_ID.PURCHASE_OK), Shown(Get<AMFont>("wait_text")));
-		Assert.Equal("001", Shown(Get<AMFont>("superbomb_count")));
-		Assert.Equal("00200", Shown(Get<AMFont>("coin_count")));
+		Assert.Equal(Flat(TEXT_ID.PURCHASE_OK), Shown("wait_text"));
+		Assert.Equal("001", Shown("superbomb_count"));
+		Assert.Equal("00200", Shown("coin_count"));
 		More("wait 1.5\npress COINS\npress COIN_2\nwait 0.2");
-		Assert.Equal(Flat(TEXT_ID.PURCHASE_FAIL), Shown(Get<AMFont>("wait_text")));
+		Assert.Equal(Flat(TEXT_ID.PURCHASE_FAIL), Shown("wait_text"));
 		Assert.Contains("AppStore: game_upgrade unpaid", More("wait 1.5\npress UPGRADE\npress UPGRADE_RESTORE\nwait 0.2"));
-		Assert.Equal(Flat(TEXT_ID.PURCHASE_FAIL), Shown(Get<AMFont>("wait_text")));
+		Assert.Equal(Flat(TEXT_ID.PURCHASE_FAIL), Shown("wait_text"));
 		More("wait 1.5\npress COIN_FREE\nwait 0.5");
 		Assert.True(Go("CoinsMenu").active);
 		Assert.False(DM3D_Purchase.WasUpgrade());
@@ -194,12 +135,12 @@ public class StartTests : IDisposable
 		}
 		StandIn.Reset();
 		Play(ToMenu + "press START\nwait 0.5");
-		Assert.Equal("59", Shown(Get<AMFont>("stars_0")));
-		Assert.Equal("20", Shown(Get<AMFont>("levels_0")));
-		Assert.Equal("00", Shown(Get<AMFont>("levels_1")));
+		Assert.Equal("59", Shown("stars_0"));
+		Assert.Equal("20", Shown("levels_0"));
+		Assert.Equal("00", Shown("levels_1"));
 		More("press MAIN_MENU\npress CUPS\nwait 0.5\npress cups_slider");
 		Assert.Equal("cup_silver", Get<Renderer>("cup_Alpenville").sharedMaterials[1].name);
-		Assert.Equal(Flat(TEXT_ID.CUP_SILVER_ALPENVILLE), Shown(Get<AMFont>("hint_text")));
+		Assert.Equal(Flat(TEXT_ID.CUP_SILVER_ALPENVILLE), Shown("hint_text"));
 		PlayerProgressDM3D.SetCurrentLevel(0);
 		PlayerProgressDM3D.EndLevel(new LevelStatistic(STAR_COUNT.THREE, 900, 0, new int[2], new int[3], new int[3]));
 		Assert.Equal(1000, PlayerProgressDM3D.GetHighScore());
@@ -267,10 +208,10 @@ public class StartTests : IDisposable
 	public void Job16_TextsInTheSystemLanguageWithParameters()
 	{
 		Play(ToMenu + "press SHOP\nwait 0.5", SystemLanguage.German);
-		Assert.Equal("Bomben", Shown(Get<AMFont>("BOMBS/text")));
+		Assert.Equal("Bomben", Shown("BOMBS/text"));
 		Assert.Equal("Rekord : 1200", Localization.GetText(TEXT_ID.END_LEVEL_RECORD, new[] { "1200" }));
 		LanguageUnread();
 		Play(ToMenu, SystemLanguage.Russian);
-		Assert.Equal("Играть", Shown(Get<AMFont>("START/text")));
+		Assert.Equal("Играть", Shown("START/text"));
 	}
 }

@@ -95,7 +95,8 @@ public class BombButton : InGameButton {
     }
     
     public virtual void OnApplicationPause(bool pause) {
-        Release(0, Vector2.zero, Vector2.zero);
+        if(_moving)
+            Release(0, Vector2.zero, Vector2.zero);
     }
 
     public override void Release(int fingerId, Vector2 position, Vector2 previousPosition) {
