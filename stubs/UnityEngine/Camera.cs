@@ -67,13 +67,6 @@ namespace UnityEngine
 			return new Ray(transform.position + q * (dir * nearClipPlane), q * dir);
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Vector2 v = ToView(position);
-			float k = orthographic ? 1f : position.z;
-			return transform.position + transform.rotation * new Vector3(v.x * k, v.y * k, position.z);
-		}
-
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);

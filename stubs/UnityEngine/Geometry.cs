@@ -148,12 +148,6 @@ namespace UnityEngine
 			SetMinMax(Vector3.Min(min, bounds.min), Vector3.Max(max, bounds.max));
 		}
 
-		public bool Intersects(Bounds bounds)
-		{
-			Vector3 a0 = min, a1 = max, b0 = bounds.min, b1 = bounds.max;
-			return a0.x <= b1.x && a1.x >= b0.x && a0.y <= b1.y && a1.y >= b0.y && a0.z <= b1.z && a1.z >= b0.z;
-		}
-
 		public bool IntersectRay(Ray ray)
 		{
 			float distance;
@@ -215,11 +209,6 @@ namespace UnityEngine
 		{
 			get { return directionValue; }
 			set { directionValue = value.normalized; }
-		}
-
-		public Vector3 GetPoint(float distance)
-		{
-			return originValue + directionValue * distance;
 		}
 
 		public override string ToString()

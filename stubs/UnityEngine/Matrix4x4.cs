@@ -63,28 +63,6 @@ namespace UnityEngine
 			};
 		}
 
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float f = 1f / (float)Math.Tan(fov * Math.PI / 360.0);
-			return new Matrix4x4
-			{
-				m00 = f / aspect, m11 = f,
-				m22 = (zFar + zNear) / (zNear - zFar), m23 = 2f * zFar * zNear / (zNear - zFar),
-				m32 = -1f
-			};
-		}
-
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			return new Matrix4x4
-			{
-				m00 = 2f / (right - left), m03 = -(right + left) / (right - left),
-				m11 = 2f / (top - bottom), m13 = -(top + bottom) / (top - bottom),
-				m22 = -2f / (zFar - zNear), m23 = -(zFar + zNear) / (zFar - zNear),
-				m33 = 1f
-			};
-		}
-
 		public Matrix4x4 inverse
 		{
 			get

@@ -105,12 +105,6 @@ namespace UnityEngine
 			States.Add(new AnimationState { name = newName, clip = clip });
 		}
 
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return s != null && s.enabled;
-		}
-
 		public bool Play()
 		{
 			return clip != null && Play(clip.name);

@@ -73,19 +73,6 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		public class LocalUser
-		{
-			public bool authenticated { get; private set; }
-
-			public void Authenticate(Action<bool> callback)
-			{
-				Debug.Log("Social: authenticate (no Game Center here)");
-				callback?.Invoke(authenticated);
-			}
-		}
-
-		public static LocalUser localUser { get; } = new LocalUser();
-
 		public static void ShowLeaderboardUI()
 		{
 			Debug.Log("Social: show leaderboards");

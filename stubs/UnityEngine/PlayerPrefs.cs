@@ -28,8 +28,7 @@ namespace UnityEngine
 							}
 							string v = Unescape(lines[i + 1].Substring(1));
 							char type = lines[i + 1][0];
-							data[Unescape(lines[i])] = type == 'i' ? int.Parse(v, CultureInfo.InvariantCulture)
-								: type == 'f' ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+							data[Unescape(lines[i])] = type == 'i' ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
 						}
 					}
 				}
@@ -78,8 +77,8 @@ namespace UnityEngine
 			var b = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Data)
 			{
-				char type = pair.Value is int ? 'i' : pair.Value is float ? 'f' : 's';
-				string v = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : string.Format(CultureInfo.InvariantCulture, "{0}", pair.Value);
+				char type = pair.Value is int ? 'i' : 's';
+				string v = string.Format(CultureInfo.InvariantCulture, "{0}", pair.Value);
 				b.Append(Escape(pair.Key)).Append('\n').Append(type).Append(Escape(v)).Append('\n');
 			}
 			File.WriteAllText(StandIn.PrefsFile, b.ToString());
@@ -95,16 +94,6 @@ namespace UnityEngine
 			Set(key, value);
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Set(key, value);
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -113,23 +102,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value)
 		{
 			Set(key, value ?? "");
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Data.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Data.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Data.Clear();
-			Save();
 		}
 	}
 }

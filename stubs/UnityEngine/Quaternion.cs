@@ -125,27 +125,6 @@ namespace UnityEngine
 			return q.Normalized();
 		}
 
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-		{
-			Vector3 a = fromDirection.normalized;
-			Vector3 b = toDirection.normalized;
-			Vector3 axis = Vector3.Cross(a, b);
-			if (axis.sqrMagnitude < 1e-12f)
-			{
-				if (Vector3.Dot(a, b) > 0f)
-				{
-					return identity;
-				}
-				axis = Vector3.Cross(a, Vector3.right);
-				if (axis.sqrMagnitude < 1e-6f)
-				{
-					axis = Vector3.Cross(a, Vector3.up);
-				}
-				return AngleAxis(180f, axis);
-			}
-			return AngleAxis(Vector3.Angle(a, b), axis);
-		}
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			float n = Dot(q, q);
