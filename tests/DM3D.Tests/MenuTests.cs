@@ -7,16 +7,7 @@ public class FontProbe : AMFont
 {
 	public FontProbe() => _mulUV = new Vector2(1, 1);
 
-	public string Shown()
-	{
-		var s = "";
-		for (int i = 0; _uv != null && i < _uv.Length; i += 4)
-		{
-			Vector2 uv = _uv[i + 1];
-			s += Array.Find(AMChar._table, c => c.textureRect.x == uv.x / 2 - 2 && c.textureRect.y == (1 - uv.y) / 2 - 2).symbol;
-		}
-		return s;
-	}
+	public string Shown() => ScriptTest.Glyphs(_uv);
 }
 
 public class MenuTests : IDisposable
@@ -61,12 +52,7 @@ public class MenuTests : IDisposable
 		StandIn.Step();
 	}
 
-	static GameObject Go(string name, UnityEngine.Object parent)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent is GameObject g ? g.transform : parent is Component c ? c.transform : null;
-		return go;
-	}
+	static GameObject Go(string name, UnityEngine.Object parent) => SceneKit.Go(name, parent);
 
 	static T Add<T>(string name, UnityEngine.Object parent) where T : Component => Go(name, parent).AddComponent<T>();
 

@@ -54,9 +54,13 @@ public abstract class ScriptTest : IDisposable
 	// The text an AMFont draws, read back from its glyph quads (line breaks dropped).
 	protected static string Shown(string name)
 	{
-		Vector2[] uv = Get<MeshFilter>(name).sharedMesh.uv;
+		return Glyphs(Get<MeshFilter>(name).sharedMesh.uv);
+	}
+
+	public static string Glyphs(Vector2[] uv)
+	{
 		string s = "";
-		for (int i = 0; i < uv.Length; i += 4)
+		for (int i = 0; uv != null && i < uv.Length; i += 4)
 		{
 			s += Array.Find(AMChar._table, c => c.textureRect.x == uv[i + 1].x / 2 - 2 && c.textureRect.y == (1 - uv[i + 1].y) / 2 - 2).symbol;
 		}

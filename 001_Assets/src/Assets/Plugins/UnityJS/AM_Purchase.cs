@@ -25,7 +25,6 @@ public class AM_Purchase : MonoBehaviour
 			GameObject go = new GameObject("AM_Purchase");
 			DontDestroyOnLoad(go);
 			_this = (AM_Purchase)go.AddComponent(typeof(AM_Purchase));
-			_callback = null;
 		}
 		_callback = callback;
 		_this.StartCoroutine(_this.Answer(productId));
