@@ -17,9 +17,16 @@ public static class Program
 			Console.Error.WriteLine("usage: dotnet run --project example -- SCRIPT [--prefs FILE]");
 			return 2;
 		}
-		Runner.Start(prefs > 0 ? args[prefs + 1] : "PlayerPrefs.txt");
+		Runner.Start(prefs > 0 ? args[prefs + 1] : "PlayerPrefs.txt", MachineLanguage());
 		Runner.Run(File.ReadAllLines(args[0]));
 		return 0;
+	}
+
+	// The machine's UI language, as Unity reports the device's: the SystemLanguage of the same English name, else English.
+	static SystemLanguage MachineLanguage()
+	{
+		string name = CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName;
+		return Enum.TryParse(name, out SystemLanguage language) ? language : SystemLanguage.English;
 	}
 }
 
@@ -95,6 +102,10 @@ public static class Runner
 			{
 				output.WriteLine("cannot do '" + line + "': " + e.Message);
 			}
+			if (StandIn.QuitCalled)
+			{
+				break;
+			}
 		}
 	}
 
@@ -136,7 +147,7 @@ public static class Runner
 
 	public static void Frames(int count)
 	{
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < count && !StandIn.QuitCalled; i++)
 		{
 			StandIn.Step();
 		}
@@ -145,7 +156,7 @@ public static class Runner
 	static void Touch(Vector2 at, Vector2 delta, TouchPhase phase)
 	{
 		StandIn.SetTouches(StandIn.MakeTouch(0, at, delta, phase));
-		StandIn.Step();
+		Frames(1);
 	}
 
 	static void Tap(Vector2 at)

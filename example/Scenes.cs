@@ -237,6 +237,7 @@ public static class Scenes
 		On<StuffPivotClass>(tree);
 		Add<TestPhysics>("physics", env).gameObject.AddComponent<Rigidbody>();
 		FakeBoom boom = Add<FakeBoom>("fake_boom", env, -30, 0, 30);
+		boom.canBoom = true;
 		Anim(boom.gameObject, 2f, "boom");
 		boom.fx = boom.gameObject.AddComponent<ParticleEmitter>();
 		boom.toDestroy = Of(Go("fake_boom_target", env, -30, 0, 30));

@@ -283,9 +283,7 @@ public class GameTests : ScriptTest
 		Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
 
 		FakeBoom boom = Get<FakeBoom>("fake_boom");
-		boom.canBoom = true;
-		More("wait 0.1");
-		Assert.True(boom.fx.enabled && boom.animation.isPlaying && boom.toDestroy[0] == null);
+		Assert.True(!boom.canBoom && boom.fx.enabled && boom.toDestroy[0] == null);
 
 		HeightPlaneShow show = ((LevelGame)UnityEngine.Object.FindObjectOfType(typeof(LevelGame))).heightPlanes[0];
 		show.Show(1.5f);

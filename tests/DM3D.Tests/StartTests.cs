@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -49,8 +51,10 @@ public class StartTests : ScriptTest
 		output = More("press CUPS\nwait 0.5\npress cups_slider");
 		Assert.Contains("Flurry Cup_visit", output);
 		Assert.Equal(Flat(TEXT_ID.CUP_NO_ALPENVILLE), Shown("hint_text"));
-		More("key Escape\nkey Escape\npress START\ndrag 700,350 400,350\nwait 1");
+		output = More("key Escape\nkey Escape\npress START");
 		Assert.True(StandIn.QuitCalled);
+		Assert.DoesNotContain("> press START", output);
+		Play(ToMenu + "press START\ndrag 700,350 400,350\nwait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("dm3d_location_slider"));
 		More("tap 800 350\nwait 1\ntap 800 350\nwait 1\npress slider\ntap 800 350\nwait 1\npress slider");
 		Assert.Equal(new[] { PlayerProgressDM3D.RATE_LINK, PlayerProgressDM3D.GIFT_LINK }, StandIn.OpenedUrls.ToArray());
@@ -213,5 +217,13 @@ public class StartTests : ScriptTest
 		LanguageUnread();
 		Play(ToMenu, SystemLanguage.Russian);
 		Assert.Equal("Играть", Shown("START/text"));
+		LanguageUnread();
+		CultureInfo machine = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+		File.WriteAllText(prefs + ".txt", ToMenu);
+		Program.Main(new[] { prefs + ".txt", "--prefs", prefs });
+		CultureInfo.CurrentUICulture = machine;
+		File.Delete(prefs + ".txt");
+		Assert.Equal("Jouer", Shown("START/text"));
 	}
 }
