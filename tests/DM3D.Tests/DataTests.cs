@@ -63,6 +63,8 @@ public class DataTests
 		Assert.Equal(BEAM_TYPE.UNBREAKABLE, level.Beams[0].type);
 		Assert.Equal(new[] { 1, 0 }, new[] { level.Zones[0].type, level.Zones[1].type });
 		Assert.Single(level.Piles);
+		Assert.Null(level.Camera);
+		Assert.Null(Read(level.ToString()).Camera);
 	}
 
 	[Fact]

@@ -25,7 +25,11 @@ public class MenuTests : IDisposable
 		PlayerProgressDM3D.AddPlayerProgressDM3D();
 	}
 
-	public void Dispose() => StandIn.Reset();
+	public void Dispose()
+	{
+		StandIn.Reset();
+		CONST.NO_WOOD_BURN = true;
+	}
 
 	// ---- fixture: the few objects each menu script looks up, built as a scene so Awake sees them
 
@@ -298,6 +302,49 @@ public class MenuTests : IDisposable
 		LevelSelect.SetLocation(1);
 		LevelSelect.SelectLevel();
 		Assert.Equal(new[] { false, true, true, true }, Array.ConvertAll(marks, m => m.active));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	// ---- the earlier 3D menu's cups (MainMenu.SetCups)
+
+	[Fact]
+	public void CupsShowForLocationsWithPassedLevelsByTheirStars()
+	{
+		GameObject[] cups = null;
+		Material[] materials = { new Material(), new Material(), new Material() };
+		Load(() =>
+		{
+			var main = Go("MainMenu", null).AddComponent<MainMenu>();
+			main.cam = Add<Camera>("cam", main);
+			main.rule = main.congratulation = Go("rule", main);
+			main.glowMat = main.exitMat = new Material();
+			main.iPhoneInclude = new[] { Go("iPhone", main) };
+			main.score = Add<TextMesh>("score", main);
+			main.sound = main.music = Add<MeshFilter>("sound", main);
+			main.soundMeshes = main.musicMeshes = new Mesh[2];
+			main.playerName = Add<TextMesh>("name", main);
+			main.playerName.gameObject.AddComponent<MeshRenderer>();
+			main.cupMaterial = materials;
+			main.cups = cups = Gos(2, main);
+			var help = Go("help", null).AddComponent<HelpAnim>();
+			help.materialsToAnim = new Material[0];
+			help.textMeshes = new TextMesh[0];
+		});
+		Assert.False(cups[0].renderer.enabled);
+		PlayerProgressDM3D.SetCurrentLocation(0);
+		PlayerProgressDM3D.SetCurrentLevel(0);
+		PlayerProgressDM3D.EndLevel(new LevelStatistic(STAR_COUNT.TWO, 100, 0f, new int[2], new int[3], new int[3]));
+		MainMenu.SetCups();
+		Assert.True(cups[0].renderer.enabled);
+		Assert.Same(materials[0], cups[0].renderer.sharedMaterial);
+		Assert.False(cups[1].renderer.enabled);
+		for (int i = 0; i < 15; i++)
+		{
+			PlayerProgressDM3D.SetCurrentLevel(i);
+			PlayerProgressDM3D.EndLevel(new LevelStatistic(STAR_COUNT.THREE, 100, 0f, new int[2], new int[3], new int[3]));
+		}
+		MainMenu.SetCups();
+		Assert.Same(materials[1], cups[0].renderer.sharedMaterial);
 		Assert.Empty(StandIn.Exceptions);
 	}
 }

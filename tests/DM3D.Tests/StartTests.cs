@@ -42,7 +42,10 @@ public class StartTests : ScriptTest
 	[Fact]
 	public void Job02_MainMenuSliderLevelsTogglesPanelsExitCupsRateGiftAndSocial()
 	{
-		string output = Play(ToMenu + "press SETUP\nwait 0.5\npress SOUND\npress MUSIC\npress OPEN_FEINT");
+		string output = Play(ToMenu);
+		new GameObject("second").AddComponent<AMInputManager>();
+		output += More("wait 0.1\npress SETUP\nwait 0.5\npress SOUND\npress MUSIC\npress OPEN_FEINT");
+		Assert.Same(Get<LevelSelectMenu>("LevelSelectMenu"), AMInputManager.GetInstance);
 		Assert.Equal(0, PlayerPrefs.GetInt("am_d3d_sound", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("am_d3d_music", 1));
 		Assert.True(Go("SOUND/off").GetComponent<Renderer>().enabled);
@@ -162,7 +165,7 @@ public class StartTests : ScriptTest
 		AudioSource music = Get<SoundMusic>("SoundMusic")._audio;
 		Assert.Equal("music_menu", music.clip.name);
 		Assert.True(music.isPlaying);
-		More("press SETUP\nwait 0.5\npress MUSIC");
+		More("press SETUP\nwait 0.5\npress MUSIC\npause\nresume");
 		Assert.False(music.isPlaying);
 		More("press SOUND\nwait 0.3\npress CUPS");
 		Assert.False(Get<AudioSource>("LevelSelectMenu").isPlaying);

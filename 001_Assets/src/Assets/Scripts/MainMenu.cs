@@ -108,7 +108,7 @@ public class MainMenu : Base3dMenu {
 			if( PlayerProgress.IsUnlockAchievement(i) ) {
 				cups[i].renderer.material = cupMaterial[2];
 			}
-			else if( PlayerProgress.IsUnlockAchievement(i) ) {
+			else if( PlayerProgressDM3D.GetLocationLevels(i) > 0 ) {
 				if( PlayerProgressDM3D.GetLocationStars(i) >= 45 ) {
 					cups[i].renderer.material = cupMaterial[1];
 				}

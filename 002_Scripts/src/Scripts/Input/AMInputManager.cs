@@ -73,7 +73,9 @@ public class AMInputManager : MonoBehaviour
 
 	public virtual void OnDestroy ()
 	{
-		_this = null;
+		if (_this == this) {
+			_this = null;
+		}
 	}
 
 	public virtual void Update ()

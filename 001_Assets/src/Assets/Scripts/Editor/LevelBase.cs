@@ -48,7 +48,8 @@ public class LevelBase : MonoBehaviour
         str = (str + (("[" + (FILE_MODE.HEIGHT).ToString()) + "]") + "\n");
         str = (str + heightParameter.ToString() + "\n");
         str = (str + (("[" + (FILE_MODE.CAMERA).ToString()) + "]") + "\n");
-        str = (str + cameraStartPosition.ToString() + "\n");
+        if (cameraStartPosition != null)
+            str = (str + cameraStartPosition.ToString() + "\n");
         index = 0;
         str = (str + (("[" + (FILE_MODE.BEAMS).ToString()) + "]") + "\n");
         foreach (BeamParameter bp in beamParameters) {

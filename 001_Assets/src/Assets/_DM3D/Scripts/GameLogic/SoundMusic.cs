@@ -118,7 +118,7 @@ public class SoundMusic : MonoBehaviour
 	}
 	
 	public virtual void OnApplicationPause(bool pause) {
-		if(!IsOnMusic() && !IsOnSound())
+		if(!IsOnMusic())
 			return;
 		
 		if(pause)
