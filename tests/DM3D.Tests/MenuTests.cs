@@ -331,17 +331,14 @@ public class MenuTests : IDisposable
 			help.textMeshes = new TextMesh[0];
 		});
 		Assert.False(cups[0].renderer.enabled);
-		PlayerProgressDM3D.SetCurrentLocation(0);
-		PlayerProgressDM3D.SetCurrentLevel(0);
-		PlayerProgressDM3D.EndLevel(new LevelStatistic(STAR_COUNT.TWO, 100, 0f, new int[2], new int[3], new int[3]));
+		ProgressTests.Win(0, 0, STAR_COUNT.TWO, 100);
 		MainMenu.SetCups();
 		Assert.True(cups[0].renderer.enabled);
 		Assert.Same(materials[0], cups[0].renderer.sharedMaterial);
 		Assert.False(cups[1].renderer.enabled);
 		for (int i = 0; i < 15; i++)
 		{
-			PlayerProgressDM3D.SetCurrentLevel(i);
-			PlayerProgressDM3D.EndLevel(new LevelStatistic(STAR_COUNT.THREE, 100, 0f, new int[2], new int[3], new int[3]));
+			ProgressTests.Win(0, i, STAR_COUNT.THREE, 100);
 		}
 		MainMenu.SetCups();
 		Assert.Same(materials[1], cups[0].renderer.sharedMaterial);

@@ -11,7 +11,7 @@ public class ProgressTests
 		PlayerProgressDM3D.AddPlayerProgressDM3D();
 	}
 
-	static void Win(int location, int level, STAR_COUNT stars, int points)
+	internal static void Win(int location, int level, STAR_COUNT stars, int points)
 	{
 		PlayerProgressDM3D.SetCurrentLocation(location);
 		PlayerProgressDM3D.SetCurrentLevel(level);
