@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4 to 11, 13 (the level side) and 18 of PLAN section 8, each run from the splash on the example's 02_game scene and script runner.
+// The level side of the game, each test run from the splash on the example's 02_game scene and script runner.
 public class GameTests : ScriptTest
 {
 	// Buys the game upgrade through the store (paid by the test), which opens Funland and Dream Island.
@@ -60,7 +60,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job04_LevelFileBecomesBeamsStrutsZonesPilesDecorAndMines()
+	public void LevelFileBecomesBeamsStrutsZonesPilesDecorAndMines()
 	{
 		string output = Play(0, 3);
 		Assert.Matches("Loading level environment_3[012] \\(additive\\)\nLoading level environment_30[abc] \\(additive\\)", output);
@@ -89,7 +89,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job05_OneFingerTurnsTwoFingersZoomTappedBeamIsTheTarget()
+	public void OneFingerTurnsTwoFingersZoomTappedBeamIsTheTarget()
 	{
 		Play(0, 3, "press Beam_01\nwait 2");
 		Transform cam = Camera.main.transform, target = Go("Beam_01").transform;
@@ -105,7 +105,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job06_BombsPlacedByTapDraggedChangedAndRemoved()
+	public void BombsPlacedByTapDraggedChangedAndRemoved()
 	{
 		Play(0, 3, "press Beam_00\nwait 1\npause\nresume");
 		Assert.Equal((BOMB_TYPE.NORMAL, "Beam_00"), (Bomb(0).type, Bomb(0).GetBeam().name));
@@ -132,7 +132,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job07_ExplosionsCutBendPushAndEndTheLevelWonOrLost()
+	public void ExplosionsCutBendPushAndEndTheLevelWonOrLost()
 	{
 		Play(0, 3, "press Beam_01\nwait 1\npress BOMB_2\nwait 1\npress Beam_00\nwait 1\npress EXPLODE\nwait 0.5");
 		Assert.True(LevelGame.IsDestruction());
@@ -160,7 +160,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job08_SuperbombWithNoneLeftOpensTheShopThenClearsTheLevel()
+	public void SuperbombWithNoneLeftOpensTheShopThenClearsTheLevel()
 	{
 		Play(0, 11, "press SUPER\nwait 1");
 		Assert.Contains("Loading level Shop", log.ToString());
@@ -175,7 +175,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job09_AfterALevelRetryNextSkipMenuCupsAndShop()
+	public void AfterALevelRetryNextSkipMenuCupsAndShop()
 	{
 		Play(0, 3, "press Beam_01\nwait 1\npress EXPLODE\nwait 6\npress RESTART\nwait 0.5");
 		Assert.True(Go("StartMenu").active);
@@ -200,7 +200,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job10_PauseStopsTheCameraHintsAndTasksShowTheirTexts()
+	public void PauseStopsTheCameraHintsAndTasksShowTheirTexts()
 	{
 		Play(0, 3, "press FIRST_TASK\nwait 0.5");
 		Assert.Equal(Flat(TEXT_ID.HINT_GREEN_ZONES), Shown("task_text"));
@@ -224,7 +224,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job11_TutorialTeachesPlaceThenDetonateAndGivesTheSuperbomb()
+	public void TutorialTeachesPlaceThenDetonateAndGivesTheSuperbomb()
 	{
 		Play(0, 1, "wait 1");
 		Assert.Equal(Flat(TEXT_ID.TUTORIAL_BOMB), Shown("tutorial_text"));
@@ -252,7 +252,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job13_LevelStatisticsStarsRecordAndCupsKeptAcrossRuns()
+	public void LevelStatisticsStarsRecordAndCupsKeptAcrossRuns()
 	{
 		Passed(19);
 		Play(0, 20, "press Beam_00\nwait 1\npress EXPLODE\nwait 6", true);
@@ -270,7 +270,7 @@ public class GameTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job18_SceneComponentsRunWhereTheScenesHoldThem()
+	public void SceneComponentsRunWhereTheScenesHoldThem()
 	{
 		Play(0, 3);
 		Assert.Equal(Get<AM_Environment>("environment").ambientLight, RenderSettings.ambientLight);

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1, 2, 3, 12, 13 (menu side), 14, 15 and 16 of PLAN section 8, each run from the splash on the example's scenes and script runner.
+// The menus, shop, sound, ads and texts, each test run from the splash on the example's scenes and script runner.
 public class StartTests : ScriptTest
 {
 	public StartTests()
@@ -20,7 +20,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job01_SplashFromStreamingAssetsTapSkipsThenLoaderOpensTheMainMenu()
+	public void SplashFromStreamingAssetsTapSkipsThenLoaderOpensTheMainMenu()
 	{
 		Play("wait 0.5");
 		Assert.Equal(4, Get<GUITexture>("AndroidLoader").texture.width);
@@ -40,7 +40,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job02_MainMenuSliderLevelsTogglesPanelsExitCupsRateGiftAndSocial()
+	public void MainMenuSliderLevelsTogglesPanelsExitCupsRateGiftAndSocial()
 	{
 		string output = Play(ToMenu);
 		new GameObject("second").AddComponent<AMInputManager>();
@@ -69,7 +69,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job03_LockedLocationUnlocksOnlyWhenTheStorePays()
+	public void LockedLocationUnlocksOnlyWhenTheStorePays()
 	{
 		string unlock = ToMenu + "press START\nwait 0.5\ntap 800 350\nwait 1.5\npress LOCATION_UNLOCK\nwait 0.5\npress UPGRADE_YES\nwait 0.2";
 		string output = Play(unlock);
@@ -102,7 +102,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job12_ShopBombsCoinsUpgradeRestoreFreeCoinsAndResume()
+	public void ShopBombsCoinsUpgradeRestoreFreeCoinsAndResume()
 	{
 		Play(ToMenu + "press SHOP\nwait 0.5\npress BOMB_1\nwait 0.1");
 		Assert.True(Go("NeedMenu").active);
@@ -131,7 +131,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job13_MenusShowStarsLevelsAndCupsKeptAcrossRuns()
+	public void MenusShowStarsLevelsAndCupsKeptAcrossRuns()
 	{
 		Play(ToMenu);
 		PlayerProgressDM3D.SetCurrentLocation(0);
@@ -159,7 +159,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job14_MenuMusicToggledAndKeptEffectsOnlyWithSound()
+	public void MenuMusicToggledAndKeptEffectsOnlyWithSound()
 	{
 		Play(ToMenu);
 		AudioSource music = Get<SoundMusic>("SoundMusic")._audio;
@@ -186,7 +186,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job15_BannerHiddenOnMenusShownUnlessUpgradedFlurryEventsAndSessions()
+	public void BannerHiddenOnMenusShownUnlessUpgradedFlurryEventsAndSessions()
 	{
 		string output = Play(ToMenu + "press UPGRADE\nwait 0.5\npause\nresume");
 		Assert.True(Go("UpgradeMenu").active);
@@ -212,7 +212,7 @@ public class StartTests : ScriptTest
 	}
 
 	[Fact]
-	public void Job16_TextsInTheSystemLanguageWithParameters()
+	public void TextsInTheSystemLanguageWithParameters()
 	{
 		Play(ToMenu + "press SHOP\nwait 0.5", SystemLanguage.German);
 		Assert.Equal("Bomben", Shown("BOMBS/text"));
