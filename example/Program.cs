@@ -53,7 +53,7 @@ public static class Runner
 		StandIn.FrameTime = 1f / FramesPerSecond;
 		Screen.width = 960;
 		Screen.height = 640;
-		Application.dataPath = Path.Combine(Root(), "001_Assets", "src", "Assets");
+		Application.dataPath = Path.Combine(Root(), "src", "Assets");
 		foreach (var scene in Scenes)
 		{
 			StandIn.RegisterScene(scene.name, scene.build);
