@@ -33,7 +33,6 @@ public class LevelSelectMenu : AMInputManager
 
     public override void Awake()
     {
-        var anon = this;
         LevelSelectButton button;
         if (PlayerProgressDM3D.version != GAME_VERSION.AndroidMarket)
         {
@@ -60,15 +59,14 @@ public class LevelSelectMenu : AMInputManager
         {
             this.ActivateMenu(this.locationSelectMenu);
         }
-        anon.SetSoundMusic();
+        this.SetSoundMusic();
         this.textToLocalize[0].SetText(Localization.GetText(TEXT_ID.START));
         this.textToLocalize[1].SetText(Localization.GetText(TEXT_ID.UPGRADE));
         this.textToLocalize[2].SetText(Localization.GetText(TEXT_ID.EXIT));
         this.textToLocalize[3].SetText(Localization.GetText(TEXT_ID.UPGRADE));
-        var platform = PlayerProgressDM3D.version;
         Vector3 startPos;
         Vector2 startCenter;
-        switch (platform)
+        switch (PlayerProgressDM3D.version)
         {
             case GAME_VERSION.iPhonePaid:
                 UnityEngine.Object.Destroy(this.platformGO[0]);
@@ -210,8 +208,7 @@ public class LevelSelectMenu : AMInputManager
         {
             this.audio.Play();
         }
-        var status = action;
-        switch (status)
+        switch (action)
         {
             case LEVEL_SELECT_ACTION.NONE:
                 break;
@@ -375,8 +372,8 @@ public class LevelSelectMenu : AMInputManager
                 var setupLength = this.setupButtons.Length;
                 while (j < setupLength)
                 {
-                    var button = (LevelSelectButton)this.setupButtons[j].GetComponent(typeof(LevelSelectButton));
-                    button.enabled = this._valueDir > 0;
+                    var setupButton = (LevelSelectButton)this.setupButtons[j].GetComponent(typeof(LevelSelectButton));
+                    setupButton.enabled = this._valueDir > 0;
                     j++;
                 }
                 break;
@@ -387,8 +384,8 @@ public class LevelSelectMenu : AMInputManager
                 var socialLength = this.socialButtons.Length;
                 while (i < socialLength)
                 {
-                    var button2 = (LevelSelectButton)this.socialButtons[i].GetComponent(typeof(LevelSelectButton));
-                    button2.enabled = this._valueSocialDir > 0;
+                    var socialButton = (LevelSelectButton)this.socialButtons[i].GetComponent(typeof(LevelSelectButton));
+                    socialButton.enabled = this._valueSocialDir > 0;
                     i++;
                 }
                 break;
@@ -440,64 +437,63 @@ public class LevelSelectMenu : AMInputManager
 
     private void SetupUpdate()
     {
-        var smoothTime = Time.deltaTime;
-        this._value = Mathf.Clamp(this._value + this._valueDir * smoothTime * 3f, 0, 1);
+        var deltaTime = Time.deltaTime;
+        this._value = Mathf.Clamp(this._value + this._valueDir * deltaTime * 3f, 0, 1);
         this.setupBack.SetSizeY(102f + 250f * this._value);
         var i = 0;
-        var services = this.setupButtons;
-        var length = services.Length;
+        var buttons = this.setupButtons;
+        var length = buttons.Length;
         while (i < length)
         {
-            var position = -2.5f * (1f - this._value);
-            var pos = services[i].position;
-            pos.y = position;
-            services[i].position = pos;
+            var buttonY = -2.5f * (1f - this._value);
+            var pos = buttons[i].position;
+            pos.y = buttonY;
+            buttons[i].position = pos;
             i++;
         }
-        var smoothTime2 = Mathf.Max(this.setupButtons[0].position.y, -0.9f);
+        var firstButtonY = Mathf.Max(this.setupButtons[0].position.y, -0.9f);
         var pos0 = this.setupButtons[0].position;
-        pos0.y = smoothTime2;
+        pos0.y = firstButtonY;
         this.setupButtons[0].position = pos0;
-        var yVelocity = Mathf.Max(this.setupButtons[1].position.y, -1.7f);
+        var secondButtonY = Mathf.Max(this.setupButtons[1].position.y, -1.7f);
         var pos1 = this.setupButtons[1].position;
-        pos1.y = yVelocity;
+        pos1.y = secondButtonY;
         this.setupButtons[1].position = pos1;
     }
 
     private void SocialUpdate()
     {
-        var smoothTime = Time.deltaTime;
-        this._valueSocial = Mathf.Clamp(this._valueSocial + this._valueSocialDir * smoothTime * 3f, 0, 1);
+        var deltaTime = Time.deltaTime;
+        this._valueSocial = Mathf.Clamp(this._valueSocial + this._valueSocialDir * deltaTime * 3f, 0, 1);
         this.socialBack.SetSizeY(102f + 250f * this._valueSocial);
         var i = 0;
-        var services = this.socialButtons;
-        var length = services.Length;
+        var buttons = this.socialButtons;
+        var length = buttons.Length;
         while (i < length)
         {
-            var position = -2.5f * (1f - this._valueSocial);
-            var pos = services[i].position;
-            pos.y = position;
-            services[i].position = pos;
+            var buttonY = -2.5f * (1f - this._valueSocial);
+            var pos = buttons[i].position;
+            pos.y = buttonY;
+            buttons[i].position = pos;
             i++;
         }
-        var smoothTime2 = Mathf.Max(this.socialButtons[0].position.y, -0.9f);
+        var firstButtonY = Mathf.Max(this.socialButtons[0].position.y, -0.9f);
         var pos0 = this.socialButtons[0].position;
-        pos0.y = smoothTime2;
+        pos0.y = firstButtonY;
         this.socialButtons[0].position = pos0;
-        var yVelocity = Mathf.Max(this.socialButtons[1].position.y, -1.7f);
+        var secondButtonY = Mathf.Max(this.socialButtons[1].position.y, -1.7f);
         var pos1 = this.socialButtons[1].position;
-        pos1.y = yVelocity;
+        pos1.y = secondButtonY;
         this.socialButtons[1].position = pos1;
     }
 
     public override void Update()
     {
-        var anon = this;
         base.Update();
-        anon.SetupUpdate();
+        this.SetupUpdate();
         if (this.platformGO[8] != null)
         {
-            anon.SocialUpdate();
+            this.SocialUpdate();
         }
     }
 

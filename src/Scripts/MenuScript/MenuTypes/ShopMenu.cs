@@ -93,10 +93,10 @@ public class ShopMenu : AMInputManager
 		if (PlayerProgressDM3D.version == GAME_VERSION.iPhonePaid || PlayerProgressDM3D.version == GAME_VERSION.iPadPaid || PlayerProgressDM3D.version == GAME_VERSION.iPhoneFree || PlayerProgressDM3D.version == GAME_VERSION.iPadFree || PlayerProgressDM3D.version == GAME_VERSION.AndroidAmazonPaid || PlayerProgressDM3D.version == GAME_VERSION.AndroidAmazonFree || PlayerProgressDM3D.version == GAME_VERSION.AndroidGetJar || PlayerProgressDM3D.version == GAME_VERSION.MacOSPaid || PlayerProgressDM3D.version == GAME_VERSION.MacOSFree || PlayerProgressDM3D.version == GAME_VERSION.Windows)
 		{
 			byte b = 0;
-			while ((int)b < 2)
+			while (b < 2)
 			{
-				coinScreenButtons[(int)b].activeMenu = coinScreenMenus[(int)b];
-				b = (byte)((int)b + 1);
+				coinScreenButtons[b].activeMenu = coinScreenMenus[b];
+				b = (byte)(b + 1);
 			}
 		}
 		SoundMusic.PlayMenuMusic();
@@ -106,35 +106,35 @@ public class ShopMenu : AMInputManager
 		int length;
 		for (length = array.Length; num < length; num++)
 		{
-			AMFont aMFont = array[num];
-			aMFont.SetText(Localization.GetText(TEXT_ID.PURCHASE_BOMB));
+			AMFont bombLabel = array[num];
+			bombLabel.SetText(Localization.GetText(TEXT_ID.PURCHASE_BOMB));
 		}
 		int num2 = 0;
 		AMFont[] array2 = coinText;
 		int length2;
 		for (length2 = array2.Length; num2 < length2; num2++)
 		{
-			AMFont aMFont2 = array2[num2];
-			aMFont2.SetText(Localization.GetText(TEXT_ID.PURCHASE_COIN));
+			AMFont coinLabel = array2[num2];
+			coinLabel.SetText(Localization.GetText(TEXT_ID.PURCHASE_COIN));
 		}
 		int num3 = 0;
 		AMFont[] array3 = upgradeText;
 		int length3;
 		for (length3 = array3.Length; num3 < length3; num3++)
 		{
-			AMFont aMFont3 = array3[num3];
-			if (aMFont3 != null)
+			AMFont upgradeLabel = array3[num3];
+			if (upgradeLabel != null)
 			{
-				aMFont3.SetText(Localization.GetText(TEXT_ID.PURCHASE_UPGRADE));
+				upgradeLabel.SetText(Localization.GetText(TEXT_ID.PURCHASE_UPGRADE));
 			}
 		}
-		string[] text = Localization.GetText(TEXT_ID.PURCHASE_UPGRADE_TEXT).Split(new char[]
+		string[] upgradeLines = Localization.GetText(TEXT_ID.PURCHASE_UPGRADE_TEXT).Split(new char[]
 		{
 			"\n"[0]
 		});
 		for (int i = 0; i < 6; i++)
 		{
-			upgradeTexts[i].SetText(text[i]);
+			upgradeTexts[i].SetText(upgradeLines[i]);
 		}
 		upgradeButtonText[0].SetText(Localization.GetText(TEXT_ID.PURCHASE_UPGRADE_YES));
 		if (openUpgrade)

@@ -109,9 +109,9 @@ public class LevelSelectSlider : AMInputElementGuiBase
 		
 		Start();
 		
-		var dir = _unlockButtonDir >= 0 ? 1.22f : 0;
+		var unlockButtonY = _unlockButtonDir >= 0 ? 1.22f : 0;
 		var pos = unlockButton.transform.parent.position;
-		pos.y = dir;
+		pos.y = unlockButtonY;
 		unlockButton.transform.parent.position = pos;
 	}
 	
@@ -169,18 +169,18 @@ public class LevelSelectSlider : AMInputElementGuiBase
 		
 		if (_latchedFingerID < 0 && _currentLocation != _targetLocation)
 		{
-			var n = _currentLocation - _targetLocation;
-			if (n != 0)
+			var distance = _currentLocation - _targetLocation;
+			if (distance != 0)
 			{
-				var sign = n <= 0 ? 1 : -1;
-				var dt = Time.deltaTime*4*sign*(0.1f + 1.8f*Mathf.Min(Mathf.Abs(n), 0.5f));
-				if (Mathf.Abs(dt) >= Mathf.Abs(n))
+				var sign = distance <= 0 ? 1 : -1;
+				var step = Time.deltaTime*4*sign*(0.1f + 1.8f*Mathf.Min(Mathf.Abs(distance), 0.5f));
+				if (Mathf.Abs(step) >= Mathf.Abs(distance))
 				{
 					_currentLocation = _targetLocation;
 					AM_Code.SetInt(PlayerProgressDM3D._PREFIX + "location_slider", (int)_currentLocation);
 				}
 				else
-					_currentLocation += dt; 
+					_currentLocation += step; 
 			}
 			
 			UpdatePosition();

@@ -26,44 +26,44 @@ public class LevelSelectSliderCups : AMInputElementGuiBase
 		
 		UpdatePosition();
 		
-		var _mat = locations[0].renderer.materials;
+		var materials = locations[0].renderer.materials;
 		if (PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.GoldSnowman))
-			_mat[1] = cupMaterials[2];
+			materials[1] = cupMaterials[2];
 		else
 		if (PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.SilverSnowman))
-			_mat[1] = cupMaterials[1];
+			materials[1] = cupMaterials[1];
 		else
 		{
-			_mat[1] = cupMaterials[0];
+			materials[1] = cupMaterials[0];
 			cupBacks[0].active = false;
 		}
-		locations[0].renderer.materials = _mat;
+		locations[0].renderer.materials = materials;
 		
-		_mat = locations[1].renderer.materials;
+		materials = locations[1].renderer.materials;
 		if (PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.GoldWheel))
-			_mat[1] = cupMaterials[2];
+			materials[1] = cupMaterials[2];
 		else
 		if (PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.CheerfulCarousel))
-			_mat[1] = cupMaterials[1];
+			materials[1] = cupMaterials[1];
 		else
 		{
-			_mat[1] = cupMaterials[0];
+			materials[1] = cupMaterials[0];
 			cupBacks[1].active = false;
 		}
-		locations[1].renderer.materials = _mat;
+		locations[1].renderer.materials = materials;
 		
-		_mat = locations[2].renderer.materials;
+		materials = locations[2].renderer.materials;
 		if (PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.GoldPalm))
-			_mat[1] = cupMaterials[2];
+			materials[1] = cupMaterials[2];
 		else
 		if (PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.LonelyPalm))
-			_mat[1] = cupMaterials[1];
+			materials[1] = cupMaterials[1];
 		else
 		{
-			_mat[1] = cupMaterials[0];
+			materials[1] = cupMaterials[0];
 			cupBacks[2].active = false;
 		}
-		locations[2].renderer.materials = _mat;
+		locations[2].renderer.materials = materials;
 		
 		if (LevelSelectMenu.openCups)
 			foreach (var fx in fxs)
@@ -93,18 +93,18 @@ public class LevelSelectSliderCups : AMInputElementGuiBase
 	{
 		if (_latchedFingerID < 0 && _currentLocation != _targetLocation)
 		{
-			var n = _currentLocation - _targetLocation;
-			if (n != 0)
+			var distance = _currentLocation - _targetLocation;
+			if (distance != 0)
 			{
-				var sign = n <= 0 ? 1 : -1;
-				var dt = Time.deltaTime*4*sign*(0.1f + 1.8f*Mathf.Min(Mathf.Abs(n), 0.5f));
-				if (Mathf.Abs(dt) >= Mathf.Abs(n))
+				var sign = distance <= 0 ? 1 : -1;
+				var step = Time.deltaTime*4*sign*(0.1f + 1.8f*Mathf.Min(Mathf.Abs(distance), 0.5f));
+				if (Mathf.Abs(step) >= Mathf.Abs(distance))
 				{
 					_currentLocation = _targetLocation;
 					AM_Code.SetInt(PlayerProgressDM3D._PREFIX + "cups_slider", (int)_currentLocation);
 				}
 				else
-					_currentLocation += dt; 
+					_currentLocation += step; 
 			}
 			
 			UpdatePosition();
