@@ -19,28 +19,28 @@ public class DeepMineClass : UnityEngine.MonoBehaviour
 
 	private void ApplyExplosion(UnityEngine.Rigidbody rigidbody)
 	{
-		if (!(bool)rigidbody)
+		if (!rigidbody)
 		{
 			return;
 		}
 
-		UnityEngine.Vector3 vector = base.transform.position;
+		UnityEngine.Vector3 minePosition = base.transform.position;
 
-		UnityEngine.Vector3 vector2 = rigidbody.ClosestPointOnBounds(vector);
+		UnityEngine.Vector3 closestPoint = rigidbody.ClosestPointOnBounds(minePosition);
 
-		float f = (vector2 - vector).magnitude;
+		float distance = (closestPoint - minePosition).magnitude;
 
 		rigidbody.WakeUp();
 
-		if (f <= CONST.BOMB_PARAMETERS[3].explosionRadius)
+		if (distance <= CONST.BOMB_PARAMETERS[(int)BOMB_TYPE.DEEP].explosionRadius)
 		{
-			float f2 = CONST.BOMB_PARAMETERS[3].pushForce * (CONST.BOMB_PARAMETERS[3].explosionRadius - f) / CONST.BOMB_PARAMETERS[3].explosionRadius;
+			float force = CONST.BOMB_PARAMETERS[(int)BOMB_TYPE.DEEP].pushForce * (CONST.BOMB_PARAMETERS[(int)BOMB_TYPE.DEEP].explosionRadius - distance) / CONST.BOMB_PARAMETERS[(int)BOMB_TYPE.DEEP].explosionRadius;
 			
-			f2 = UnityEngine.Mathf.Clamp(f2, -CONST.maxAcceleration * rigidbody.mass, CONST.maxAcceleration * rigidbody.mass);
+			force = UnityEngine.Mathf.Clamp(force, -CONST.maxAcceleration * rigidbody.mass, CONST.maxAcceleration * rigidbody.mass);
 			
-			UnityEngine.Vector3 vector3 = (vector2 - vector).normalized * f2;
+			UnityEngine.Vector3 forceVector = (closestPoint - minePosition).normalized * force;
 
-			rigidbody.AddForceAtPosition(vector3, vector2);
+			rigidbody.AddForceAtPosition(forceVector, closestPoint);
 		}
 	}
 
@@ -101,7 +101,7 @@ public class DeepMineClass : UnityEngine.MonoBehaviour
 		
 		UnityEngine.Object.Destroy(base.gameObject);
 
-		if ((bool)this._fx)
+		if (this._fx)
 		{
 			this._fx.transform.position = base.transform.position;
 			

@@ -39,7 +39,7 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 	
 	public static float GetMaxMeshY(UnityEngine.Transform transform)
 	{
-		float num = 0.0f;
+		float maxY = 0.0f;
 		
 		UnityEngine.MeshFilter meshFilter = (UnityEngine.MeshFilter)transform.GetComponent(typeof(UnityEngine.MeshFilter));
 		
@@ -50,15 +50,15 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 		
 		foreach (UnityEngine.Vector3 vertex in meshFilter.sharedMesh.vertices)
 		{
-			num = UnityEngine.Mathf.Max(num, transform.localToWorldMatrix.MultiplyPoint(vertex).y);
+			maxY = UnityEngine.Mathf.Max(maxY, transform.localToWorldMatrix.MultiplyPoint(vertex).y);
 		}
 		
-		return num;
+		return maxY;
 	}
 	
 	private void SetHeightPosition()
 	{
-		float num = 0.0f;
+		float maxHeight = 0.0f;
 		
 		IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(BeamClass.allBeams);
 		
@@ -76,7 +76,7 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 			{
 				if (beamClass.collider)
 				{
-					num = UnityEngine.Mathf.Max(num, beamClass.collider.bounds.max.y);
+					maxHeight = UnityEngine.Mathf.Max(maxHeight, beamClass.collider.bounds.max.y);
 					
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, beamClass);
 				}
@@ -98,7 +98,7 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 						
 						if (transform.collider)
 						{
-							num = UnityEngine.Mathf.Max(num, transform.collider.bounds.max.y);
+							maxHeight = UnityEngine.Mathf.Max(maxHeight, transform.collider.bounds.max.y);
 							
 							UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, transform);
 						}
@@ -107,21 +107,21 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 
 				if (beamClass.startStrut)
 				{
-					num = UnityEngine.Mathf.Max(num, HeightPlaneClass.GetMaxMeshY(beamClass.startStrut.transform));
+					maxHeight = UnityEngine.Mathf.Max(maxHeight, HeightPlaneClass.GetMaxMeshY(beamClass.startStrut.transform));
 					
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, beamClass);
 				}
 				
 				if (beamClass.endStrut)
 				{
-					num = UnityEngine.Mathf.Max(num, HeightPlaneClass.GetMaxMeshY(beamClass.endStrut.transform));
+					maxHeight = UnityEngine.Mathf.Max(maxHeight, HeightPlaneClass.GetMaxMeshY(beamClass.endStrut.transform));
 					
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, beamClass);
 				}
 			}
 		}
 		
-		HeightPlaneClass._value = num;
+		HeightPlaneClass._value = maxHeight;
 		
 		base.transform.position = new UnityEngine.Vector3(0.0f, HeightPlaneClass._value + 0.01f, 0.0f);
 	}
@@ -137,7 +137,7 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 			
 			UnityEngine.Vector3 position = base.transform.position;
 			
-			position.y = (float)this.level.heightParameter;
+			position.y = this.level.heightParameter;
 			
 			base.transform.position = position;
 		}
@@ -151,14 +151,14 @@ public class HeightPlaneClass : UnityEngine.MonoBehaviour
 		}
 		else
 		{
-			int num2 = 0;
+			int materialIndex = 0;
 			
-			if (this.level.heightParameter <= 0 || HeightPlaneClass.GetValue() < (float)this.level.heightParameter)
+			if (this.level.heightParameter <= 0 || HeightPlaneClass.GetValue() < this.level.heightParameter)
 			{
-				num2 = 1;
+				materialIndex = 1;
 			}
 			
-			this.renderer.material = this.heightMaterials[num2];
+			this.renderer.material = this.heightMaterials[materialIndex];
 		}
 	}
 }

@@ -31,7 +31,7 @@ public class HeightPlaneShow : UnityEngine.MonoBehaviour
 		{
 			this._time -= UnityEngine.Time.deltaTime;
 			
-			base.renderer.material.SetColor("_TintColor", this.color * UnityEngine.Mathf.Min(UnityEngine.Mathf.Sin(0.5f * this._time * 3.14159274f) * 2f, 1f));
+			base.renderer.material.SetColor("_TintColor", this.color * UnityEngine.Mathf.Min(UnityEngine.Mathf.Sin(0.5f * this._time * UnityEngine.Mathf.PI) * 2f, 1f));
 		}
 	}
 	

@@ -30,9 +30,9 @@ public class LaserBomb : SuperBomb
 		}
 		int rnd = (int)(UnityEngine.Random.value * 3f);
 		
-		foreach (UnityEngine.Material it in this.mats)
+		foreach (UnityEngine.Material material in this.mats)
 		{
-			UnityEngine.Color color = it.GetColor("_TintColor");
+			UnityEngine.Color color = material.GetColor("_TintColor");
 			
 			color.r = ((rnd != 0) ? 0f : 1f);
 			
@@ -40,7 +40,7 @@ public class LaserBomb : SuperBomb
 			
 			color.b = ((rnd != 2) ? 0f : 1f);
 			
-			it.SetColor("_TintColor", color);
+			material.SetColor("_TintColor", color);
 		}
 	}
 	
@@ -55,10 +55,9 @@ public class LaserBomb : SuperBomb
 				this.animation.Stop();
 				
 				base.transform.position = UnityEngine.Vector3.zero;
-				UnityEngine.Vector3 zero = UnityEngine.Vector3.zero;
 				UnityEngine.Quaternion rotation = base.transform.rotation;
-				UnityEngine.Vector3 vector = rotation.eulerAngles = zero;
-				UnityEngine.Quaternion quaternion = base.transform.rotation = rotation;
+				rotation.eulerAngles = UnityEngine.Vector3.zero;
+				base.transform.rotation = rotation;
 				((UnityEngine.ParticleEmitter)UnityEngine.Object.Instantiate(this.fx)).transform.position = new UnityEngine.Vector3(1f, 0.5f, 0f);
 				((UnityEngine.ParticleEmitter)UnityEngine.Object.Instantiate(this.fx)).transform.position = new UnityEngine.Vector3(-1f, 0.5f, 0f);
 				((UnityEngine.ParticleEmitter)UnityEngine.Object.Instantiate(this.fx)).transform.position = new UnityEngine.Vector3(0f, 0.5f, 1f);
@@ -121,11 +120,11 @@ public class LaserBomb : SuperBomb
 			
 			if (this._time <= -1f)
 			{
-				int num = BeamClass.allBeams.length - 1;
+				int beamIndex = BeamClass.allBeams.length - 1;
 				
-				while (num >= 0)
+				while (beamIndex >= 0)
 				{
-					object obj = BeamClass.allBeams[num];
+					object obj = BeamClass.allBeams[beamIndex];
 					
 					if (!(obj is BeamClass))
 					{
@@ -136,14 +135,14 @@ public class LaserBomb : SuperBomb
 					
 					beamClass.Remove();
 					
-					num--;
+					beamIndex--;
 				}
 				
 				foreach (var item in this.after)
 				{
-					UnityEngine.Transform transform2 = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(item)).transform;
+					UnityEngine.Transform instance = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(item)).transform;
 					
-					transform2.parent = base.transform;
+					instance.parent = base.transform;
 				}
 				
 				InGameCamera.Shake();
@@ -170,20 +169,20 @@ public class LaserBomb : SuperBomb
 
 	private void ApplyExplosion(UnityEngine.Rigidbody rigidbody)
 	{
-		if (!(bool)rigidbody)
+		if (!rigidbody)
 		{
 			return;
 		}
 		
-		UnityEngine.Vector3 vector = rigidbody.ClosestPointOnBounds(UnityEngine.Vector3.zero);
+		UnityEngine.Vector3 closestPoint = rigidbody.ClosestPointOnBounds(UnityEngine.Vector3.zero);
 		
 		rigidbody.WakeUp();
 		
-		float num = 500f * rigidbody.mass;
+		float forceAmount = 500f * rigidbody.mass;
 		
-		UnityEngine.Vector3 vector2 = vector.normalized * num;
+		UnityEngine.Vector3 force = closestPoint.normalized * forceAmount;
 		
-		rigidbody.AddForceAtPosition(vector2, vector);
+		rigidbody.AddForceAtPosition(force, closestPoint);
 	}
 	
 	public virtual void LateUpdate()
@@ -194,22 +193,22 @@ public class LaserBomb : SuperBomb
 			
 			if (UnityEngine.Physics.Raycast(base.transform.position + 10f * UnityEngine.Vector3.up, -UnityEngine.Vector3.up, out raycastHit))
 			{
-				float num = raycastHit.point.y;
+				float groundY = raycastHit.point.y;
 				
 				UnityEngine.Vector3 position = base.transform.position;
 				
-				position.y = num;
+				position.y = groundY;
 				
 				base.transform.position = position;
 			}
 			
-			float num3 = UnityEngine.Random.value * 360f;
+			float yaw = UnityEngine.Random.value * 360f;
 			
 			UnityEngine.Quaternion rotation = base.transform.rotation;
 			
 			UnityEngine.Vector3 eulerAngles = rotation.eulerAngles;
 			
-			eulerAngles.y = num3;
+			eulerAngles.y = yaw;
 			
 			rotation.eulerAngles = eulerAngles;
 			

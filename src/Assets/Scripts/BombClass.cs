@@ -114,7 +114,7 @@ public class BombClass : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			BombClass bombClass = (BombClass)RuntimeServices.Coerce(enumerator.Current, typeof(BombClass));
-			if ((bool)bombClass)
+			if (bombClass)
 			{
 				if (bombClass._beam != null)
 				{
@@ -135,7 +135,7 @@ public class BombClass : MonoBehaviour
 		for (int i = 0; i < allBombs.length; i++)
 		{
 			BombClass bombClass = allBombs[i] as BombClass;
-			bombClass._delay = (bombClass.delay = CONST.minBombDelay + CONST.bombDelayStep * (float)i);
+			bombClass._delay = (bombClass.delay = CONST.minBombDelay + CONST.bombDelayStep * i);
 			if (CONST.ENABLE_EXPLODE_FX)
 			{
 				UnityEngine.Object.Destroy(LevelGame.GetBombFxPrefabs(bombClass.type));
@@ -144,7 +144,7 @@ public class BombClass : MonoBehaviour
 				bombClass._fx.transform.position = bombClass.transform.position;
 			}
 			bombClass._sound = Sound.Explode(bombClass.transform.position, bombClass.type);
-			if ((bool)bombClass._sound)
+			if (bombClass._sound)
 			{
 				bombClass._sound.gameObject.active = false;
 			}
@@ -160,7 +160,7 @@ public class BombClass : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			BombClass bombClass = (BombClass)RuntimeServices.Coerce(enumerator.Current, typeof(BombClass));
-			if ((bool)bombClass._fx && !bombClass._fx.particleEmitter.enabled)
+			if (bombClass._fx && !bombClass._fx.particleEmitter.enabled)
 			{
 				UnityEngine.Object.Destroy(bombClass._fx);
 				UnityRuntimeServices.Update(enumerator, bombClass);
@@ -194,79 +194,76 @@ public class BombClass : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 position = transform.position;
-		Vector3 vector = rigidbody.ClosestPointOnBounds(position);
-		float magnitude = (vector - position).magnitude;
+		Vector3 bombPosition = transform.position;
+		Vector3 closestPoint = rigidbody.ClosestPointOnBounds(bombPosition);
+		float distance = (closestPoint - bombPosition).magnitude;
 		rigidbody.WakeUp();
-		if (!(magnitude > CONST.BOMB_PARAMETERS[(int)type].explosionRadius))
+		if (!(distance > CONST.BOMB_PARAMETERS[(int)type].explosionRadius))
 		{
-			float num = CONST.BOMB_PARAMETERS[(int)type].pushForce * (CONST.BOMB_PARAMETERS[(int)type].explosionRadius - magnitude) / CONST.BOMB_PARAMETERS[(int)type].explosionRadius;
-			num = Mathf.Clamp(num, (0f - CONST.maxAcceleration) * rigidbody.mass, CONST.maxAcceleration * rigidbody.mass);
-			Vector3 vector2 = default(Vector3);
-			vector2 = ((!isPartOfCut) ? ((vector - position).normalized * num) : (transform.forward * num));
-			rigidbody.AddForceAtPosition(vector2, vector);
+			float force = CONST.BOMB_PARAMETERS[(int)type].pushForce * (CONST.BOMB_PARAMETERS[(int)type].explosionRadius - distance) / CONST.BOMB_PARAMETERS[(int)type].explosionRadius;
+			force = Mathf.Clamp(force, (0f - CONST.maxAcceleration) * rigidbody.mass, CONST.maxAcceleration * rigidbody.mass);
+			Vector3 forceVector = ((!isPartOfCut) ? ((closestPoint - bombPosition).normalized * force) : (transform.forward * force));
+			rigidbody.AddForceAtPosition(forceVector, closestPoint);
 		}
 	}
 
 	public virtual void Explode()
 	{
-		BombClass bombClass = this;
-		BeamClass beamClass = null;
-		if ((bool)transform.parent)
+		BeamClass parentBeam = null;
+		if (transform.parent)
 		{
-			beamClass = (BeamClass)transform.parent.gameObject.GetComponent(typeof(BeamClass));
+			parentBeam = (BeamClass)transform.parent.gameObject.GetComponent(typeof(BeamClass));
 		}
 		gameObject.SetActiveRecursively(false);
 		transform.parent = null;
-		if ((bool)_fx)
+		if (_fx)
 		{
 			_fx.particleEmitter.enabled = true;
 			InGameCamera.Shake();
 		}
-		if ((bool)_sound)
+		if (_sound)
 		{
 			_sound.gameObject.active = true;
 		}
-		bool flag = false;
-		BeamClass[] array = default(BeamClass[]);
-		if ((bool)beamClass && CanCutBeam(type, beamClass.type))
+		bool wasCut = false;
+		BeamClass[] cutBeams = default(BeamClass[]);
+		if (parentBeam && CanCutBeam(type, parentBeam.type))
 		{
 			_cutCount++;
-			array = beamClass.Cut(beamClass.bomb._position, true);
-			flag = true;
+			cutBeams = parentBeam.Cut(parentBeam.bomb._position, true);
+			wasCut = true;
 		}
-		BeamClass beamClass2 = null;
-		if ((bool)beamClass && CanBendBeam(type, beamClass.type))
+		BeamClass bentBeam = null;
+		if (parentBeam && CanBendBeam(type, parentBeam.type))
 		{
 			_bendCount++;
-			beamClass2 = beamClass.Bend(_position, _rotation);
+			bentBeam = parentBeam.Bend(_position, _rotation);
 		}
 		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(BeamClass.allBeams);
 		while (enumerator.MoveNext())
 		{
-			BeamClass beamClass3 = (BeamClass)RuntimeServices.Coerce(enumerator.Current, typeof(BeamClass));
-			bool flag2 = flag;
-			if (flag)
+			BeamClass beam = (BeamClass)RuntimeServices.Coerce(enumerator.Current, typeof(BeamClass));
+			bool isPartOfCut = wasCut;
+			if (wasCut)
 			{
-				flag2 = beamClass3 == array[0];
-				if (!flag2)
+				isPartOfCut = beam == cutBeams[0];
+				if (!isPartOfCut)
 				{
-					flag2 = beamClass3 == array[1];
+					isPartOfCut = beam == cutBeams[1];
 				}
 			}
-			bool isPartOfCut = flag2;
-			UnityRuntimeServices.Update(enumerator, beamClass3);
-			bombClass.ApplyExplosion(beamClass3.rigidbody, isPartOfCut);
-			UnityRuntimeServices.Update(enumerator, beamClass3);
-			if (beamClass3 != beamClass2)
+			UnityRuntimeServices.Update(enumerator, beam);
+			ApplyExplosion(beam.rigidbody, isPartOfCut);
+			UnityRuntimeServices.Update(enumerator, beam);
+			if (beam != bentBeam)
 			{
-				System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(beamClass3.transform);
-				UnityRuntimeServices.Update(enumerator, beamClass3);
+				System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(beam.transform);
+				UnityRuntimeServices.Update(enumerator, beam);
 				while (enumerator2.MoveNext())
 				{
-					Transform transform = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
-					bombClass.ApplyExplosion(transform.rigidbody);
-					UnityRuntimeServices.Update(enumerator2, transform);
+					Transform child = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
+					ApplyExplosion(child.rigidbody);
+					UnityRuntimeServices.Update(enumerator2, child);
 				}
 			}
 		}
@@ -407,73 +404,72 @@ public class BombClass : MonoBehaviour
 		transform.parent = _beam.transform;
 		transform.localPosition = new Vector3(0f, _position, 0f);
 		transform.localPosition = transform.localPosition + CONST.bombRotationPosition[_rotation] * (_beam.width + WIDTH) * 0.5f;
-		Vector3 vector = new Vector3(0f, CONST.bombRotation[_rotation], 0f);
-		Quaternion quaternion = transform.localRotation;
-		Vector3 vector2 = (quaternion.eulerAngles = vector);
-		Quaternion quaternion2 = (transform.localRotation = quaternion);
+		Vector3 localAngles = new Vector3(0f, CONST.bombRotation[_rotation], 0f);
+		Quaternion localRotation = transform.localRotation;
+		localRotation.eulerAngles = localAngles;
+		transform.localRotation = localRotation;
 	}
 
 	public static void ChangeBomb(BombClass oldBomb, BOMB_TYPE type)
 	{
 		Sound.SetBomb(true);
-		BombClass bombClass = Create(type, false);
-		bombClass._isAdded = true;
-		bombClass.name = oldBomb.name;
-		bombClass._beamIndex = oldBomb._beamIndex;
-		bombClass._beam = oldBomb.GetBeam();
-		bombClass._beam.bomb = bombClass;
-		bombClass._position = oldBomb._position;
-		bombClass._rotation = oldBomb._rotation;
+		BombClass newBomb = Create(type, false);
+		newBomb._isAdded = true;
+		newBomb.name = oldBomb.name;
+		newBomb._beamIndex = oldBomb._beamIndex;
+		newBomb._beam = oldBomb.GetBeam();
+		newBomb._beam.bomb = newBomb;
+		newBomb._position = oldBomb._position;
+		newBomb._rotation = oldBomb._rotation;
 		for (int i = 0; i < allBombs.length; i++)
 		{
 			if (RuntimeServices.EqualityOperator(allBombs[i], oldBomb))
 			{
-				allBombs[i] = bombClass;
+				allBombs[i] = newBomb;
 				break;
 			}
 		}
-		bombClass.SetTransform();
+		newBomb.SetTransform();
 		UnityEngine.Object.Destroy(oldBomb.gameObject);
 	}
 
 	public static BombClass GetBomb(Ray ray)
 	{
-		float num = 100f;
-		BombClass bombClass = null;
-		RaycastHit[] array = Physics.RaycastAll(ray);
-		BombClass bombClass2 = null;
-		RaycastHit[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		float minDistance = 100f;
+		BombClass pickedBomb = null;
+		RaycastHit[] hits = Physics.RaycastAll(ray);
+		BombClass bomb = null;
+		for (int i = 0; i < hits.Length; i++)
 		{
-			bombClass2 = (BombClass)array2[i].collider.GetComponent(typeof(BombClass));
-			if (bombClass2 != null && bombClass2.gameObject.active && !(array2[i].distance >= num))
+			bomb = (BombClass)hits[i].collider.GetComponent(typeof(BombClass));
+			if (bomb != null && bomb.gameObject.active && !(hits[i].distance >= minDistance))
 			{
-				num = array2[i].distance;
-				bombClass = bombClass2;
+				minDistance = hits[i].distance;
+				pickedBomb = bomb;
 			}
 		}
-		if (bombClass == null)
+		if (pickedBomb == null)
 		{
-			float num2 = -1f;
+			float maxDot = -1f;
 			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(allBombs);
 			while (enumerator.MoveNext())
 			{
-				bombClass2 = (BombClass)RuntimeServices.Coerce(enumerator.Current, typeof(BombClass));
-				float num3 = Vector3.Dot(ray.direction, (bombClass2.transform.position - ray.origin).normalized);
-				UnityRuntimeServices.Update(enumerator, bombClass2);
-				if (bombClass2.gameObject.active && !(num3 <= CONST.PICK_BOMB_COEF) && !(num3 <= num2))
+				bomb = (BombClass)RuntimeServices.Coerce(enumerator.Current, typeof(BombClass));
+				float dot = Vector3.Dot(ray.direction, (bomb.transform.position - ray.origin).normalized);
+				UnityRuntimeServices.Update(enumerator, bomb);
+				if (bomb.gameObject.active && !(dot <= CONST.PICK_BOMB_COEF) && !(dot <= maxDot))
 				{
-					num2 = num3;
-					bombClass = bombClass2;
-					UnityRuntimeServices.Update(enumerator, bombClass2);
+					maxDot = dot;
+					pickedBomb = bomb;
+					UnityRuntimeServices.Update(enumerator, bomb);
 				}
 			}
 		}
-		if (bombClass != null)
+		if (pickedBomb != null)
 		{
-			bombClass.Move(ray);
+			pickedBomb.Move(ray);
 		}
-		return bombClass;
+		return pickedBomb;
 	}
 
 	public virtual void SetPosition(Vector3 hitPoint)
@@ -486,28 +482,27 @@ public class BombClass : MonoBehaviour
 
 	public virtual bool Move(Ray ray)
 	{
-		float num = 100f;
-		Vector3 vector = default(Vector3);
-		BeamClass beamClass = null;
-		RaycastHit[] array = Physics.RaycastAll(ray);
-		RaycastHit[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		float minDistance = 100f;
+		Vector3 hitPoint = default(Vector3);
+		BeamClass pickedBeam = null;
+		RaycastHit[] hits = Physics.RaycastAll(ray);
+		for (int i = 0; i < hits.Length; i++)
 		{
-			BeamClass beamClass2 = (BeamClass)array2[i].collider.GetComponent(typeof(BeamClass));
-			if (beamClass2 != null && beamClass2.type < BEAM_TYPE.UNBREAKABLE)
+			BeamClass beam = (BeamClass)hits[i].collider.GetComponent(typeof(BeamClass));
+			if (beam != null && beam.type < BEAM_TYPE.UNBREAKABLE)
 			{
-				if (beamClass2.bomb == null || beamClass2 == _beam)
+				if (beam.bomb == null || beam == _beam)
 				{
-					if (!(array2[i].distance >= num))
+					if (!(hits[i].distance >= minDistance))
 					{
-						num = array2[i].distance;
-						beamClass = beamClass2;
-						vector = array2[i].point;
+						minDistance = hits[i].distance;
+						pickedBeam = beam;
+						hitPoint = hits[i].point;
 					}
 				}
 			}
 		}
-		return AttachToBeam((!(beamClass != null) || !beamClass.CanSetBombInPosition(vector)) ? null : beamClass, vector);
+		return AttachToBeam((!(pickedBeam != null) || !pickedBeam.CanSetBombInPosition(hitPoint)) ? null : pickedBeam, hitPoint);
 	}
 
 	public virtual bool AttachToBeam(BeamClass pickedBeam, Vector3 hitPoint)

@@ -42,11 +42,11 @@ public class BombPositionClass : MonoBehaviour
 			bombPositionClass.transform.parent = parentBeam.transform;
 			bombPositionClass.transform.localPosition = new Vector3(0f, position, 0f);
 			bombPositionClass.transform.localPosition = bombPositionClass.transform.localPosition + CONST.bombRotationPosition[rotation] * (parentBeam.width + WIDTH) * 0.5f;
-			Vector3 vector = new Vector3(0f, CONST.bombRotation[rotation], 0f);
-			Quaternion quaternion = bombPositionClass.transform.localRotation;
-			Vector3 vector2 = (quaternion.eulerAngles = vector);
-			Quaternion quaternion2 = (bombPositionClass.transform.localRotation = quaternion);
-			if ((bool)bombPositionClass)
+			Vector3 localAngles = new Vector3(0f, CONST.bombRotation[rotation], 0f);
+			Quaternion localRotation = bombPositionClass.transform.localRotation;
+			localRotation.eulerAngles = localAngles;
+			bombPositionClass.transform.localRotation = localRotation;
+			if (bombPositionClass)
 			{
 				Add(bombPositionClass);
 			}
@@ -74,7 +74,7 @@ public class BombPositionClass : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			BombPositionClass bombPositionClass = (BombPositionClass)RuntimeServices.Coerce(enumerator.Current, typeof(BombPositionClass));
-			if ((bool)bombPositionClass)
+			if (bombPositionClass)
 			{
 				UnityEngine.Object.Destroy(bombPositionClass.gameObject);
 				UnityRuntimeServices.Update(enumerator, bombPositionClass);

@@ -90,8 +90,8 @@ public class UFOBomb : SuperBomb
 				{
 					for(int i = BeamClass.allBeams.length - 1; i >= 0; i--)
 					{
-						BeamClass b = (BeamClass)BeamClass.allBeams[i];
-						b.Remove();
+						BeamClass beam = (BeamClass)BeamClass.allBeams[i];
+						beam.Remove();
 					}
 					
 					foreach(GameObject go in after)
@@ -115,13 +115,13 @@ public class UFOBomb : SuperBomb
 		}
 	}
 	
-	private void ApplyExplosion(Rigidbody rigidbody, float value)
+	private void ApplyExplosion(Rigidbody rigidbody, float acceleration)
 	{
 
 		if (!rigidbody) return;
 		Vector3 pos = rigidbody.ClosestPointOnBounds(Vector3.zero);
 		rigidbody.WakeUp();
-		float forceAmount = value * rigidbody.mass;
+		float forceAmount = acceleration * rigidbody.mass;
 		Vector3 force = pos.normalized * forceAmount;
 		rigidbody.AddForceAtPosition(force, pos);
 	}
