@@ -3,18 +3,18 @@ using UnityEngine;
 [System.Serializable]
 public partial class BeamClass : MonoBehaviour 
 {
-	//Ôëàã, ÷òî áàëêà óæå äîáàâëåíà â îáùèé ñïèñîê
+	//Флаг, что балка уже добавлена в общий список
 	bool				isAdded = false;
-	//Ôëàã, ÷òî áàëêó õîòÿ áû ðàç ïåðåðåçàëè
+	//Флаг, что балку хотя бы раз перерезали
 	bool				wasCut = false;
 	
 	public BEAM_TYPE	type;
 	public float		width;
 	
-	//Äëèíà áàëêè, èçìåðÿåì Îò íåå ðàññòîÿíèå ê ñåðåäèíå áèòû
-	//20-40-50-60-110	- Äëèíà áàëêè = 90 + 2 Øèðèíû áàëêè
-	//80 10		- ðàñòîÿíèå îò (20)	äî ñåðåäèíû áèòû
-	//10 30		- ðàñòîÿíèå îò (50)	äî ñåðåäèíû áèòû
+	//Длина балки, измеряем От нее расстояние к середине биты
+	//20-40-50-60-110	- Длина балки = 90 + 2 Ширины балки
+	//80 10		- растояние от (20)	до середины биты
+	//10 30		- растояние от (50)	до середины биты
 	public float		startLength;
 	public float		endLength;
 
@@ -28,10 +28,10 @@ public partial class BeamClass : MonoBehaviour
 	BeamClass startBeam;
 	BeamClass endBeam;
 	
-	//Ñïèñîê âñåõ áàëîê. static - òàê êàê äåéñòâóåò äëÿ âñåõ ýêçåìïëÿðîâ êëàññà, ïîÿâèòñÿ áåñêîíå÷íûé öèêë, åñëè óáðàòü static
+	//Список всех балок. static - так как действует для всех экземпляров класса, появится бесконечный цикл, если убрать static
 	[System.NonSerialized] static public UnityScript.Lang.Array	allBeams = new UnityScript.Lang.Array();
 	
-	//Ìîæíî ëè ëîìàòü ýòó áàëêó. Íåóíè÷òîæèìûå áàëêè ìåøàþò ïðåðåçàòü (ëîâÿò âñïûøêó áîìáû)
+	//Можно ли ломать эту балку. Неуничтожимые балки мешают пререзать (ловят вспышку бомбы)
 	[System.NonSerialized] static bool _canBreak = false;
 	
     //---------------------------------------
@@ -40,36 +40,36 @@ public partial class BeamClass : MonoBehaviour
         AddBeam();
 	}
 	
-	//Äîáàâëÿåì áàëêó â ñïèñîê
+	//Добавляем балку в список
     private void AddBeam()
     {
         if (isAdded)
             return;
         index = allBeams.Count;
         allBeams.Add(this);
-        isAdded = true;//Óæå äîáàâèëè
+        isAdded = true;//Уже добавили
     }
 
-	//Óäàëÿåì áàëêó èç èãðû
+	//Удаляем балку из игры
 	public virtual void Remove ()
 	{
     	int		n;
-		//Óäàëÿåì áàëêó èç îáùåãî ñïèñêà áàëîê
+		//Удаляем балку из общего списка балок
 		for (n=0; n<allBeams.Count; n++)
 			if (allBeams[n] == this)
 			{
-				allBeams.RemoveAt(n);//Óäàëèëè èç ñïèñêà
+				allBeams.RemoveAt(n);//Удалили из списка
 				break;
 			}
-		//Óäàëÿåì ýïîáèêå
-		Destroy(gameObject);//Óäàëèëè èç âñåé èãðû
+		//Удаляем эпобике
+		Destroy(gameObject);//Удалили из всей игры
 	}
 	
 	static float GetMass(BEAM_TYPE type, float length, float width, int strutCount)
 	{
-		//Ðàñ÷åò ìàññû riderbody áàëêè ïî ôîðìóëå (ïëîùàäü áàëêè(äëèíà íà øèðèíó) * ïîâåðõíîñòíàÿ ïëîòíîñòü) + (ïëîùàäü êóáèêà îêîíîê (óãîëîê øèðèíû áàëêè) * îáúåìíàÿ ïëîòíîñòü)
-		float	mass = CONST.beamDensity[(int)type] * length * width * width;//Ïðèáàâëÿåì ìàññó áàëêè
-		mass += strutCount * CONST.beamDensity[2] * width*width*width * 0.5f;//Ïðèáàâëÿåì ìàññó óãîëîê. óãîëîê 1, íî âåñèò, êàê 0.5 êóáèêà (òàê êàê åãî ñðåçàíà ïîëîâèíà)
+		//Расчет массы riderbody балки по формуле (площадь балки(длина на ширину) * поверхностная плотность) + (площадь кубика оконок (уголок ширины балки) * объемная плотность)
+		float	mass = CONST.beamDensity[(int)type] * length * width * width;//Прибавляем массу балки
+		mass += strutCount * CONST.beamDensity[2] * width*width*width * 0.5f;//Прибавляем массу уголок. уголок 1, но весит, как 0.5 кубика (так как его срезана половина)
 		return mass;
 	}
 
@@ -79,19 +79,19 @@ public partial class BeamClass : MonoBehaviour
 		beamRigidbody.velocity = velocity;
 		beamRigidbody.angularVelocity = angularVelocity;	
 
-		//Óìåíüøåííîå çàòóõàíèå
+		//Уменьшенное затухание
 		beamRigidbody.drag = 0.5f;
 		beamRigidbody.angularDrag = 0.5f;
-		//Äîïîëíèòåëüíûå íàñòðîéêè ïîçâîëÿþùèå ïðîêà÷àòüñÿ ñêâîçü áåòîííûå áëîêè
+		//Дополнительные настройки позволяющие прокачаться сквозь бетонные блоки
 		beamRigidbody.interpolation = RigidbodyInterpolation.Interpolate;	
 		beamRigidbody.collisionDetectionMode = CollisionDetectionMode.Continuous;
 	}
 	
 	
-	//Ñîçäàâàåì áàëêó íà êèíáæåêòå ÑÅÍÓ
+	//Создаваем балку на кинбжекте СЕНУ
 	static public BeamClass CreateBeam(BeamParameter @params, Transform parent) 
 	{
-		//Ñîçäàåì äâå óãîëêè
+		//Создаем две уголки
 		GameObject startStrut = null;
 		GameObject endStrut = null;
 		if (@params.isStrut)
@@ -101,15 +101,15 @@ public partial class BeamClass : MonoBehaviour
 			endStrut = (GameObject)UnityEngine.Object.Instantiate(game.triangleEndPrefab);	
 		}
 
-		//Ïåðåìåííàÿ check äîáàâëÿåòñÿ äëÿ òîãî, ÷òîáû îíà âñåãäà áûëà ðàçíàÿ. Äâå áàëêè ñ îäèíàêîâûì Random.value îáúåäèíÿþòñÿ â îäíó.
+		//Переменная check добавляется для того, чтобы она всегда была разная. Две балки с одинаковым Random.value объединяются в одну.
 		float check = Random.value;
 		return CreateBeam(0 + check, @params.length + check, @params.width, @params.type, @params.position, @params.rotation, Vector3.zero, Vector3.zero, parent, startStrut, endStrut, 0, 0);
 	}
 	
-	//Ñîçäàåì áàëêó íà îñíîâå äðóãîé
+	//Создаем балку на основе другой
 	static BeamClass CreateBeam(bool isStart, float lengthBeam, BeamClass parentBeam)
 	{
-		Vector3 pos = parentBeam.transform.position;//Êîîðäèíàòà öåíòðà ðîäèòåëüñêîé áàëêè
+		Vector3 pos = parentBeam.transform.position;//Координата центра родительской балки
 		Vector3 delta = parentBeam.transform.up * 0.5f * (parentBeam.endLength - parentBeam.startLength - lengthBeam);
 		
 		float startLength = parentBeam.startLength;
@@ -193,7 +193,7 @@ public partial class BeamClass : MonoBehaviour
 		return beam;
 	}
 	
-	//Óñòàíàâëèâàåì ïîçèöèþ, ðàçìåð è øèíó. Èñïîëüçóåòñÿ äëÿ ïîñëå ïðåðåçàíèÿ.
+	//Устанавливаем позицию, размер и шину. Используется для после пререзания.
 	void SetupPositionAndPhysic(BeamClass parentBeam)
 	{
 		transform.position = parentBeam.transform.position - parentBeam.transform.up * 0.5f * (parentBeam.endLength + parentBeam.startLength - (endLength + startLength));
@@ -204,19 +204,19 @@ public partial class BeamClass : MonoBehaviour
 	}
 
 	
-	//Ñîçäàåì ñëîìàííóþ áàëêó
+	//Создаем сломанную балку
 	static BeamClass CreateBendBeam(float bendPosition, int bendRotation, BeamClass parentBeam)
 	{
-		//Ñîçäàåì áàçîâûé îáúåêò äëÿ áàëêè
+		//Создаем базовый объект для балки
 		GameObject obj = new GameObject();
 		
-		//Ñîçäàåì íîâóþ áàëêó
+		//Создаем новую балку
 		BeamClass beam = (BeamClass)obj.AddComponent(typeof(BeamClass));
 		
-		//Çàïîëíÿåì ïàðàìåòðû
+		//Заполняем параметры
 		beam.type = parentBeam.type;
 		beam.width = parentBeam.width;
-		//Äëÿ ñëîìàíûõ áàëîê ýòè ïàðàìåòðû ÷èñòî ôèêòèâíûå - íóæíû äëÿ ñîçäàíèÿ áàëîê. Îíè íå èñïîëüçóþòñÿ.
+		//Для сломаных балок эти параметры чисто фиктивные - нужны для создания балок. Они не используются.
 		beam.startLength = parentBeam.startLength;
 		beam.endLength = parentBeam.endLength;
 		
@@ -224,19 +224,19 @@ public partial class BeamClass : MonoBehaviour
 		
 		obj.name = "Beam_" + allBeams.Count.ToString("00");
 		
-		//Óñòàíàâëèâàåì ïîçèöèþ è íàïðàâëåíèå
+		//Устанавливаем позицию и направление
 		obj.transform.position = parentBeam.transform.position;
 		obj.transform.rotation = parentBeam.transform.rotation;
 		obj.transform.parent = parentBeam.transform.parent;
 		
-		//Òåêñòóðà
+		//Текстура
 		SkinnedMeshRenderer beamRenderer = (SkinnedMeshRenderer)obj.AddComponent(typeof(SkinnedMeshRenderer));
 		beamRenderer.material = LevelGame.GetMaterial((int)beam.type);
 		beamRenderer.updateWhenOffscreen = true;
 		
-		//Ñîçäàåì äåôîðìèðóþùèå êîñòè.
+		//Создаем деформирующие кости.
 			
-		//Ðàâíîì ëèòîìó ÷èñëó. Ñìîòðèò íà áàëêó ñâåðõó âíèç. Ðàñòåò ïðè ïåðåìåùåíèè ââåðõ.
+		//Равном литому числу. Смотрит на балку сверху вниз. Растет при перемещении вверх.
 		float startBoneDistance = (beamLength / 2) + bendPosition;
 		
 		GameObject startObj = new GameObject("Start Bone");
@@ -249,14 +249,14 @@ public partial class BeamClass : MonoBehaviour
 		startCollider.size = new Vector3(beam.width, startBoneDistance, beam.width);
 		startCollider.material = LevelGame.GetPhysicMaterial((int)beam.type);
 		
-		//Ñîçäàåì ðèäåðáîäè è êîëëàéäåð äëÿ êîñìè
+		//Создаем ридербоди и коллайдер для косми
 			
-		//Ðàñ÷åò ìàññû riderbody áàëêè
+		//Расчет массы riderbody балки
 		Rigidbody startRigidbody = (Rigidbody)startObj.AddComponent(typeof(Rigidbody));
-		SetupBeamRigidbody(startRigidbody, GetMass(beam.type, startBoneDistance, beam.width, beam.startStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Íàñòðàèâàåì ðèäåðáîä
+		SetupBeamRigidbody(startRigidbody, GetMass(beam.type, startBoneDistance, beam.width, beam.startStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Настраиваем ридербод
 		
 		
-		//Ðàâíîìó ÷èñëó ïðîôèëåé áîëüøæå äëèíû ÷åì ïðîôèëåé íèæíåé êîñòè. Ñìîòðèò íà áàëêó ñâåðõó âíèç. Åùå áîëüøå ïðè ïåðåìåùåíèè ââåðõ.
+		//Равному числу профилей большже длины чем профилей нижней кости. Смотрит на балку сверху вниз. Еще больше при перемещении вверх.
 		float endBoneDistance = beamLength / 2 - bendPosition;
 		GameObject endObj = new GameObject("End Bone");
 		endObj.transform.position = obj.transform.position;
@@ -269,19 +269,18 @@ public partial class BeamClass : MonoBehaviour
 		endCollider.material = LevelGame.GetPhysicMaterial((int)beam.type);
 				
 		Rigidbody endRigidbody = (Rigidbody)endObj.AddComponent(typeof(Rigidbody));
-		SetupBeamRigidbody(endRigidbody, GetMass(beam.type, endBoneDistance, beam.width, beam.endStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Íàñòðàèâàåì ðèäåðáîä
+		SetupBeamRigidbody(endRigidbody, GetMass(beam.type, endBoneDistance, beam.width, beam.endStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Настраиваем ридербод
 			
-		//Ñîçäàåì ñâÿçü èç ñåðåäèíû áèòîé áàëêè (Y áàëêè ðàâíî 0)
+		//Создаем связь из середины битой балки (Y балки равно 0)
 		HingeJoint joint = (HingeJoint)startObj.AddComponent(typeof(HingeJoint));
 		joint.connectedBody = endRigidbody;
-		joint.anchor = CONST.bombRotationPosition[bendRotation] * beam.width / 2 + new Vector3(0, (startBoneDistance / 2), 0);//beam.width / 2 - ðàññòîÿíèå îò öåíòðà áàëêè äî êðàÿ. Çìåñùàåì íà ïîëîâèíó, òàê êàê ïåíäåëü ïîâîðà÷èâàåòñÿ íå íà 90 ãðàäóñîâ
+		joint.anchor = CONST.bombRotationPosition[bendRotation] * beam.width / 2 + new Vector3(0, (startBoneDistance / 2), 0);//beam.width / 2 - расстояние от центра балки до края. Змесщаем на половину, так как пендель поворачивается не на 90 градусов
 		joint.axis = Vector3.Cross(Vector3.up, CONST.bombRotationPosition[bendRotation]);
 		
-		//Ðàçâîðîò áóôåðà â çàâèñèìîñòè îò ðàñïîëîæåíèÿ áîìáû.
+		//Разворот буфера в зависимости от расположения бомбы.
 		joint.useSpring = true;
-		int spring = 100000;
 		JointSpring _spring = joint.spring;
-		_spring.spring = spring;
+		_spring.spring = 100000;
 		joint.spring = _spring;
 		
 		float targetPosition = -CONST.bendAngle;
@@ -289,18 +288,18 @@ public partial class BeamClass : MonoBehaviour
 		_springTarget.targetPosition = targetPosition;
 		joint.spring = _springTarget;
 		
-		//Ìàòðèöà äëÿ ñêèíà
+		//Матрица для скина
 		Matrix4x4[] bindPoses = new Matrix4x4[2];
 		bindPoses[0] = startObj.transform.worldToLocalMatrix * obj.transform.localToWorldMatrix;
 		bindPoses[1] = endObj.transform.worldToLocalMatrix * obj.transform.localToWorldMatrix;
 	
-		//Ïðèñâàèâàåì ìåøó ðàíåå íàïèñàííîå (ñîçäàííîå) ñêðèïòîì CreateBeamClass
+		//Присваиваем мешу ранее написанное (созданное) скриптом CreateBeamClass
 		beamRenderer.sharedMesh = CreateBeamClass.SteelBendMesh(beam.startLength, beam.endLength, bendPosition, beam.width);
 		beamRenderer.sharedMesh.bindposes = bindPoses;
 		beamRenderer.bones = new Transform[] {startObj.transform, endObj.transform};
 		
-		//Ñîçäàåì óãîëêè óïðî÷íåíèå ïîëîìàííóþ áàëêó
-		//Óãîëêè â ñëîìàííîé áàëêå
+		//Создаем уголки упрочнение поломанную балку
+		//Уголки в сломанной балке
 		beam.startStrut = parentBeam.startStrut;
 		if (beam.startStrut)
 		{
@@ -327,7 +326,7 @@ public partial class BeamClass : MonoBehaviour
 		return beam;
 	}
 	
-	//Ñîçäåì íåïîðåçàííóþ áàëêó ñòîëüêîé æå äëèíîé êàê áûëà ïîðåçàííàÿ óæå
+	//Создем непорезанную балку столькой же длиной как была порезанная уже
 	static public void PreCutAll()
 	{
 		foreach (BeamClass beam in allBeams.ToBuiltin(typeof(BeamClass)))
@@ -339,42 +338,42 @@ public partial class BeamClass : MonoBehaviour
 		}
 	}
 	
-	//Ñîçäàåì áàëêè ðàâíûå ïîðåçàíûì, íî íå ðàâíûå èñõîäíûì (Ïîòîìó, ÷òî áåòîí ðàçðóøèëñÿ íåìíîãî). Íóæíî äëÿ áîìá - èíà÷å áîìáû íå âçðûâàþòñÿ
+	//Создаем балки равные порезаным, но не равные исходным (Потому, что бетон разрушился немного). Нужно для бомб - иначе бомбы не взрываются
 	void PreCut(float position, float d)
 	{
-		//Ïåðâàÿ áàëêà. Ñàìàÿ ðàñïðîñòðàíåííàÿ áàãà - endLength != startLength + lengthBeam (òàêîãî áûòü íå äîëæíî)
+		//Первая балка. Самая распространенная бага - endLength != startLength + lengthBeam (такого быть не должно)
 		startBeam = CreateBeam(true, (endLength - startLength)*0.5f + position - d, this);
-		//Òóò óäàëÿåì è ïåðåçàäàåì áàëêó, ÷òîáû ëèøíèå ôèçè÷åñêèå ýôôåêòû, óñòàíîâëåííûå äâèãàòåëåì, çàâåëèñü ñíîâà. Ôèçè÷åñêèé äâèæîê äâèãàòüñÿ íå äîëæåí - çíàíèå ýòèõ àëãîðèòìîâ î÷åíü ïîìîãëî áû # Debug.Log(isSleeping());.
+		//Тут удаляем и перезадаем балку, чтобы лишние физические эффекты, установленные двигателем, завелись снова. Физический движок двигаться не должен - знание этих алгоритмов очень помогло бы # Debug.Log(isSleeping());.
 		if (startBeam)
 		{
 			startBeam.Remove();
-			//Ñîçäàåì çàíîâî
+			//Создаем заново
 			startBeam = CreateBeam(true, (endLength - startLength)*0.5f + position - d, this);
 			startBeam.gameObject.active = false;
 		}
 		
-		//Âòîðàÿ áàëêà. Ñàìàÿ ðàñïðîñòðàíåííàÿ áàãà - endLength != startLength + lengthBeam (òàêîãî áûòü íå äîëæíî)
+		//Вторая балка. Самая распространенная бага - endLength != startLength + lengthBeam (такого быть не должно)
 		endBeam = CreateBeam(false, (endLength - startLength)*0.5f - position - d, this);
-		//Òóò óäàëÿåì è ïåðåçàäàåì áàëêó, ÷òîáû ëèøíèå ôèçè÷åñêèå ýôôåêòû, óñòàíîâëåííûå äâèãàòåëåì, çàâåëèñü ñíîâà. Ôèçè÷åñêèé äâèæîê äâèãàòüñÿ íå äîëæåí - çíàíèå ýòèõ àëãîðèòìîâ î÷åíü ïîìîãëî áû # Debug.Log(isSleeping());.
+		//Тут удаляем и перезадаем балку, чтобы лишние физические эффекты, установленные двигателем, завелись снова. Физический движок двигаться не должен - знание этих алгоритмов очень помогло бы # Debug.Log(isSleeping());.
 		if (endBeam)
 		{
 			endBeam.Remove();
-			//Ñîçäàåì çàíîâî
+			//Создаем заново
 			endBeam = CreateBeam(false, (endLength - startLength)*0.5f - position - d, this);
 			endBeam.gameObject.active = false;
 		}
 	}
 	
-	//Ïåðåçàåì áàëêó (òîãäà, êîãäà îíà íå îòìû÷èòü). Íîâûå áàëêè ñîçäàþòñÿ ðàíåå, ÷åì óäàëÿåòñÿ ñòàðàÿ, äëÿ áîìáû, êîòîðàÿ óæå çíàåò, ÷òî áàëêà ïåðåðåçàíà, íî ëåòèò òóíäà, ãäå íåò áàëîê. Èíà÷å íåò âùïûøêè. Íî íîâûå áàëêè ðàíöå ñòàðûõ äîëæíû óäàëèòüúñÿ (åñëè áîìáû óæå òàì íåò).
+	//Перезаем балку (тогда, когда она не отмычить). Новые балки создаются ранее, чем удаляется старая, для бомбы, которая уже знает, что балка перерезана, но летит тунда, где нет балок. Иначе нет вщпышки. Но новые балки ранце старых должны удалитьъся (если бомбы уже там нет).
 	public virtual BeamClass[] Cut(float position)
 	{
 		return Cut(position, false);
 	}
 	
-	//Ïåðåçàåì áàëêó (òîãäà, êîãäà îíà íå îòìû÷èòü). Íîâûå áàëêè ñîçäàþòñÿ ðàíåå, ÷åì óäàëÿåòñÿ ñòàðàÿ, äëÿ áîìáû, êîòîðàÿ óæå çíàåò, ÷òî áàëêà ïåðåðåçàíà, íî ëåòèò òóíäà, ãäå íåò áàëîê. Èíà÷å íåò âùïûøêè. Íî íîâûå áàëêè ðàíöå ñòàðûõ äîëæíû óäàëèòüúñÿ (åñëè áîìáû óæå òàì íåò).
+	//Перезаем балку (тогда, когда она не отмычить). Новые балки создаются ранее, чем удаляется старая, для бомбы, которая уже знает, что балка перерезана, но летит тунда, где нет балок. Иначе нет вщпышки. Но новые балки ранце старых должны удалитьъся (если бомбы уже там нет).
 	public virtual BeamClass[] Cut(float position, bool isExplosion)
 	{
-		//È íîâûå áàëêè, è áîìáà áóäóò ñîçäàíû ðàáüøå êîíöà óíè÷òîæåíèÿ òåêóùåé áàëêè. Òàê, ÷òîáû íèêàêèõ âùïûøåê ó áîìáû äî åå "çàñúåäàíèÿ"
+		//И новые балки, и бомба будут созданы рабьше конца уничтожения текущей балки. Так, чтобы никаких вщпышек у бомбы до ее "засъедания"
 		float		d = 0;
 		if (isExplosion)
 			d = CONST.minBeamLength;
@@ -382,15 +381,15 @@ public partial class BeamClass : MonoBehaviour
 		if (!isExplosion)
 			PreCut(position, d);
 		
-		//Óíè÷òîæàåì áàëêó ÷åðåç âçðûâ, åñëè : binb != null && shortBeam != null ñåé÷àñ && òî÷êà ðàçðóøåíèÿ áèòîé (longBeam) áàëêè èïîëîæåíèå áîìáû ïîðàñòîßíèå ìàëî íå ñóììèðîâàë, òàê êàê â íîðìå longBeam.startLength + shortBeam.lenth != longBeam.endLength, à lenth ìîæåò ðàñòè èç-çà íåïðàâèëüíîãî CONST.minBeamLength, è ïðîìàõíóëñÿ. Ñåé÷àñ òî÷íî, íåêîòîðûå Color32 ìîãóò áûòü â ñâîñòâå float, à íå byte. ÊÑÒÀÒÈ Ëèøíèå \"ïðîâåðêè \"íà òî, ÷òî â ñëîêÿííîé áàëêå åñòü áîìáà\")
+		//Уничтожаем балку через взрыв, если : binb != null && shortBeam != null сейчас && точка разрушения битой (longBeam) балки иположение бомбы порастоЯние мало не суммировал, так как в норме longBeam.startLength + shortBeam.lenth != longBeam.endLength, а lenth может расти из-за неправильного CONST.minBeamLength, и промахнулся. Сейчас точно, некоторые Color32 могут быть в свостве float, а не byte. КСТАТИ Лишние \"проверки \"на то, что в слокянной балке есть бомба\")
 		if (bomb && (bomb.transform.parent == transform) && Mathf.Abs(bomb.GetPosition() - position) < (d + CONST.minBeamLength * 1.5f))
 		{	
-			//Âîñïîëüçóåìñÿ òåì, ÷òî áàëêà áóäåò ñëîæåíà òàê, ÷òîáû äâå ñòàðûå òî÷êè ðàçðóøåíèÿ êàæäîé áîìáû (íîâîé êîðîòêîé è ñòàðîé) íå âëåçëè â íîâûå ñëârÿíóòûå (ñòàðóþ áîëüøóþ)
+			//Воспользуемся тем, что балка будет сложена так, чтобы две старые точки разрушения каждой бомбы (новой короткой и старой) не влезли в новые слвrянутые (старую большую)
 			bomb.Explode();
 			return new BeamClass[] {startBeam, endBeam};
 		}
 
-		//Óíè÷òîæàåì èñõîäíóþ áàëêó è ðàñïîëàãàåì íîâûå áàëêè ñîîòâåòñòâåííî.
+		//Уничтожаем исходную балку и располагаем новые балки соответственно.
 		if (startBeam)
 		{
 			startBeam.SetupPositionAndPhysic(this);
@@ -452,7 +451,7 @@ public partial class BeamClass : MonoBehaviour
 		return new BeamClass[] {startBeam, endBeam};
 	}
 	
-	//Ñãèáàåì áàëêó, âîçâðàùàåìûé áèò (ñàìûé êîðîòêèé èç áàëêè ñ èíäåêñîì 0, ÷òîáû \"äåôîðèìðèâîâàòü\" åå â ïîëîñêó)
+	//Сгибаем балку, возвращаемый бит (самый короткий из балки с индексом 0, чтобы \"дефоримривовать\" ее в полоску)
 	public virtual BeamClass Bend(float bendPosition, int bendRotation)
 	{
 		BeamClass newBeam;
@@ -462,17 +461,17 @@ public partial class BeamClass : MonoBehaviour
 		return newBeam;
 	}
 	
-	//Âûäåëÿíèå áàëîê. Âîçâðàùàåò ïîëîæåíèå (Vector2-ñâÿçöà èç äâóõ ôëîàòîâ âìåñòî òðåõüõ). x-ïîëîæåíèå, y - ïîëîæåíèå (îò 1 äî 4)
+	//Выделяние балок. Возвращает положение (Vector2-связца из двух флоатов вместо трехьх). x-положение, y - положение (от 1 до 4)
 	public virtual Vector2 GetBombPositionAndRotation(Vector3 point)
 	{
-		Vector3 v =	transform.worldToLocalMatrix.MultiplyPoint3x4(point);
+		Vector3 localPoint =	transform.worldToLocalMatrix.MultiplyPoint3x4(point);
 		
 		float bombHalfWidth = (endLength - startLength)*0.5f - CONST.minBeamLength * 1.5f;
-		float bombPosition = Mathf.Clamp(v.y, -bombHalfWidth, bombHalfWidth);
+		float bombPosition = Mathf.Clamp(localPoint.y, -bombHalfWidth, bombHalfWidth);
 		
 		int		bombRotation;	
-        float   c1 = v.x + v.z;
-		float	c2 = v.x - v.z;
+        float   c1 = localPoint.x + localPoint.z;
+		float	c2 = localPoint.x - localPoint.z;
 		
 		if (c1 > 0)
 		{
@@ -491,16 +490,16 @@ public partial class BeamClass : MonoBehaviour
 		return new Vector2(bombPosition, bombRotation);	
 	}
 	
-	//Ìîæíî ëè ïîìåñòèòü áîìáó â ýòó áàëêó. Òî÷êà çàäàíà êîîðäèíàòîé ìèðà, ïåðåäàâàåìîé â ôóíêöèþ.
+	//Можно ли поместить бомбу в эту балку. Точка задана координатой мира, передаваемой в функцию.
 	public virtual bool CanSetBombInPosition(Vector3 point)
 	{
-		Vector2 p = GetBombPositionAndRotation(point);
+		Vector2 positionAndRotation = GetBombPositionAndRotation(point);
 		
-		Vector3	pos = new Vector3(0, p.x, 0);
-		//Ñóììèðóåì è íîðìèðóåì íå íà (2, à íà 1.5, ÷òîáû áîìáû ñòàâèëèñü â ó÷àñòêè ñ âîçìåùåííîé òî÷êîé)
-		pos += CONST.bombRotationPosition[(int)p.y] * ((width + BombClass.WIDTH)* 0.5f);
+		Vector3	pos = new Vector3(0, positionAndRotation.x, 0);
+		//Суммируем и нормируем не на (2, а на 1.5, чтобы бомбы ставились в участки с возмещенной точкой)
+		pos += CONST.bombRotationPosition[(int)positionAndRotation.y] * ((width + BombClass.WIDTH)* 0.5f);
 		
-		//Äëÿ íàäåæíîñòè ïðèìåíÿåì ñðàçó òðè ïðîâåðêè (â úåíòðå, ÷óòü íèæå óãîëêà è ÷óòü âûøå óãóëêà)
+		//Для надежности применяем сразу три проверки (в ъентре, чуть ниже уголка и чуть выше угулка)
 		bool canSet = !Physics.CheckSphere(transform.TransformPoint(pos - new Vector3(0, 0.11f, 0)), 0.018f, 1);
 		if (canSet)
 			canSet = !Physics.CheckSphere(transform.TransformPoint(pos + new Vector3(0, 0.11f, 0)), 0.018f, 1);
@@ -510,7 +509,7 @@ public partial class BeamClass : MonoBehaviour
 	}
 	
 	
-	//Ñäåëàòü áàëêè (âñå, êðîìå âûáðàííîé), ïîäõîäÿùèå ëþ áîìáå ïðîçðà÷íûìè
+	//Сделать балки (все, кроме выбранной), подходящие лю бомбе прозрачными
 	static public void HideUnsuitable(BeamClass visibleBeam)
 	{
 		foreach (BeamClass beam in allBeams)
@@ -521,14 +520,14 @@ public partial class BeamClass : MonoBehaviour
 					beam.renderer.sharedMaterial = LevelGame.GetTransparentMaterial((int)beam.type);//otherBeam
 					foreach (Transform sub in beam.transform)
 					{
-						if (sub.GetComponent(typeof(BombClass)) == null)//Ïðîâåðêà íå âçîðâàòü ðàíåå òîé áîìáû
+						if (sub.GetComponent(typeof(BombClass)) == null)//Проверка не взорвать ранее той бомбы
 							sub.renderer.sharedMaterial = LevelGame.GetTransparentMaterial((int)BEAM_TYPE.TNT);
 					}
 				}
 		}
 	}
 	
-	//Âåðíóòü âñå áàëêè â íîðìàëüíîå ñîñòîÿíèå (íåïðîçðà÷íîå)
+	//Вернуть все балки в нормальное состояние (непрозрачное)
 	static public void UnhideAll()
 	{
 		foreach (BeamClass beam in allBeams)
@@ -536,19 +535,19 @@ public partial class BeamClass : MonoBehaviour
 			beam.renderer.sharedMaterial = LevelGame.GetMaterial((int)beam.type);
 			foreach (Transform sub in beam.transform)
 			{
-				if (sub.GetComponent(typeof(BombClass)) == null)//Ïðîâåðêà íå âçîðâàòü ðàíåå òîé áîìáû
+				if (sub.GetComponent(typeof(BombClass)) == null)//Проверка не взорвать ранее той бомбы
 					sub.renderer.sharedMaterial = LevelGame.GetMaterial((int)BEAM_TYPE.TNT);
 			}
 		}
 	}
 	
-	//Íàñòðîèòü ðèäåðáîäè íà çàìîðîæåííûé èëè ðàçìîðîæåííûé ðåæèì. Èíà÷å äèçàëü - áàëêè äâèãàþòñÿ âìåñòå ñ ìûøü.
+	//Настроить ридербоди на замороженный или размороженный режим. Иначе дизаль - балки двигаются вместе с мышь.
 	static void SetRigidbodyState(Rigidbody rb, bool canUpdate)
 	{
-		//Ìîæíî ïîäêëþ÷èòü áûñòðåå, ÷åì îòêëþ÷èòüñÿ
+		//Можно подключить быстрее, чем отключиться
 		if (!canUpdate && rb.isKinematic == false)
 			rb.isKinematic = true;
-		//Îòêëþ÷èòüñÿ è ïðåäâàðèòåëüíî ñëàäêî çàñíóòü. Âûçîâ Sleep() âàæåí, èíà÷å ñèëîþ "îòêëþ÷àåì?", òî åñòü, î÷åíü çàáèðàë êàëåíüêî.
+		//Отключиться и предварительно сладко заснуть. Вызов Sleep() важен, иначе силою "отключаем?", то есть, очень забирал каленько.
 		if (canUpdate && rb.isKinematic == true)
 		{
 			rb.isKinematic = false;
@@ -556,7 +555,7 @@ public partial class BeamClass : MonoBehaviour
 		}
 	}
 	
-	//Èñïîëüçîâàòü ôóíêöèþ âûøå ê êàæäîé áàëêå
+	//Использовать функцию выше к каждой балке
 	static void SetRigidbodyStateAll(bool value)
 	{
 		foreach (BeamClass beam in allBeams)
@@ -576,34 +575,34 @@ public partial class BeamClass : MonoBehaviour
 		}
 	}
 	
-	//Çàìîðîçèòü áàëêè, ÷òîáû îíè íå ðàçðóøàëèñü îò âçðûâîâ èëè ïåðåìåùåíèÿ áîìá
+	//Заморозить балки, чтобы они не разрушались от взрывов или перемещения бомб
 	static public void FreezeAll()
 	{
 		_canBreak = false;
 		SetRigidbodyStateAll(false);
 	}
 	
-	//Âûéòè èç "çàìîðîæåííîãî" ñîñòîÿíèÿ. Áàëêè ìîãóò óíè÷òîæàòüñÿ. Íóæíî äëÿ äàëüíåéøåãî èçìåíåíèÿ óðîâíÿ, à òî îíè îñòàíóòñÿ çàìîðîæåíûìè äëÿ íîâûõ áîìá è ñîêðóøèâøèõ èõ
+	//Выйти из "замороженного" состояния. Балки могут уничтожаться. Нужно для дальнейшего изменения уровня, а то они останутся заморожеными для новых бомб и сокрушивших их
 	static public void UnfreezeAll()
 	{
 		_canBreak = true;
-		SetRigidbodyStateAll(true);//Ðàçìîðîçèòü âñå áàëêè
+		SetRigidbodyStateAll(true);//Разморозить все балки
 	}
 	
-	//Ïðîâåðèòü áàëêó íà ñîí (åñëè áè èíäåêñîì 0)
+	//Проверить балку на сон (если би индексом 0)
 	public virtual bool IsSleeping ()
 	{
-		if (rigidbody && rigidbody.IsSleeping())//Íîðìàëüíî - 1 áèò òîëüêî, à íà äåëå ðåíäåðèòñÿ åù¸ êóñîê
+		if (rigidbody && rigidbody.IsSleeping())//Нормально - 1 бит только, а на деле рендерится ещё кусок
 			return true;
 		
-		//Åñëè áàëêà äåôîðìèðîâàíà, òî íàäî ïîñìîòðåòü íà êîñòè
+		//Если балка деформирована, то надо посмотреть на кости
 		foreach (Transform bone in transform)
 			if (bone.rigidbody && bone.rigidbody.IsSleeping())
 				return true;
 		return false;
 	}
 	
-	//Ïðîâåðèòü âñå áàëêè íà ñîí
+	//Проверить все балки на сон
 	static public bool IsAllSleeping()
 	{
 		foreach (BeamClass beam in allBeams)
@@ -612,13 +611,13 @@ public partial class BeamClass : MonoBehaviour
 		return true;
 	}
 	
-	//Ïîëó÷èòü öåíòð ââåñåííûõ áàëîê
+	//Получить центр ввесенных балок
 	static public Vector3 GetCenter()
 	{
 		Bounds bounds = new Bounds(Vector3.zero, Vector3.zero);
 		foreach (BeamClass beam in allBeams)
 		{
-			//Ïîëó÷àåì ãàáàðèòû áàëêè
+			//Получаем габариты балки
             Bounds	r = beam.renderer.bounds;
             
 			bounds.min = new Vector3(Mathf.Min(bounds.min.x, r.min.x), Mathf.Min(bounds.min.y, r.min.y), Mathf.Min(bounds.min.z, r.min.z));
@@ -627,10 +626,10 @@ public partial class BeamClass : MonoBehaviour
 		return bounds.center;
 	}
 	
-	//Ïîëó÷àåì áàëêè, íàõîäÿùèåñÿ íà ïóòè ëó÷à. Êèíóòü áîìáà âåêòîð ó)
+	//Получаем балки, находящиеся на пути луча. Кинуть бомба вектор у)
 	static public Transform GetBeam(Ray ray, Transform currentTarget)
 	{
-		//Ðàññòîÿíèå äî áëèæàéøåãî îáúåêòà
+		//Расстояние до ближайшего объекта
 		float			minDistance = 100.0f;
 		
 		Vector3			point = Vector3.zero;
@@ -641,15 +640,15 @@ public partial class BeamClass : MonoBehaviour
 		{		
 			BeamClass beam = (BeamClass)hit.collider.GetComponent(typeof(BeamClass));
 			
-			//Îáúåêò ÿâëÿåòñÿ áàëêîé
+			//Объект является балкой
 			if (beam == null || beam.type >= BEAM_TYPE.UNBREAKABLE) 
 				continue;
 			
-			//ßâëÿåòñÿ áëèæàéøèì
+			//Является ближайшим
 			if (hit.distance >= minDistance) 
 				continue;
 			
-			//Çàïîëíÿåì íîâûå äàííûå
+			//Заполняем новые данные
 			minDistance = hit.distance;
 			newBeam = beam;
 			point = hit.point;
@@ -657,7 +656,7 @@ public partial class BeamClass : MonoBehaviour
 		
 		if (newBeam != null)
 		{
-			//Ñîçäàåì íîâóþ áîìáó
+			//Создаем новую бомбу
 			if (newBeam.CanSetBombInPosition(point))
 			{
 				if (newBeam.bomb == null)
