@@ -70,17 +70,15 @@ public class LevelGame : LevelBase
 
 	public virtual void Awake()
 	{
-		LevelGame levelGame = this;
 		LevelGame._this = this;
 		LevelGame._isDestruction = false;
 		LevelGame._isAeroBomb = false;
-		levelGame.CleanAll();
+		this.CleanAll();
 	}
 
 	public virtual void OnDestroy()
 	{
-		LevelGame levelGame = this;
-		levelGame.CleanAll();
+		this.CleanAll();
 		LevelGame._this = null;
 	}
 
@@ -117,12 +115,11 @@ public class LevelGame : LevelBase
 
 	public virtual IEnumerator LoadEnvironment(string id)
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("environment");
-		int num = 0;
-		GameObject[] array2 = array;
-		for (int length = array2.Length; num < length; num++)
+		GameObject[] environments = GameObject.FindGameObjectsWithTag("environment");
+		int i = 0;
+		for (int length = environments.Length; i < length; i++)
 		{
-			UnityEngine.Object.DestroyImmediate(array2[num]);
+			UnityEngine.Object.DestroyImmediate(environments[i]);
 		}
 		yield return Application.LoadLevelAdditiveAsync(RuntimeServices.op_Addition(RuntimeServices.op_Addition("environment_", (object)id[0]), (object)id[1]));
 		yield return Application.LoadLevelAdditiveAsync(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("environment_", (object)id[0]), "0"), (object)id[2]));
@@ -139,11 +136,11 @@ public class LevelGame : LevelBase
 		BombClass.SetCount(BOMB_TYPE.VACUUM, bombCountParameter.yellowCount);
 		BombPositionClass.RemoveAll();
 		this.CreateObjects();
-		string[] array = CONST.environmentID[(PlayerProgressDM3D.GetCurrentLocation() * CONST.LEVEL_COUNT) + PlayerProgressDM3D.GetCurrentLevel()].Split(new char[]
+		string[] environmentIds = CONST.environmentID[(PlayerProgressDM3D.GetCurrentLocation() * CONST.LEVEL_COUNT) + PlayerProgressDM3D.GetCurrentLevel()].Split(new char[]
                                                                                                                                                        {
                                                                                                                                                        ','
                                                                                                                                                        });
-		yield return this.StartCoroutine(this.LoadEnvironment(array[(int)(UnityEngine.Random.value * (float)array.Length)]));
+		yield return this.StartCoroutine(this.LoadEnvironment(environmentIds[(int)(UnityEngine.Random.value * environmentIds.Length)]));
 		menu.SetupConditions(ZoneClass.GetActivatedCount().redCount > 0, requiredGreenZoneCount, heightParameter > 0, bombCountParameter.destroyAll);
 		menu.EndLoadLevel(cameraStartPosition);
 		yield return null;
@@ -168,11 +165,11 @@ public class LevelGame : LevelBase
 		BeamClass.PreCutAll();
 		if ((PlayerProgressDM3D.GetCurrentLocation() * CONST.LEVEL_COUNT) + PlayerProgressDM3D.GetCurrentLevel() != 9)
 		{
-			this._aeroBomb = (SuperBomb)(object)UnityEngine.Object.Instantiate(aeroBomb[(int)(UnityEngine.Random.value * (float)aeroBomb.Length)]);
+			this._aeroBomb = (SuperBomb)UnityEngine.Object.Instantiate(aeroBomb[(int)(UnityEngine.Random.value * aeroBomb.Length)]);
 		}
 		else
 		{
-			this._aeroBomb = (SuperBomb)(object)UnityEngine.Object.Instantiate(aeroBomb[1]);
+			this._aeroBomb = (SuperBomb)UnityEngine.Object.Instantiate(aeroBomb[1]);
 		}
 		this._aeroBomb._Clear = this.Clear;
 		this._levelTime = CONST.aeroBombFallTime + 2f;
@@ -245,29 +242,29 @@ public class LevelGame : LevelBase
 		BombClass.StopExplosion();
 		BeamClass.FreezeAll();
 		this._levelTime = float.PositiveInfinity;
-		int[] array = new int[3];
+		int[] usedBombs = new int[3];
 		foreach (BombClass component in BombClass.allBombs)
 		{
-			array[(int)component.type]++;
+			usedBombs[(int)component.type]++;
 		}
 		AcivatedStruct activatedCount = ZoneClass.GetActivatedCount();
-		bool flag = activatedCount.greenActivatedCount >= requiredGreenZoneCount;
-		bool flag2 = activatedCount.redActivatedCount <= 0;
-		bool flag3 = heightParameter <= 0 || HeightPlaneClass.GetValue() <= (float)heightParameter;
-		bool flag4 = !bombCountParameter.destroyAll || !bombCountParameter.destroyAll || bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - array[0] - array[1] - array[2] == 0;
-		isFail = !_isAeroBomb && (isFail || !flag3 || !flag || !flag2 || !flag4);
+		bool greenZonesOk = activatedCount.greenActivatedCount >= requiredGreenZoneCount;
+		bool redZonesOk = activatedCount.redActivatedCount <= 0;
+		bool heightOk = heightParameter <= 0 || HeightPlaneClass.GetValue() <= heightParameter;
+		bool bombsOk = !bombCountParameter.destroyAll || !bombCountParameter.destroyAll || bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - usedBombs[0] - usedBombs[1] - usedBombs[2] == 0;
+		isFail = !_isAeroBomb && (isFail || !heightOk || !greenZonesOk || !redZonesOk || !bombsOk);
 		if (isFail)
 		{
-			menu.LoseLevel(flag, flag2, flag3, flag4, PlayerProgressDM3D.GetHighScore());
+			menu.LoseLevel(greenZonesOk, redZonesOk, heightOk, bombsOk, PlayerProgressDM3D.GetHighScore());
 			SoundMusic.PlayLevelEnd(false);
 			PlayerProgressDM3D.LoseLevel(activatedCount.redActivatedCount);
 		}
 		else
 		{
-			int num = default(int);
-			STAR_COUNT sTAR_COUNT = STAR_COUNT.ONE;
-			int num2 = -1;
-			bool[] array2 = new bool[6]
+			int points = default(int);
+			STAR_COUNT starCount = STAR_COUNT.ONE;
+			int cupIndex = -1;
+			bool[] achievementsBefore = new bool[6]
 						{
 						PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.SilverSnowman),
 						PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.CheerfulCarousel),
@@ -278,32 +275,32 @@ public class LevelGame : LevelBase
 						};
 			if (_isAeroBomb)
 			{
-				num = (activatedCount.greenCount * CONST.ZONE_POINTS) + ((bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount) * CONST.BOMB_POINTS);
-				sTAR_COUNT = STAR_COUNT.THREE;
-				PlayerProgressDM3D.EndLevel(new LevelStatistic(sTAR_COUNT, num, 2f, new int[2], new int[3], new int[3]));
+				points = (activatedCount.greenCount * CONST.ZONE_POINTS) + ((bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount) * CONST.BOMB_POINTS);
+				starCount = STAR_COUNT.THREE;
+				PlayerProgressDM3D.EndLevel(new LevelStatistic(starCount, points, 2f, new int[2], new int[3], new int[3]));
 			}
 			else
 			{
-				float num3 = (heightParameter <= 0) ? 2f : (float)heightParameter;
-				int num4 = requiredGreenZoneCount * 1000;
-				int num5 = (activatedCount.greenCount + 1) * 1000;
-				num = (int)((activatedCount.greenActivatedCount * CONST.ZONE_POINTS) + ((bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - array[0] - array[1] - array[2]) * CONST.BOMB_POINTS) + (Mathf.Max(num3 - HeightPlaneClass.GetValue(), 0f) / num3 * CONST.HEIGHT_POINTS));
-				if ((num >= num5 && starPoints[1] <= 0) || (num >= starPoints[1] && starPoints[1] > 0))
+				float maxHeight = (heightParameter <= 0) ? 2f : (float)heightParameter;
+				int requiredZonesPoints = requiredGreenZoneCount * 1000;
+				int threeStarPoints = (activatedCount.greenCount + 1) * 1000;
+				points = (int)((activatedCount.greenActivatedCount * CONST.ZONE_POINTS) + ((bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - usedBombs[0] - usedBombs[1] - usedBombs[2]) * CONST.BOMB_POINTS) + (Mathf.Max(maxHeight - HeightPlaneClass.GetValue(), 0f) / maxHeight * CONST.HEIGHT_POINTS));
+				if ((points >= threeStarPoints && starPoints[1] <= 0) || (points >= starPoints[1] && starPoints[1] > 0))
 				{
-					sTAR_COUNT = STAR_COUNT.THREE;
+					starCount = STAR_COUNT.THREE;
 				}
-				else if ((num >= (num4 + num5) / 2 && starPoints[0] <= 0) || (num >= starPoints[0] && starPoints[0] > 0))
+				else if ((points >= (requiredZonesPoints + threeStarPoints) / 2 && starPoints[0] <= 0) || (points >= starPoints[0] && starPoints[0] > 0))
 				{
-					sTAR_COUNT = STAR_COUNT.TWO;
+					starCount = STAR_COUNT.TWO;
 				}
-				PlayerProgressDM3D.EndLevel(new LevelStatistic(sTAR_COUNT, num, 2f, BombClass.GetCutBendCount(), array, new int[3]
+				PlayerProgressDM3D.EndLevel(new LevelStatistic(starCount, points, 2f, BombClass.GetCutBendCount(), usedBombs, new int[3]
                                                                                                                                                         {
                                                                                                                                                         activatedCount.greenActivatedCount,
                                                                                                                                                         activatedCount.redActivatedCount,
                                                                                                                                                         DeepMineClass.activatedCount
                                                                                                                                                         }));
 			}
-			bool[] array3 = new bool[6]
+			bool[] achievementsAfter = new bool[6]
 						{
 						PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.SilverSnowman),
 						PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.CheerfulCarousel),
@@ -313,32 +310,31 @@ public class LevelGame : LevelBase
 						PlayerProgressDM3D.IsAchievementUnlock(ACHIEVEMENT.GoldPalm)
 						};
 			byte b = 0;
-			while ((int)b < 6)
+			while (b < 6)
 			{
-				if (array2[b] ^ array3[b])
+				if (achievementsBefore[b] ^ achievementsAfter[b])
 				{
-					num2 = b;
+					cupIndex = b;
 				}
 				b++;
 			}
-			menu.WinLevel(num, PlayerProgressDM3D.GetHighScore(), (int)sTAR_COUNT - 1, bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - array[0] - array[1] - array[2] > 0, activatedCount.greenCount > 0 && activatedCount.greenActivatedCount == activatedCount.greenCount, num2);
+			menu.WinLevel(points, PlayerProgressDM3D.GetHighScore(), (int)starCount - 1, bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - usedBombs[0] - usedBombs[1] - usedBombs[2] > 0, activatedCount.greenCount > 0 && activatedCount.greenActivatedCount == activatedCount.greenCount, cupIndex);
 			SoundMusic.PlayLevelEnd(true);
 		}
-		Sound[] array4 = (Sound[])UnityEngine.Object.FindObjectsOfType(typeof(Sound));
-		int num6 = 0;
-		Sound[] array5 = array4;
-		for (int length = array5.Length; num6 < length; num6++)
+		Sound[] sounds = (Sound[])UnityEngine.Object.FindObjectsOfType(typeof(Sound));
+		int i = 0;
+		for (int length = sounds.Length; i < length; i++)
 		{
-			if (array5[num6].gameObject.name != "nsnd")
+			if (sounds[i].gameObject.name != "nsnd")
 			{
-				UnityEngine.Object.Destroy(array5[num6].gameObject);
+				UnityEngine.Object.Destroy(sounds[i].gameObject);
 			}
 		}
 	}
 
 	public static BombClass GetBombPrefabs(BOMB_TYPE type)
 	{
-		return (BombClass)(object)UnityEngine.Object.Instantiate(_this.bombPrefabs[(int)type]);
+		return (BombClass)UnityEngine.Object.Instantiate(_this.bombPrefabs[(int)type]);
 	}
 
 	public static BombPositionClass GetBombPositionPrefabs(BOMB_TYPE type)
@@ -348,7 +344,7 @@ public class LevelGame : LevelBase
 
 	public static GameObject GetBombFxPrefabs(BOMB_TYPE type)
 	{
-		return (!MainMenu.is3G) ? ((GameObject)(object)UnityEngine.Object.Instantiate(_this.bombFxPrefabs[(int)type])) : ((GameObject)(object)UnityEngine.Object.Instantiate(_this.bombFxPrefabs3G[(int)type - 1]));
+		return (!MainMenu.is3G) ? ((GameObject)UnityEngine.Object.Instantiate(_this.bombFxPrefabs[(int)type])) : ((GameObject)UnityEngine.Object.Instantiate(_this.bombFxPrefabs3G[(int)type - 1]));
 	}
 
 	[DuckTyped]
@@ -400,9 +396,9 @@ public class LevelGame : LevelBase
 		gameObject.transform.localScale = new Vector3(@params.width, @params.width, @params.width);
 		gameObject.transform.position = @params.position;
 		Vector3 rotation = @params.rotation;
-		Quaternion rotation2 = gameObject.transform.rotation;
-		rotation2.eulerAngles = rotation;
-		gameObject.transform.rotation = rotation2;
+		Quaternion pileRotation = gameObject.transform.rotation;
+		pileRotation.eulerAngles = rotation;
+		gameObject.transform.rotation = pileRotation;
 		return gameObject;
 	}
 
@@ -429,8 +425,7 @@ public class LevelGame : LevelBase
 	[DuckTyped]
 	protected override object CreateDecor(DecorParameter @params)
 	{
-		GameObject gameObject = null;
-		gameObject = ((@params.id >= 0) ? ((GameObject)UnityEngine.Object.Instantiate(allObjectsPrefab.decorPrefabs[@params.id])) : ((GameObject)UnityEngine.Object.Instantiate(deepMine)));
+		GameObject gameObject = ((@params.id >= 0) ? ((GameObject)UnityEngine.Object.Instantiate(allObjectsPrefab.decorPrefabs[@params.id])) : ((GameObject)UnityEngine.Object.Instantiate(deepMine)));
 		gameObject.transform.parent = this.transform;
 		gameObject.transform.position = @params.position;
 		gameObject.transform.localScale = @params.dimentions;

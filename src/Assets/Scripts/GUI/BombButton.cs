@@ -78,11 +78,11 @@ public class BombButton : InGameButton {
 			    icon.transform.localPosition = AMInputManager.ScreenToWorld(position - icon.center) - 0.3f*Vector3.forward ;
 			    
 			    
-			    var moveFail = _bomb.Move(AMInputManager.GetRay(position));
-			    icon.renderer.enabled = !moveFail;
-			    zoom.UpdateShow(moveFail, _bomb);
+			    var onBeam = _bomb.Move(AMInputManager.GetRay(position));
+			    icon.renderer.enabled = !onBeam;
+			    zoom.UpdateShow(onBeam, _bomb);
 			    
-			    if(moveFail && BombClass.allBombs.length > 1 && Tutorial.canExplode == true ) {
+			    if(onBeam && BombClass.allBombs.length > 1 && Tutorial.canExplode == true ) {
 			        (AMInputElementBase.inputManager as InGameMenu).boomButton.Enable();
 			    } else {
 			        (AMInputElementBase.inputManager as InGameMenu).boomButton.Disable();

@@ -142,71 +142,71 @@ public class ConditionsMenu : MonoBehaviour {
     
     public virtual void SetLose(bool greenZonesOk, bool redZonesOk, bool heightOk, bool bombsOk) {
         
-        var value = true;
+        var firstConditionOk = true;
         
         switch(firstCondition) {
         
             case CONDITION.GREEN_ZONE:
-                value &= greenZonesOk;
+                firstConditionOk &= greenZonesOk;
                 break;
                 
             case CONDITION.RED_ZONE:
-                value &= redZonesOk;
+                firstConditionOk &= redZonesOk;
                 break;
             
             case CONDITION.HEIGHT:
-                value &= heightOk;
+                firstConditionOk &= heightOk;
                 break;
                 
             case CONDITION.ALL_BOMBS:
-                value &= bombsOk;
+                firstConditionOk &= bombsOk;
                 break;
         }
         
         foreach(var image in firstConditionSucces) {
-            image.SetColor(!value ? _colorRed : _colorGreen);
-            image.baseColor = !value ? _colorRed : _colorGreen;
+            image.SetColor(!firstConditionOk ? _colorRed : _colorGreen);
+            image.baseColor = !firstConditionOk ? _colorRed : _colorGreen;
         }
         
         foreach(var image in firstConditionCheck) {
             image.renderer.enabled = false;
-            image.SetIndex(value ? 0 : 1);
+            image.SetIndex(firstConditionOk ? 0 : 1);
         }
         
-        _condSuc[0] = value;
+        _condSuc[0] = firstConditionOk;
         
-        var value1 = true;
+        var secondConditionOk = true;
         
         switch(secondCondition) {
         
             case CONDITION.GREEN_ZONE:
-                value1 &= greenZonesOk;
+                secondConditionOk &= greenZonesOk;
                 break;
                 
             case CONDITION.RED_ZONE:
-                value1 &= redZonesOk;
+                secondConditionOk &= redZonesOk;
                 break;
                 
             case CONDITION.HEIGHT:
-                value1 &= heightOk;
+                secondConditionOk &= heightOk;
                 break;
                 
             case CONDITION.ALL_BOMBS:
-                value1 &= bombsOk;
+                secondConditionOk &= bombsOk;
                 break;
         }
         
         foreach(var image in secondConditionSucces) {
-            image.SetColor(!value1 ? _colorRed : _colorGreen);
-            image.baseColor = !value1 ? _colorRed : _colorGreen;
+            image.SetColor(!secondConditionOk ? _colorRed : _colorGreen);
+            image.baseColor = !secondConditionOk ? _colorRed : _colorGreen;
         }
         
         foreach(var image in secondConditionCheck) {
             image.renderer.enabled = false;
-            image.SetIndex(value1 ? 0 : 1);
+            image.SetIndex(secondConditionOk ? 0 : 1);
         }
         
-        _condSuc[1] = value1;
+        _condSuc[1] = secondConditionOk;
         
         _time = 2;
         

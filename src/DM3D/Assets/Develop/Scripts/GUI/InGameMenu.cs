@@ -391,9 +391,8 @@ public class InGameMenu : AMInputManager
 				if (tutorial.taskWait == 2 || tutorial.taskWait < 0)
 				{
 					ShowTask(conditions.secondCondition);
-					float position = -1.4f;
 					Vector3 newPos = taskText.transform.parent.position;
-					newPos.y = position;
+					newPos.y = -1.4f;
 					taskText.transform.parent.position = newPos;
 					tutorial.TaskClick();
 				}
@@ -485,7 +484,7 @@ public class InGameMenu : AMInputManager
 		}
 	}
 
-	public virtual void LoseLevel(bool greenZonesOk, bool redZonesOk, bool heeightOk, bool bombsOk, int total)
+	public virtual void LoseLevel(bool greenZonesOk, bool redZonesOk, bool heightOk, bool bombsOk, int total)
 	{
 		_viewTime = 3;
 		ActivateMenu(viewMenu);
@@ -494,7 +493,7 @@ public class InGameMenu : AMInputManager
 		{
 			font.SetText(Localization.GetText(TEXT_ID.END_LEVEL_RECORD, new []{total.ToString("00000")}));
 		}
-		conditions.SetLose(greenZonesOk, redZonesOk, heeightOk, bombsOk);
+		conditions.SetLose(greenZonesOk, redZonesOk, heightOk, bombsOk);
 	}
 
 	public virtual void WinLevel(int points, int total, int starCount, bool zoneMedal, bool bombMedal, int mustShowCup)
