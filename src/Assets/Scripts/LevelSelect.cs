@@ -253,11 +253,11 @@ public partial class LevelSelect
 	
 	public virtual IEnumerator Sliding ()
 	{
-		var diff = 0f;
-		if (rightSide>0) diff = Mathf.Clamp(Mathf.Floor(locAnim["select_location"].time), 0, _maxLoc);
-		else if (rightSide<0) diff = Mathf.Clamp(Mathf.Ceil(locAnim["select_location"].time), 0, _maxLoc);
-		else diff = Mathf.Clamp(Mathf.Round(locAnim["select_location"].time), 0, _maxLoc);
-		return Sliding((int)diff);
+		var newTime = 0f;
+		if (rightSide>0) newTime = Mathf.Clamp(Mathf.Floor(locAnim["select_location"].time), 0, _maxLoc);
+		else if (rightSide<0) newTime = Mathf.Clamp(Mathf.Ceil(locAnim["select_location"].time), 0, _maxLoc);
+		else newTime = Mathf.Clamp(Mathf.Round(locAnim["select_location"].time), 0, _maxLoc);
+		return Sliding((int)newTime);
 	}
 	
 	public virtual IEnumerator Sliding (int newTime)
@@ -351,7 +351,6 @@ public partial class LevelSelect
 	
 	public virtual void Update ()
 	{
-		var _this = this;
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			if (levels.active) SelectLocation();
@@ -394,7 +393,7 @@ public partial class LevelSelect
 					}
 					else if ((touch.phase == TouchPhase.Ended) || (touch.phase == TouchPhase.Canceled))
 					{
-						_this.Click(touch.position);
+						Click(touch.position);
 					}
 				}
 			}

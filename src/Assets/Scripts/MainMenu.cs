@@ -59,7 +59,7 @@ public class MainMenu : Base3dMenu {
 	public virtual void OnDestroy() { _this = null; }
 	
 	private void SetupCongratulation() {
-		int count = _SetCups();
+		_SetCups();
 
 		if( CONST.DONT_SHOW_CONGRATULATION ) {
 			// custom
@@ -213,8 +213,8 @@ public class MainMenu : Base3dMenu {
 							}
 							yield return new WaitForSeconds( CrossFadeAnim(ruleAnim, "rule", 1) );
 							ruleOpenFlag = true;
-							float value = PlayerProgress.GetTotalScore();
-							float k = Mathf.Min(1f, value>=PlayerProgressDM3D.HALF_MAX_SCORE?0.5f+0.5f*(value-PlayerProgressDM3D.HALF_MAX_SCORE)/(PlayerProgressDM3D.MAX_SCORE-PlayerProgressDM3D.HALF_MAX_SCORE):0.5f*value/PlayerProgressDM3D.HALF_MAX_SCORE);
+							float totalScore = PlayerProgress.GetTotalScore();
+							float k = Mathf.Min(1f, totalScore>=PlayerProgressDM3D.HALF_MAX_SCORE?0.5f+0.5f*(totalScore-PlayerProgressDM3D.HALF_MAX_SCORE)/(PlayerProgressDM3D.MAX_SCORE-PlayerProgressDM3D.HALF_MAX_SCORE):0.5f*totalScore/PlayerProgressDM3D.HALF_MAX_SCORE);
 							Debug.Log("k="+k);
 							float y = 25*k-24;
 							scoreLabel.transform.localPosition = new Vector3(scoreLabel.transform.localPosition.x, y, scoreLabel.transform.localPosition.z);
@@ -336,13 +336,13 @@ public class MainMenu : Base3dMenu {
 		cupFX.transform.parent = cups[_SetCups()-1].transform;
 		cupFX.transform.localPosition = new Vector3(0,0,-1);
 		yield return new WaitForSeconds( 1 );
-		Vector3 x = cupFX.transform.localScale;
+		Vector3 originalScale = cupFX.transform.localScale;
 		while( cupFX.transform.localScale.x > 0.1f ) {
 			cupFX.transform.localScale = new Vector3(cupFX.transform.localScale.x*0.8f, cupFX.transform.localScale.y*0.8f, cupFX.transform.localScale.z*0.8f);
 			yield return new WaitForSeconds( 0.01f );
 		}
 		cupFX.SetActiveRecursively(false);
-		cupFX.transform.localScale = x;
+		cupFX.transform.localScale = originalScale;
 	}
 		
 	private IEnumerator _FromLaptop() {

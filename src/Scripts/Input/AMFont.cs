@@ -24,9 +24,9 @@ public class AMFont : AMInputElementGuiBase
 		}
 		CreateMesh (symbolCount * 4, symbolCount * 6);
 
-		int j = 0;
+		int symbolIndex = 0;
 		float offsetY = 0;
-		float k = 0;
+		float horizontalAlign = 0;
 
 		float height = lines.Length * LINE_HEIGHT;
 		float width = 0;
@@ -34,39 +34,39 @@ public class AMFont : AMInputElementGuiBase
 		switch (textAnchor) {
 		case ANCHOR.UpperLeft:
 			offsetY = 0;
-			k = 1;
+			horizontalAlign = 1;
 			break;
 		case ANCHOR.UpperCenter:
 			offsetY = 0;
-			k = 0;
+			horizontalAlign = 0;
 			break;
 		case ANCHOR.UpperRight:
 			offsetY = 0;
-			k = -1;
+			horizontalAlign = -1;
 			break;
 		case ANCHOR.MiddleLeft:
 			offsetY = -0.5f * height;
-			k = 1;
+			horizontalAlign = 1;
 			break;
 		case ANCHOR.MiddleCenter:
 			offsetY = -0.5f * height;
-			k = 0;
+			horizontalAlign = 0;
 			break;
 		case ANCHOR.MiddleRight:
 			offsetY = -0.5f * height;
-			k = -1;
+			horizontalAlign = -1;
 			break;
 		case ANCHOR.LowerLeft:
 			offsetY = -height;
-			k = 1;
+			horizontalAlign = 1;
 			break;
 		case ANCHOR.LowerCenter:
 			offsetY = -height;
-			k = 0;
+			horizontalAlign = 0;
 			break;
 		case ANCHOR.LowerRight:
 			offsetY = -height;
-			k = -1;
+			horizontalAlign = -1;
 			break;
 		}
 
@@ -80,9 +80,9 @@ public class AMFont : AMInputElementGuiBase
 
 			float offsetX = 0;
 			width = Mathf.Max (width, elementsWidth);
-			if (k == 0) {
+			if (horizontalAlign == 0) {
 				offsetX -= Mathf.Floor (elementsWidth / 2f);
-			} else if (k < 0) {
+			} else if (horizontalAlign < 0) {
 				offsetX -= elementsWidth;
 			}
 			for (int l=0; l < lines[i].Length; ++l) {
@@ -95,9 +95,9 @@ public class AMFont : AMInputElementGuiBase
 				                       (chars [l].textureRect.width-4) * 2,
 				                       (chars [l].textureRect.height-4) * 2);
 
-				Set1x1MeshPart (rect2, color, (_depth - depthOffset) * 0.1f, rect, j * 4, j * 6);
+				Set1x1MeshPart (rect2, color, (_depth - depthOffset) * 0.1f, rect, symbolIndex * 4, symbolIndex * 6);
 				offsetX += chars [l].xAdvance + EXTRA_SPACE_BETWEEN_SYMBOLS;
-				j++;
+				symbolIndex++;
 			}
 			offsetY += LINE_HEIGHT;
 		}

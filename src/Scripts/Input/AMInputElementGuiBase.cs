@@ -72,10 +72,10 @@ public class AMInputElementGuiBase : AMInputElementBase
 
 	protected void Set1x1MeshPartVertices (Rect rect, float depth, int vertexOffset)
 	{
-		_vertices [vertexOffset] = new Vector3 (rect.xMin * 0.01f, -rect.yMax * 0.01f, depth);
-		_vertices [vertexOffset + 1] = new Vector3 (rect.xMin * 0.01f, -rect.yMin * 0.01f, depth);
-		_vertices [vertexOffset + 2] = new Vector3 (rect.xMax * 0.01f, -rect.yMin * 0.01f, depth);
-		_vertices [vertexOffset + 3] = new Vector3 (rect.xMax * 0.01f, -rect.yMax * 0.01f, depth);
+		_vertices [vertexOffset] = new Vector3 (rect.xMin * AMInputManager.pixelSize, -rect.yMax * AMInputManager.pixelSize, depth);
+		_vertices [vertexOffset + 1] = new Vector3 (rect.xMin * AMInputManager.pixelSize, -rect.yMin * AMInputManager.pixelSize, depth);
+		_vertices [vertexOffset + 2] = new Vector3 (rect.xMax * AMInputManager.pixelSize, -rect.yMin * AMInputManager.pixelSize, depth);
+		_vertices [vertexOffset + 3] = new Vector3 (rect.xMax * AMInputManager.pixelSize, -rect.yMax * AMInputManager.pixelSize, depth);
 	}
 
 	protected void Set1x1MeshPartUV (Rect textureRect, int vertexOffset)
@@ -161,7 +161,7 @@ public class AMInputElementGuiBase : AMInputElementBase
 	protected void Create1x3Mesh (Rect[] textureRect, Color color, float depth, Rect rect)
 	{
 		CreateMesh (12, 18);
-		float[] x = {rect.yMin,
+		float[] y = {rect.yMin,
 			rect.yMin + textureRect [0].height,
 			rect.yMax - textureRect [2].height,
 			rect.yMax};
@@ -169,7 +169,7 @@ public class AMInputElementGuiBase : AMInputElementBase
 			Set1x1MeshPart (textureRect [i],
 			                color, 
 			                depth,
-			                new Rect (rect.x, x [i], rect.width, x [i + 1] - x [i]), 
+			                new Rect (rect.x, y [i], rect.width, y [i + 1] - y [i]), 
 			                i * 4,
 			                i * 6);
 		}
@@ -197,7 +197,7 @@ public class AMInputElementGuiBase : AMInputElementBase
 	protected void Create1x5Mesh (Rect[] textureRect, Color color, float depth, Rect rect)
 	{
 		CreateMesh (20, 30);
-		float[] x = {rect.yMin,
+		float[] y = {rect.yMin,
 			rect.yMin + textureRect [0].height,
 			(rect.yMin + rect.yMax - textureRect [2].height) * 0.5f,
 			(rect.yMin + rect.yMax + textureRect [2].height) * 0.5f,
@@ -207,7 +207,7 @@ public class AMInputElementGuiBase : AMInputElementBase
 			Set1x1MeshPart (textureRect [i],
 			                color, 
 			                depth,
-			                new Rect (rect.x, x [i], rect.width, x [i + 1] - x [i]), 
+			                new Rect (rect.x, y [i], rect.width, y [i + 1] - y [i]), 
 			                i * 4,
 			                i * 6);
 		}

@@ -18,11 +18,11 @@ public class AMInputElementGuiTexture1x3 : AMInputElementGuiBase
 
 	public void SetSizeY (float value)
 	{
-		float n = _vertices [9].y - _vertices [8].y;
-		_vertices [1] = _vertices [8] + value * Vector3.up * 0.01f;
-		_vertices [2] = _vertices [11] + value * Vector3.up * 0.01f;
-		_vertices [0] = _vertices [5] = _vertices [1] - n * Vector3.up;
-		_vertices [3] = _vertices [6] = _vertices [2] - n * Vector3.up;
+		float capHeight = _vertices [9].y - _vertices [8].y;
+		_vertices [1] = _vertices [8] + value * Vector3.up * AMInputManager.pixelSize;
+		_vertices [2] = _vertices [11] + value * Vector3.up * AMInputManager.pixelSize;
+		_vertices [0] = _vertices [5] = _vertices [1] - capHeight * Vector3.up;
+		_vertices [3] = _vertices [6] = _vertices [2] - capHeight * Vector3.up;
 		AssignMesh ();
 	}
 }

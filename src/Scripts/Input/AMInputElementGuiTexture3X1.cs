@@ -18,11 +18,11 @@ public class AMInputElementGuiTexture3X1 : AMInputElementGuiBase
 
 	public void SetSizeX (float value)
 	{
-		float n = _vertices [10].x - _vertices [9].x;
-		_vertices [10] = _vertices [1] + value * Vector3.right * 0.01f;
-		_vertices [11] = _vertices [0] + value * Vector3.right * 0.01f;
-		_vertices [6] = _vertices [9] = _vertices [10] - n * Vector3.right;
-		_vertices [7] = _vertices [8] = _vertices [11] - n * Vector3.right;
+		float capWidth = _vertices [10].x - _vertices [9].x;
+		_vertices [10] = _vertices [1] + value * Vector3.right * AMInputManager.pixelSize;
+		_vertices [11] = _vertices [0] + value * Vector3.right * AMInputManager.pixelSize;
+		_vertices [6] = _vertices [9] = _vertices [10] - capWidth * Vector3.right;
+		_vertices [7] = _vertices [8] = _vertices [11] - capWidth * Vector3.right;
 		AssignMesh ();
 	}
 }

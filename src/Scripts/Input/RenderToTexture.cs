@@ -8,7 +8,7 @@ public class RenderToTexture : MonoBehaviour
 	public void OnEnable ()
 	{
 		cam = Camera.main;
-        rt = new RenderTexture((int)Screen.width, (int)Screen.height, 24);
+        rt = new RenderTexture(Screen.width, Screen.height, 24);
 		cam.targetTexture = rt;
 		cam.Render();
 		cam.targetTexture = null;

@@ -44,11 +44,9 @@ public class AchievementShow : MonoBehaviour
             AchievementShow._this._queue.Push(text.Replace(" ", "_"));
             AchievementShow._this.gameObject.SetActiveRecursively(true);
             AchievementShow._this.renderer.enabled = true;
-            float num = 0.12f;
             Vector3 localPosition = AchievementShow._this.transform.localPosition;
-            float num2 = localPosition.y = num;
-            Vector3 val = localPosition;
-            AchievementShow._this.transform.localPosition = val;
+            localPosition.y = 0.12f;
+            AchievementShow._this.transform.localPosition = localPosition;
         }
     }
 }

@@ -23,10 +23,9 @@ public class DoubleText : MonoBehaviour
 	public virtual void Update()
 	{
 		this._time += Time.deltaTime;
-		float value = Mathf.Abs(Mathf.Cos(this._time));
+		float alpha = Mathf.Abs(Mathf.Cos(this._time));
 		Color color = this.renderer.material.color;
-		float num = color.a = value;
-		Color val = color;
-		this.renderer.material.color = val;
+		color.a = alpha;
+		this.renderer.material.color = color;
 	}
 }

@@ -49,17 +49,13 @@ public class HelpAnim : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		HelpAnim helpAnim = this;
 		HelpAnim._this = this;
-		helpAnim.SetChildrenActivity(false);
-		Material[] array = this.materialsToAnim;
-		foreach (Material material in array)
+		this.SetChildrenActivity(false);
+		foreach (Material material in this.materialsToAnim)
 		{
-			float num = 0f;
 			Color color = material.color;
-			float num2 = color.a = num;
-			Color val = color;
-			material.color = val;
+			color.a = 0f;
+			material.color = color;
 		}
 	}
 
@@ -79,32 +75,28 @@ public class HelpAnim : MonoBehaviour
 
 	public virtual void OnActive()
 	{
-		HelpAnim helpAnim = this;
-		helpAnim._time = 0f;
-		helpAnim.SetChildrenActivity(false);
+		this._time = 0f;
+		this.SetChildrenActivity(false);
 	}
 
 	public virtual void Update()
 	{
-		HelpAnim helpAnim = this;
 		this._time += Time.deltaTime;
 		if (this._time > CONST.helpHideTime + CONST.helpShowTime)
 		{
-			helpAnim.SetChildrenActivity(false);
+			this.SetChildrenActivity(false);
 			this._time = 0f - CONST.helpAfterShowTime;
 			CONST.helpHideTime = 3f;
 		}
 		else if (this._time > CONST.helpHideTime)
 		{
-			helpAnim.SetChildrenActivity(true);
-			Material[] array = this.materialsToAnim;
-			foreach (Material material in array)
+			this.SetChildrenActivity(true);
+			foreach (Material material in this.materialsToAnim)
 			{
-				float value = 0.7f * Mathf.Min(Mathf.Sin((this._time - CONST.helpHideTime) / CONST.helpShowTime * (float)Math.PI) * 1.3f, 1f);
+				float alpha = 0.7f * Mathf.Min(Mathf.Sin((this._time - CONST.helpHideTime) / CONST.helpShowTime * (float)Math.PI) * 1.3f, 1f);
 				Color color = material.color;
-				float num = color.a = value;
-				Color val = color;
-				material.color = val;
+				color.a = alpha;
+				material.color = color;
 			}
 		}
 	}

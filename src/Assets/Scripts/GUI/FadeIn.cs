@@ -6,24 +6,24 @@ public class FadeIn : MonoBehaviour {
 
     public float visibleTime=0;
 
-    private AMInputElementGuiBase[]     _obj;
+    private AMInputElementGuiBase[]     _elements;
     private float                       _time;
     private float                       _visibleTime;
 
     
     public virtual void Awake() {
     
-        var arr = new UnityScript.Lang.Array();
+        var elements = new UnityScript.Lang.Array();
         if( (AMInputElementGuiBase)GetComponent(typeof(AMInputElementGuiBase)))
-            arr.Add( (AMInputElementGuiBase)GetComponent(typeof(AMInputElementGuiBase)));
+            elements.Add( (AMInputElementGuiBase)GetComponent(typeof(AMInputElementGuiBase)));
         
         foreach(Transform t in transform)
             if( (AMInputElementGuiBase)t.GetComponent(typeof(AMInputElementGuiBase)) != null)
-                arr.Add( (AMInputElementGuiBase)t.GetComponent(typeof(AMInputElementGuiBase)));
+                elements.Add( (AMInputElementGuiBase)t.GetComponent(typeof(AMInputElementGuiBase)));
         
-        _obj =  (AMInputElementGuiBase[])arr.ToBuiltin(typeof(AMInputElementGuiBase));
+        _elements =  (AMInputElementGuiBase[])elements.ToBuiltin(typeof(AMInputElementGuiBase));
                 
-        foreach(var o in _obj) {
+        foreach(var o in _elements) {
         
             var color = o.baseColor;
             color.a = color.a*0;
@@ -35,7 +35,7 @@ public class FadeIn : MonoBehaviour {
     
         _time = 1f;
         
-        foreach(var o in _obj) {
+        foreach(var o in _elements) {
         
             var color = o.baseColor;
             color.a = color.a*0;
@@ -51,7 +51,7 @@ public class FadeIn : MonoBehaviour {
         
         _time = 0;
         
-        foreach(var o in _obj) {
+        foreach(var o in _elements) {
         
             var color = o.baseColor;
             color.a = color.a*0;
@@ -66,7 +66,7 @@ public class FadeIn : MonoBehaviour {
             _time -= Time.deltaTime*2f;
             _time = Mathf.Max(_time, 0);
             
-            foreach(var o in _obj) {
+            foreach(var o in _elements) {
             
                 var color = o.baseColor;
                 color.a = color.a*(1-_time);
@@ -82,7 +82,7 @@ public class FadeIn : MonoBehaviour {
                 
                 if( !(_visibleTime >= 0.5f) ) {
                     
-                    foreach(var o in _obj) {
+                    foreach(var o in _elements) {
                     
                         var color = o.baseColor;
                         color.a = color.a*(2f*_visibleTime);

@@ -40,7 +40,7 @@ public class AndroidLoader : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		_canShow = false;
-		Texture tmp = _splashTextures[2];
+		Texture builtInSplash = _splashTextures[2];
 		_splashTextures = new Texture[4];
 		WWW www = new WWW("file://" + Application.dataPath + "/StreamingAssets/00.png");
 		yield return www;
@@ -68,7 +68,7 @@ public class AndroidLoader : MonoBehaviour
 		
 		_canShow = true;
 
-		_splashTextures[3] = tmp;
+		_splashTextures[3] = builtInSplash;
 		Start_();
 	}
 
@@ -78,10 +78,10 @@ public class AndroidLoader : MonoBehaviour
 		_currentTexture = 0;
 
 		var orthoScale = 1f * Screen.width / 1024;
-		var x = logo.guiTexture.pixelInset.width * orthoScale;
-		var y = logo.guiTexture.pixelInset.height * orthoScale;
+		var width = logo.guiTexture.pixelInset.width * orthoScale;
+		var height = logo.guiTexture.pixelInset.height * orthoScale;
 
-		logo.guiTexture.pixelInset = new Rect(logo.guiTexture.pixelInset.x, logo.guiTexture.pixelInset.y, x, y);
+		logo.guiTexture.pixelInset = new Rect(logo.guiTexture.pixelInset.x, logo.guiTexture.pixelInset.y, width, height);
 
 		SetNextTexture();
 	}
@@ -153,24 +153,24 @@ public class AndroidLoader : MonoBehaviour
 		
 			var cof                 = _currentTexture == _splashTextures.Length - 1 ? 1f : -1f;
 			
-			var x = 0f;
+			var width = 0f;
 			
-			var y = 0f;
+			var height = 0f;
 			
 			if (texAspect * cof < _aspect * cof)
 			{
-				x = Screen.width;
+				width = Screen.width;
 					
-				y = 1f * Screen.width / tex.width * tex.height;
+				height = 1f * Screen.width / tex.width * tex.height;
 			}
 			else
 			{
-				y = Screen.height;
+				height = Screen.height;
 					
-				x = 1f * Screen.height / tex.height * tex.width;
+				width = 1f * Screen.height / tex.height * tex.width;
 			}
 				
-			guiTexture.pixelInset = new Rect(-x * 0.5f, -y * 0.5f, x, y);
+			guiTexture.pixelInset = new Rect(-width * 0.5f, -height * 0.5f, width, height);
 			
 			guiTexture.color    = new Color(0.5f, 0.5f, 0.5f, 0);
 		}
