@@ -27,11 +27,11 @@ public class FireClass : UnityEngine.MonoBehaviour
 		
 		if (!LevelGame.IsDestruction())
 		{
-			UnityEngine.ParticleEmitter particleEmitter = (UnityEngine.ParticleEmitter)this.fire.GetComponent(typeof(UnityEngine.ParticleEmitter));
+			UnityEngine.ParticleEmitter fireEmitter = (UnityEngine.ParticleEmitter)this.fire.GetComponent(typeof(UnityEngine.ParticleEmitter));
 			
-			UnityEngine.ParticleEmitter particleEmitter2 = (UnityEngine.ParticleEmitter)this.smoke.GetComponent(typeof(UnityEngine.ParticleEmitter));
+			UnityEngine.ParticleEmitter smokeEmitter = (UnityEngine.ParticleEmitter)this.smoke.GetComponent(typeof(UnityEngine.ParticleEmitter));
 			
-			this.enabled = (particleEmitter.enabled = (particleEmitter2.enabled = false));
+			this.enabled = (fireEmitter.enabled = (smokeEmitter.enabled = false));
 		}
 		
 		float fixedTime = UnityEngine.Time.fixedTime;

@@ -7,17 +7,17 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 {
 	private UnityEngine.Vector3 _pos;
 
-	private bool _was;
+	private bool _wasTransparent;
 
 	private UnityScript.Lang.Array _shaderStack;
 
 	private bool _new;
 
-	private int i;
+	private int _shaderIndex;
 
 	public StuffPivotClass()
 	{
-		this._was = true;
+		this._wasTransparent = true;
 	}
 
 	public virtual void Awake()
@@ -35,7 +35,7 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 			this._pos = base.transform.position;
 		}
 
-		this.i = 0;
+		this._shaderIndex = 0;
 
 		this._new = true;
 
@@ -58,7 +58,7 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 
 		UnityEngine.Vector3 forward = UnityEngine.Camera.main.transform.forward;
 
-		this.i = 0;
+		this._shaderIndex = 0;
 
 		this.SetTransparent(base.transform, UnityEngine.Vector3.Dot(this._pos - UnityEngine.Camera.main.transform.position, forward) < CONST.CAMERA_CLIP_DISTANCE);
 	}
@@ -70,12 +70,12 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 
 	private void SetTransparent(UnityEngine.Transform t, bool value, bool force)
 	{
-		if (this._was == value && !force)
+		if (this._wasTransparent == value && !force)
 		{
 			return;
 		}
 
-		this._was = value;
+		this._wasTransparent = value;
 
 		if (t.renderer)
 		{
@@ -95,40 +95,34 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 				{
 					material.shader = UnityEngine.Shader.Find("Transparent/Diffuse");
 					
-					float num = 0.25f;
-					
 					UnityEngine.Color color = material.color;
 					
-					color.a = num;
+					color.a = 0.25f;
 					
 					material.color = color;
 				}
 				else
 				{
-					UnityEngine.Material material2 = material;
-					
 					object obj;
 					
-					if (!((obj = this._shaderStack[this.i]) is UnityEngine.Shader))
+					if (!((obj = this._shaderStack[this._shaderIndex]) is UnityEngine.Shader))
 					{
 						obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Shader));
 					}
 					
-					material2.shader = (UnityEngine.Shader)obj;
+					material.shader = (UnityEngine.Shader)obj;
 					
 					if (material.HasProperty("_Color"))
 					{
-						float num2 = 1f;
+						UnityEngine.Color color = material.color;
 						
-						UnityEngine.Color color3 = material.color;
+						color.a = 1f;
 						
-						color3.a = num2;
-						
-						material.color = color3;
+						material.color = color;
 					}
 				}
 
-				this.i++;
+				this._shaderIndex++;
 			}
 
 			t.renderer.materials = materials;
@@ -143,11 +137,11 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 				obj2 = Boo.Lang.Runtime.RuntimeServices.Coerce(obj2, typeof(UnityEngine.Transform));
 			}
 
-			UnityEngine.Transform t2 = (UnityEngine.Transform)obj2;
+			UnityEngine.Transform child = (UnityEngine.Transform)obj2;
 
-			this.SetTransparent(t2, value, true);
+			this.SetTransparent(child, value, true);
 
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, t2);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
 		}
 	}
 }

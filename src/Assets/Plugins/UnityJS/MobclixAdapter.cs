@@ -27,10 +27,10 @@ public class MobclixAdapter : MonoBehaviour {
 	}
 
 	public virtual void Update () {
-		int orientation = ((int)(Screen.orientation));
-		int orientation2 = ((int)(Input.deviceOrientation));
-		if (orientation != orientation2) {
-			if (orientation2 == (int)DeviceOrientation.LandscapeLeft || orientation2 == (int)DeviceOrientation.LandscapeRight) {
+		int screenOrientation = ((int)(Screen.orientation));
+		int deviceOrientation = ((int)(Input.deviceOrientation));
+		if (screenOrientation != deviceOrientation) {
+			if (deviceOrientation == (int)DeviceOrientation.LandscapeLeft || deviceOrientation == (int)DeviceOrientation.LandscapeRight) {
 				if (_bannerState != BANNER_STATE.SHOW_LEFT && _bannerState != BANNER_STATE.SHOW_MIDDLE && _bannerState != BANNER_STATE.SHOW_RIGHT) {
 			        Hide();
 				}

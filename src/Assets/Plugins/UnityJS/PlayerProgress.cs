@@ -63,20 +63,20 @@ public class PlayerProgress : MonoBehaviour{
 		int i=0;
 		Achievement[] achievements = _achievements;
 		for(int achievementCount=achievements.Length; i<achievementCount; i++){
-			Achievement a = achievements[i];
-			a.Load();
+			Achievement achievement = achievements[i];
+			achievement.Load();
 		}
-		int i1=0;
+		int leaderboardIndex=0;
 		Leaderboard[] leaderboards = _leaderboards;
-		for(int leaderboardCount=leaderboards.Length; i1<leaderboardCount; i1++){
-			Leaderboard b = leaderboards[i1];
-			b.Load();
+		for(int leaderboardCount=leaderboards.Length; leaderboardIndex<leaderboardCount; leaderboardIndex++){
+			Leaderboard leaderboard = leaderboards[leaderboardIndex];
+			leaderboard.Load();
 		}
-		int i2=0;
+		int blobIndex=0;
 		Blob[] blobs = _blobs;
-		for(int blobCount=blobs.Length; i2<blobCount; i2++){
-			Blob c = blobs[i2];
-			c.Load();
+		for(int blobCount=blobs.Length; blobIndex<blobCount; blobIndex++){
+			Blob blob = blobs[blobIndex];
+			blob.Load();
 		}
 	}
 	

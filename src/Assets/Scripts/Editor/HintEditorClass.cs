@@ -13,11 +13,11 @@ public class HintEditorClass : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        float num = 0.2f;
+        float armLength = 0.2f;
         Gizmos.color = Color.cyan;
-        Gizmos.DrawLine(gameObject.transform.position - (Vector3.up * num), gameObject.transform.position + (Vector3.up * num));
-        Gizmos.DrawLine(gameObject.transform.position - (Vector3.right * num), gameObject.transform.position + (Vector3.right * num));
-        Gizmos.DrawLine(gameObject.transform.position - (Vector3.forward * num), gameObject.transform.position + (Vector3.forward * num));
-        Gizmos.DrawWireSphere(gameObject.transform.position, num * 0.5f);
+        Gizmos.DrawLine(gameObject.transform.position - (Vector3.up * armLength), gameObject.transform.position + (Vector3.up * armLength));
+        Gizmos.DrawLine(gameObject.transform.position - (Vector3.right * armLength), gameObject.transform.position + (Vector3.right * armLength));
+        Gizmos.DrawLine(gameObject.transform.position - (Vector3.forward * armLength), gameObject.transform.position + (Vector3.forward * armLength));
+        Gizmos.DrawWireSphere(gameObject.transform.position, armLength * 0.5f);
     }
 }

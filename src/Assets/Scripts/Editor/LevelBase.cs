@@ -164,7 +164,7 @@ public class LevelBase : MonoBehaviour
 
         FILE_MODE mode = FILE_MODE.DEFAULT;
         FILE_MODE fileMode;
-        string[] split2;
+        string[] pointValues;
         int i;
         for (i = 0; i < (lines.Length); i++) {
             lines[i] = Regex.Split(lines[i], " //")[0];
@@ -209,11 +209,11 @@ public class LevelBase : MonoBehaviour
                     break;
                 case FILE_MODE.POINTS: // POINTS
                     starPoints = new int[2];
-                    split2 = lines[i].Split(new char[] { ' ' });
-                    if (split2.Length >= 1)
-                        starPoints[0] = int.Parse(split2[0]);
-                    if (split2.Length >= 2)
-                        starPoints[1] = int.Parse(split2[1]);
+                    pointValues = lines[i].Split(new char[] { ' ' });
+                    if (pointValues.Length >= 1)
+                        starPoints[0] = int.Parse(pointValues[0]);
+                    if (pointValues.Length >= 2)
+                        starPoints[1] = int.Parse(pointValues[1]);
                     break;
             }
         }

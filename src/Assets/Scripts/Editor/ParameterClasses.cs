@@ -155,8 +155,7 @@ public class LevelParameter
         bombs = new int[_p.Length - 2];
         for (int i = 0; i < _p.Length - 2; i++)
         {
-            int _i = int.Parse(_p[2 + i]);
-            bombs[i] = _i;
+            bombs[i] = int.Parse(_p[2 + i]);
         }
     }
 }

@@ -134,7 +134,7 @@ public class SoundMusic : MonoBehaviour
 		}
 	}
 	
-	private float[] _t = new float[] { 2, 0 };
+	private float[] _noiseDelay = new float[] { 2, 0 };
 	private int _prevId = -1;
 	private float _time;
 	
@@ -149,8 +149,8 @@ public class SoundMusic : MonoBehaviour
 		{
 			for(int i = 0; i < 1; i++)
 			{
-				_t[i] -= Time.deltaTime;
-				if(_t[i] < 0)
+				_noiseDelay[i] -= Time.deltaTime;
+				if(_noiseDelay[i] < 0)
 				{
 					int id = 0;
 					while(true)
@@ -163,7 +163,7 @@ public class SoundMusic : MonoBehaviour
 					_prevId = id;
 					Sound snd = Sound.Noise(_prevId);
 					snd.audio.panLevel = 0;
-					_t[i] = Random.value*5 + 15;
+					_noiseDelay[i] = Random.value*5 + 15;
 				}
 			}
 		}

@@ -6,7 +6,7 @@ public class Cursor : MonoBehaviour
 	public Texture[] textures;
 
 	private GUITexture _gui;
-	private bool _state = false;
+	private bool _pressed = false;
 	
 	public virtual void Awake()
 	{
@@ -15,11 +15,11 @@ public class Cursor : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		bool state = Input.GetMouseButton(0);
-		if(state != _state)
+		bool pressed = Input.GetMouseButton(0);
+		if(pressed != _pressed)
 		{
-			_state = state;
-			_gui.texture = textures[_state ? 1 : 0];
+			_pressed = pressed;
+			_gui.texture = textures[_pressed ? 1 : 0];
 		}
 		
 		Rect inset = _gui.pixelInset;

@@ -3,17 +3,17 @@ using UnityEngine;
 [System.Serializable]
 public class loadText : MonoBehaviour
 {
-	private float _t;
+	private float _startTime;
 
 	public virtual void OnEnable()
 	{
-		_t = Time.fixedTime;
+		_startTime = Time.fixedTime;
 	}
 	
 	public virtual void Update()
 	{
 		string text = "Loading ";
-		for(int i = 0; i < (Time.fixedTime - _t) % 5 - 1; i++)
+		for(int i = 0; i < (Time.fixedTime - _startTime) % 5 - 1; i++)
 			text += ".";
 		
 		guiText.text = text;

@@ -41,12 +41,12 @@ public class Blob
 	}
 	public virtual System.String[] GetForOFPlayerPrefs()
 	{
-		System.String[] array = new System.String[length];
+		System.String[] keys = new System.String[length];
 		for (int i = 0; i < values.Length; i++)
 		{
-			array[i] = GetForOFKey(i);
+			keys[i] = GetForOFKey(i);
 		}
-		return array;
+		return keys;
 	}
 	public virtual void Reset()
 	{

@@ -57,81 +57,81 @@ public class LevelStatistic
 			this.zoneCount = new int[3];
 			initialized = true;
 		}
-		System.String[] array = data.Split(new char[]
+		System.String[] fields = data.Split(new char[]
 		{
 			" "[0]
 		});
-		if (array.Length == 11)
+		if (fields.Length == 11)
 		{
-			this.starCount = (STAR_COUNT)UnityBuiltins.parseInt(array[0]);
-			this.points = UnityBuiltins.parseInt(array[1]);
-			this.heightValue = UnityBuiltins.parseFloat(array[2]);
+			this.starCount = (STAR_COUNT)UnityBuiltins.parseInt(fields[0]);
+			this.points = UnityBuiltins.parseInt(fields[1]);
+			this.heightValue = UnityBuiltins.parseFloat(fields[2]);
 			this.beamCount = new int[]{
-	UnityBuiltins.parseInt(array[3]),
-	UnityBuiltins.parseInt(array[4])
+	UnityBuiltins.parseInt(fields[3]),
+	UnityBuiltins.parseInt(fields[4])
 };
 			this.bombCount = new int[]{
-	UnityBuiltins.parseInt(array[5]),
-	UnityBuiltins.parseInt(array[6]),
-	UnityBuiltins.parseInt(array[7])
+	UnityBuiltins.parseInt(fields[5]),
+	UnityBuiltins.parseInt(fields[6]),
+	UnityBuiltins.parseInt(fields[7])
 };
 			this.zoneCount = new int[]{
-	UnityBuiltins.parseInt(array[8]),
-	UnityBuiltins.parseInt(array[9]),
-	UnityBuiltins.parseInt(array[10])
+	UnityBuiltins.parseInt(fields[8]),
+	UnityBuiltins.parseInt(fields[9]),
+	UnityBuiltins.parseInt(fields[10])
 };
 		}
 	}
 	public virtual bool Update(LevelStatistic levelStatistic)
 	{
-		bool flag = false;
+		bool pointsImproved = false;
 		if ((int)levelStatistic.starCount > (int)this.starCount)
 		{
 			this.starCount = levelStatistic.starCount;
 		}
-		if ((int)levelStatistic.starCount > 1)
+		if ((int)levelStatistic.starCount > (int)STAR_COUNT.SKIP)
 		{
 			if (levelStatistic.points > this.points)
 			{
 				this.points = levelStatistic.points;
-				flag = true;
+				pointsImproved = true;
 			}
 			if (levelStatistic.heightValue < this.heightValue)
 			{
 				this.heightValue = levelStatistic.heightValue;
 			}
-			if ((int)levelStatistic.starCount < 5)
+			if ((int)levelStatistic.starCount < (int)STAR_COUNT.SUPER)
 			{
 				byte b = 0;
-				while ((int)b < 2)
+				while (b < 2)
 				{
-					if (levelStatistic.beamCount[(int)b] > this.beamCount[(int)b])
+					if (levelStatistic.beamCount[b] > this.beamCount[b])
 					{
-						this.beamCount[(int)b] = levelStatistic.beamCount[(int)b];
+						this.beamCount[b] = levelStatistic.beamCount[b];
 					}
-					b = (byte)((int)b + 1);
+					b = (byte)(b + 1);
 				}
 				b = 0;
-				while ((int)b < 3)
+				while (b < 3)
 				{
-					if (levelStatistic.bombCount[(int)b] > this.bombCount[(int)b])
+					if (levelStatistic.bombCount[b] > this.bombCount[b])
 					{
-						this.bombCount[(int)b] = levelStatistic.bombCount[(int)b];
+						this.bombCount[b] = levelStatistic.bombCount[b];
 					}
-					b = (byte)((int)b + 1);
+					b = (byte)(b + 1);
 				}
 				b = 0;
-				while ((int)b < 3)
+				while (b < 3)
 				{
-					if (levelStatistic.zoneCount[(int)b] > this.zoneCount[(int)b])
+					if (levelStatistic.zoneCount[b] > this.zoneCount[b])
 					{
-						this.zoneCount[(int)b] = levelStatistic.zoneCount[(int)b];
+						this.zoneCount[b] = levelStatistic.zoneCount[b];
 					}
-					b = (byte)((int)b + 1);
+					b = (byte)(b + 1);
 				}
 			}
 		}
-		return flag;
+		return pointsImproved;
 	}
 	public override System.String ToString()
 	{
@@ -139,17 +139,17 @@ public class LevelStatistic
 		text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(starCount.ToString("d"), " "));
 		text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(points.ToString(), " "));
 		text = RuntimeServices.op_Addition(text, heightValue.ToString());
-		for (byte b = 0; (int)b < 2; b = (byte)((int)b + 1))
+		for (byte b = 0; b < 2; b = (byte)(b + 1))
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(" ", beamCount[(int)b].ToString()));
+			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(" ", beamCount[b].ToString()));
 		}
-		for (byte b = 0; (int)b < 3; b = (byte)((int)b + 1))
+		for (byte b = 0; b < 3; b = (byte)(b + 1))
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(" ", bombCount[(int)b].ToString()));
+			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(" ", bombCount[b].ToString()));
 		}
-		for (byte b = 0; (int)b < 3; b = (byte)((int)b + 1))
+		for (byte b = 0; b < 3; b = (byte)(b + 1))
 		{
-			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(" ", zoneCount[(int)b].ToString()));
+			text = RuntimeServices.op_Addition(text, RuntimeServices.op_Addition(" ", zoneCount[b].ToString()));
 		}
 		return text;
 	}
