@@ -69,10 +69,10 @@ public class AndroidLoader : MonoBehaviour
 		_canShow = true;
 
 		_splashTextures[3] = builtInSplash;
-		Start_();
+		StartShow();
 	}
 
-	public virtual void Start_()
+	public virtual void StartShow()
 	{
 		_aspect = 1f * Screen.width / Screen.height;
 		_currentTexture = 0;
