@@ -115,11 +115,9 @@ public class LevelGame : LevelBase
 
 	public virtual IEnumerator LoadEnvironment(string id)
 	{
-		GameObject[] environments = GameObject.FindGameObjectsWithTag("environment");
-		int i = 0;
-		for (int length = environments.Length; i < length; i++)
+		foreach (GameObject environment in GameObject.FindGameObjectsWithTag("environment"))
 		{
-			UnityEngine.Object.DestroyImmediate(environments[i]);
+			UnityEngine.Object.DestroyImmediate(environment);
 		}
 		yield return Application.LoadLevelAdditiveAsync(RuntimeServices.op_Addition(RuntimeServices.op_Addition("environment_", (object)id[0]), (object)id[1]));
 		yield return Application.LoadLevelAdditiveAsync(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("environment_", (object)id[0]), "0"), (object)id[2]));
@@ -321,13 +319,11 @@ public class LevelGame : LevelBase
 			menu.WinLevel(points, PlayerProgressDM3D.GetHighScore(), (int)starCount - 1, bombCountParameter.greenCount + bombCountParameter.redCount + bombCountParameter.yellowCount - usedBombs[0] - usedBombs[1] - usedBombs[2] > 0, activatedCount.greenCount > 0 && activatedCount.greenActivatedCount == activatedCount.greenCount, cupIndex);
 			SoundMusic.PlayLevelEnd(true);
 		}
-		Sound[] sounds = (Sound[])UnityEngine.Object.FindObjectsOfType(typeof(Sound));
-		int i = 0;
-		for (int length = sounds.Length; i < length; i++)
+		foreach (Sound sound in (Sound[])UnityEngine.Object.FindObjectsOfType(typeof(Sound)))
 		{
-			if (sounds[i].gameObject.name != "nsnd")
+			if (sound.gameObject.name != "nsnd")
 			{
-				UnityEngine.Object.Destroy(sounds[i].gameObject);
+				UnityEngine.Object.Destroy(sound.gameObject);
 			}
 		}
 	}

@@ -60,22 +60,13 @@ public class PlayerProgress : MonoBehaviour{
 	 
 	private static void  Load()
 	{
-		int i=0;
-		Achievement[] achievements = _achievements;
-		for(int achievementCount=achievements.Length; i<achievementCount; i++){
-			Achievement achievement = achievements[i];
+		foreach(Achievement achievement in _achievements){
 			achievement.Load();
 		}
-		int leaderboardIndex=0;
-		Leaderboard[] leaderboards = _leaderboards;
-		for(int leaderboardCount=leaderboards.Length; leaderboardIndex<leaderboardCount; leaderboardIndex++){
-			Leaderboard leaderboard = leaderboards[leaderboardIndex];
+		foreach(Leaderboard leaderboard in _leaderboards){
 			leaderboard.Load();
 		}
-		int blobIndex=0;
-		Blob[] blobs = _blobs;
-		for(int blobCount=blobs.Length; blobIndex<blobCount; blobIndex++){
-			Blob blob = blobs[blobIndex];
+		foreach(Blob blob in _blobs){
 			blob.Load();
 		}
 	}

@@ -259,52 +259,27 @@ public class LevelBase : MonoBehaviour
     {
         Clear();
         Array beamArray = new Array();
-        BeamParameter[] tmpBeamParameters = beamParameters;
-        int num = 0;
-        int length = tmpBeamParameters.Length;
-        while (num < length)
+        foreach (BeamParameter beamParameter in beamParameters)
         {
-            BeamParameter beamParameter1 = tmpBeamParameters[num];
-            beamArray.Add(CreateBeam(beamParameter1));
-            num++;
+            beamArray.Add(CreateBeam(beamParameter));
         }
         Array zoneArray = new Array();
-        ZoneParameter[] tmpZoneParameters = this.zoneParameters;
-        int num2 = 0;
-        int length2 = tmpZoneParameters.Length;
-        while (num2 < length2)
+        foreach (ZoneParameter zoneParameter in this.zoneParameters)
         {
-            ZoneParameter zoneParameter1 = tmpZoneParameters[num2];
-            zoneArray.Add(CreateZone(zoneParameter1));
-            num2++;
+            zoneArray.Add(CreateZone(zoneParameter));
         }
         Array zoneObjectArray = new Array();
-        ZoneObjectParameter[] tmpZoneObjectParameters = zoneObjectParameters;
-        int num3 = 0;
-        int length3 = tmpZoneObjectParameters.Length;
-        while (num3 < length3)
+        foreach (ZoneObjectParameter zoneObjectParameter in zoneObjectParameters)
         {
-            ZoneObjectParameter zoneObjectParameter1 = tmpZoneObjectParameters[num3];
-            zoneObjectArray.Add(CreateZoneObject(zoneObjectParameter1, zoneArray));
-            num3++;
+            zoneObjectArray.Add(CreateZoneObject(zoneObjectParameter, zoneArray));
         }
-        PileParameter[] tmpPileParameters = pileParameters;
-        int num4 = 0;
-        int length4 = tmpPileParameters.Length;
-        while (num4 < length4)
+        foreach (PileParameter pileParameter in pileParameters)
         {
-            PileParameter pileParameter1 = tmpPileParameters[num4];
-            CreatePile(pileParameter1);
-            num4++;
+            CreatePile(pileParameter);
         }
-        DecorParameter[] tmpDecorParameters = decorParameters;
-        int num5 = 0;
-        int length5 = tmpDecorParameters.Length;
-        while (num5 < length5)
+        foreach (DecorParameter decorParameter in decorParameters)
         {
-            DecorParameter decorParameter1 = tmpDecorParameters[num5];
-            CreateDecor(decorParameter1);
-            num5++;
+            CreateDecor(decorParameter);
         }
     }
 }

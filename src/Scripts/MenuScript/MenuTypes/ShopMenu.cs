@@ -101,28 +101,16 @@ public class ShopMenu : AMInputManager
 		}
 		SoundMusic.PlayMenuMusic();
 		SetValues();
-		int num = 0;
-		AMFont[] array = bombText;
-		int length;
-		for (length = array.Length; num < length; num++)
+		foreach (AMFont bombLabel in bombText)
 		{
-			AMFont bombLabel = array[num];
 			bombLabel.SetText(Localization.GetText(TEXT_ID.PURCHASE_BOMB));
 		}
-		int num2 = 0;
-		AMFont[] array2 = coinText;
-		int length2;
-		for (length2 = array2.Length; num2 < length2; num2++)
+		foreach (AMFont coinLabel in coinText)
 		{
-			AMFont coinLabel = array2[num2];
 			coinLabel.SetText(Localization.GetText(TEXT_ID.PURCHASE_COIN));
 		}
-		int num3 = 0;
-		AMFont[] array3 = upgradeText;
-		int length3;
-		for (length3 = array3.Length; num3 < length3; num3++)
+		foreach (AMFont upgradeLabel in upgradeText)
 		{
-			AMFont upgradeLabel = array3[num3];
 			if (upgradeLabel != null)
 			{
 				upgradeLabel.SetText(Localization.GetText(TEXT_ID.PURCHASE_UPGRADE));
