@@ -81,11 +81,8 @@ public class StuffPivotClass : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Material[] materials = t.renderer.materials;
 
-			int j = 0;
-
-			for (int length = materials.Length; j < length; j++)
+			foreach (UnityEngine.Material material in materials)
 			{
-				UnityEngine.Material material = materials[j];
 				if (this._new)
 				{
 					this._shaderStack.Add(material.shader);

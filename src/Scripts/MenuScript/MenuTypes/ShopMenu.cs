@@ -63,24 +63,16 @@ public class ShopMenu : AMInputManager
 	{
 		if (PlayerProgressDM3D.version == GAME_VERSION.iPhonePaid || PlayerProgressDM3D.version == GAME_VERSION.iPadPaid || PlayerProgressDM3D.version == GAME_VERSION.AndroidAmazonPaid || PlayerProgressDM3D.version == GAME_VERSION.AndroidAmazonFree || PlayerProgressDM3D.version == GAME_VERSION.AndroidGetJar || PlayerProgressDM3D.version == GAME_VERSION.MacOSPaid || PlayerProgressDM3D.version == GAME_VERSION.Windows || DM3D_Purchase.WasUpgrade())
 		{
-			int num = 0;
-			AMFont[] array = upgradeText;
-			int length;
-			for (length = array.Length; num < length; num++)
+			foreach (AMFont upgradeLabel in upgradeText)
 			{
-				AMFont aMFont = array[num];
-				if (aMFont != null)
+				if (upgradeLabel != null)
 				{
-					UnityEngine.Object.Destroy(aMFont.transform.parent.gameObject);
+					UnityEngine.Object.Destroy(upgradeLabel.transform.parent.gameObject);
 				}
 			}
-			int num2 = 0;
-			AMInputElementGuiTexture3X1[] array2 = tabBack;
-			int length2;
-			for (length2 = array2.Length; num2 < length2; num2++)
+			foreach (AMInputElementGuiTexture3X1 tab in tabBack)
 			{
-				AMInputElementGuiTexture3X1 aMInputElementGuiTexture3X = array2[num2];
-				aMInputElementGuiTexture3X.SetSizeX(512);
+				tab.SetSizeX(512);
 			}
 		}
 	}
