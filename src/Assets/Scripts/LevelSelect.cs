@@ -321,7 +321,7 @@ public partial class LevelSelect
 				var locked = GameObject.Find(name+"/button_locked");
 				if (CONST.UNLOCK_ALL_LEVELS || !locked)
 				{
-					SetLevel(GetLocation()*20+int.Parse(names[1])-(GetLocation() != CONST.LOCATION_COUNT-1 ? 0 : 5));
+					SetLevel(GetLocation()*CONST.LEVEL_COUNT+int.Parse(names[1])-(GetLocation() != CONST.LOCATION_COUNT-1 ? 0 : 5));
 					PlayerProgressDM3D.SetCurrentLocation(GetLocation());
 					PlayerProgressDM3D.SetCurrentLevel(int.Parse(names[1]));
 					LoadGame();
