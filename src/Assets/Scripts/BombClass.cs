@@ -138,7 +138,7 @@ public class BombClass : MonoBehaviour
 			bombClass._delay = (bombClass.delay = CONST.minBombDelay + CONST.bombDelayStep * i);
 			if (CONST.ENABLE_EXPLODE_FX)
 			{
-				UnityEngine.Object.Destroy(LevelGame.GetBombFxPrefabs(bombClass.type));
+				UnityEngine.Object.Destroy(bombClass._fx);
 				bombClass._fx = LevelGame.GetBombFxPrefabs(bombClass.type);
 				bombClass._fx.particleEmitter.enabled = false;
 				bombClass._fx.transform.position = bombClass.transform.position;

@@ -247,7 +247,7 @@ public class MainMenu : Base3dMenu {
 						SetSound(SoundMusic.IsOnSound());
 						break;
 					case "EXIT" :
-						StartCoroutine(PreExit());
+						yield return StartCoroutine(PreExit());
 						break;
 					case "ABOUT":
 						HelpAnim.SetCanShow(false);

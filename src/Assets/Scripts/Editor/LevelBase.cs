@@ -184,7 +184,7 @@ public class LevelBase : MonoBehaviour
                     bombCountParameter = new BombCountParameter(lines[i]);
                     break;
                 case FILE_MODE.HEIGHT:
-                    heightParameter = float.Parse(lines[i]);
+                    heightParameter = UnityBuiltins.parseFloat(lines[i]);
                     break;
                 case FILE_MODE.CAMERA:
                     cameraStartPosition = new CameraStartPosition(lines[i]);

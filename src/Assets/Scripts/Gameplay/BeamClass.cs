@@ -253,7 +253,7 @@ public partial class BeamClass : MonoBehaviour
 			
 		//Расчет массы riderbody балки
 		Rigidbody startRigidbody = (Rigidbody)startObj.AddComponent(typeof(Rigidbody));
-		SetupBeamRigidbody(startRigidbody, GetMass(beam.type, startBoneDistance, beam.width, beam.startStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Настраиваем ридербод
+		SetupBeamRigidbody(startRigidbody, GetMass(beam.type, startBoneDistance, beam.width, parentBeam.startStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Настраиваем ридербод
 		
 		
 		//Равному числу профилей большже длины чем профилей нижней кости. Смотрит на балку сверху вниз. Еще больше при перемещении вверх.
@@ -269,7 +269,7 @@ public partial class BeamClass : MonoBehaviour
 		endCollider.material = LevelGame.GetPhysicMaterial((int)beam.type);
 				
 		Rigidbody endRigidbody = (Rigidbody)endObj.AddComponent(typeof(Rigidbody));
-		SetupBeamRigidbody(endRigidbody, GetMass(beam.type, endBoneDistance, beam.width, beam.endStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Настраиваем ридербод
+		SetupBeamRigidbody(endRigidbody, GetMass(beam.type, endBoneDistance, beam.width, parentBeam.endStrut?1:0), parentBeam.rigidbody.velocity, parentBeam.rigidbody.angularVelocity);//Настраиваем ридербод
 			
 		//Создаем связь из середины битой балки (Y балки равно 0)
 		HingeJoint joint = (HingeJoint)startObj.AddComponent(typeof(HingeJoint));
@@ -614,7 +614,7 @@ public partial class BeamClass : MonoBehaviour
 	//Получить центр ввесенных балок
 	static public Vector3 GetCenter()
 	{
-		Bounds bounds = new Bounds(Vector3.zero, Vector3.zero);
+		Bounds bounds = (allBeams.length > 0) ? ((BeamClass)allBeams[0]).renderer.bounds : new Bounds(Vector3.zero, Vector3.zero);
 		foreach (BeamClass beam in allBeams)
 		{
 			//Получаем габариты балки

@@ -189,13 +189,13 @@ public class LevelSelectSliderCups : AMInputElementGuiBase
 			// CLICK on the RIGHT BUTTON
 			if (position.x > _center.x + 260)
 			{
-				_targetLocation += 1;
+				_targetLocation = Mathf.Clamp(_targetLocation + 1, 0, locations.Length-1);
 			}
 			else
 			// CLICK on the LEFT BUTTON
 			if (position.x < _center.x - 260)
 			{
-				_targetLocation -= 1;
+				_targetLocation = Mathf.Clamp(_targetLocation - 1, 0, locations.Length-1);
 			}
 		}
 		else
